@@ -107,5 +107,10 @@ namespace creatures
 		/// CHEAT sits apart at 5500, far from every other group.
 		/// </summary>
 		CHEAT = 5500,
+		/// <summary>
+		/// Continuing a dungeon from its last round, the gap in the dungeon group; NetHandler's
+		/// error routing names it, no present code sends it.
+		/// </summary>
+		kLoadLastRound = 5161,
 	}
 }

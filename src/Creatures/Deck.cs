@@ -3,7 +3,6 @@ using System.IO;
 
 namespace creatures {
   
-    [global::System.Serializable]
     public partial class Response {
       /// <summary>
       /// A deck of four creature ids plus the deck's own id. Every field is a varint.

@@ -8,7 +8,6 @@ namespace creatures
 {
 	public partial class Response
 	{
-		[global::System.Serializable]
 		public partial class GuildInfo
 		{
 		  /// <summary>

@@ -3,9 +3,7 @@ using System.IO;
 
 namespace creatures
 {
-  [global::System.Serializable]
     public partial class Response {
-      [global::System.Serializable]
       public partial class MyInfo {
 
         /// <summary>

@@ -113,7 +113,7 @@ namespace Creatures
         }
 
 
-        public void ConnectServer(ResponseDelegate serverLoginResponse)
+        public void ConnectServer(ResponseDelegate serverLoginResponse = null)
         {
             _serverLoginResponse = serverLoginResponse;
             Initialize();
@@ -276,7 +276,7 @@ namespace Creatures
         }
 
 
-        public void Send(C2S_Command rmiId, creatures.Request request, ResponseDelegate callBack, bool isOpenWaitBox = true, NorreNor.EncryptionMode encryption = EncryptionMode.kNone)
+        public void Send(C2S_Command rmiId, creatures.Request request, ResponseDelegate callBack = null, bool isOpenWaitBox = true, NorreNor.EncryptionMode encryption = EncryptionMode.kNone)
         {
             // A request made while disconnected is queued through DelaySend and a reconnect is
             // started. The callback is registered later, when the deferred Send runs.
@@ -349,7 +349,7 @@ namespace Creatures
             {
                 // These codes count as normal outcomes and go to the caller's callback. Any other
                 // error drops the callback and falls through to the popup below.
-                if (err == creatures.ErrorCode.kSuccess || err == creatures.ErrorCode.kCannotLoginFacebook || err == creatures.ErrorCode.kExistSnsAccount || err == creatures.ErrorCode.kNeedFacebookLogin)
+                if (err == creatures.ErrorCode.kOk || err == creatures.ErrorCode.kCannotLoginFacebook || err == creatures.ErrorCode.kExistSnsAccount || err == creatures.ErrorCode.kNeedFacebookLogin)
                 {
                     // The account-exists hook is one-shot. It is cleared after firing and runs
                     // before the regular callback.
@@ -369,7 +369,7 @@ namespace Creatures
 
             // Every unhandled error shows a popup. Only the listed codes also get a specific close
             // action; other errors leave whatever close action the popup already had.
-            if (err != creatures.ErrorCode.kSuccess)
+            if (err != creatures.ErrorCode.kOk)
             {
                 GlobalSystemPopup.OpenPopup();
                 GlobalSystemPopup.SetPopup("!", err.ToString(), false);
@@ -388,7 +388,7 @@ namespace Creatures
                     switch (received.rmi_id)
                     {   
                         // 스테이지 시작 or 처음 부터 시작
-                        case (int)C2S_Command.kLoadDungeon:
+                        case (int)C2S_Command.ENTER_DUNGEON:
                         case (int)C2S_Command.kLoadLastRound:
                             {
                                 // 팝업을 띄운 상태에서 이 부분에서 불림
@@ -399,9 +399,9 @@ namespace Creatures
                             } break;
 
                         // 친구신청 or 친구응답 or 친구요청
-                        case (int)C2S_Command.kFriends_request:
-                        case (int)C2S_Command.kFriends_response:
-                        case (int)C2S_Command.kFriends_list:
+                        case (int)C2S_Command.RENT_FRIEND:
+                        case (int)C2S_Command.ACCEPT_MATCH:
+                        case (int)C2S_Command.GET_FRIENDS:
                             {
                                 SearchPopup search_popup = PopupBase.GetPopup(PopupUINo.SearchPopup).GetComponent<SearchPopup>();
                                 if (search_popup.isOpen) { search_popup.ClosePopup(); }
@@ -410,9 +410,9 @@ namespace Creatures
                             } break;
 
                         // out_room(아레나 퇴장) or ready(아레나 대전 준비 완료) or start_game(아레나 대전 시작)
-                        case (int)C2S_Command.kOut_room:
-                        case (int)C2S_Command.kReady:
-                        case (int)C2S_Command.kStart_game:
+                        case (int)C2S_Command.GIVE_UP:
+                        case (int)C2S_Command.READY:
+                        case (int)C2S_Command.LOADING_COMPLETE:
                             {
                                 // 팝업을 띄운 상태에서 이 부분에서 불림
                                 SearchPopup search_popup = PopupBase.GetPopup(PopupUINo.SearchPopup).GetComponent<SearchPopup>();

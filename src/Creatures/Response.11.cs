@@ -29,18 +29,6 @@ namespace creatures
         DEFEAT = 2,
         DRAW = 3,
       }
-
-      public long duel_id { get; set; }
-      public int league { get; set; }
-      public string nickname { get; set; }
-      public int ladder_score { get; set; }
-      public int leader_data_id { get; set; }
-      /// <summary>
-      /// This holds a Result value of 1, 2 or 3 when it is set from one of them.
-      /// </summary>
-      public Response.DuelRecord.Result victory_of_defeat { get; set; }
-      public int reward_ladder_score { get; set; }
-      public long date { get; set; }
     }
   
     [global::System.Serializable]

@@ -133,15 +133,6 @@ namespace creatures
                 ProtocolParser.WriteUInt32(stream, (uint)data.Length);
                 stream.Write(data, 0, data.Length);
             }
-
-            public ulong facebook_id { get; set; }
-            public int user_id { get; set; }
-            public string nickname { get; set; }
-            public int rank { get; set; }
-            public int ladder_score { get; set; }
-            public int leader_creature_data_id { get; set; }
-            public long rental_creature_time { get; set; }
-            public bool is_logon { get; set; }
         }
     }
 }

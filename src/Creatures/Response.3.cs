@@ -183,7 +183,7 @@ namespace creatures
 						continue;
 					}
 					Key key = ProtocolParser.ReadKey((byte)num2, stream);
-					int field = key.Field;
+					int field = (int)key.Field;
 					if (field == 0)
 					{
 						throw new InvalidDataException("Invalid field id: 0, something went wrong in the stream");

@@ -70,7 +70,7 @@ namespace creatures {
                 }
                 if (instance.my_guild_info != null)
                 {
-                    stream.WriteByte(66);
+                    stream.WriteByte(82);
                     m.SetLength(0);
                     creatures.Response.GuildInfo.Serialize(m, instance.my_guild_info);
                     uint keydata4 = (uint) m.Length;
@@ -83,7 +83,7 @@ namespace creatures {
                     // writes a single block for the whole list.
                     foreach (creatures.Response.OneLineUserInfo i in instance.member_list)
                     {
-                        stream.WriteByte(74);
+                        stream.WriteByte(90);
                         m.SetLength(0);
                         creatures.Response.OneLineUserInfo.Serialize(m, i);
                         uint keydata5 = (uint) m.Length;

@@ -3,9 +3,7 @@ using System.IO;
 
 namespace creatures
 {
-    [global::System.Serializable]
     public partial class Response {
-      [global::System.Serializable]
       public partial class ServerInfo {
         /// <summary>
         /// Reads fields until the stream ends, so the stream must hold this one message and nothing

@@ -1,7 +1,6 @@
 namespace creatures
 {
     
-    [global::System.Serializable]
     public partial class Response
     {
         

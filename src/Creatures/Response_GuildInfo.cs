@@ -43,7 +43,7 @@ namespace creatures{
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.member_count);
 					if(instance.notice != null)
 					{
-						stream.WriteByte((byte) 74);
+						stream.WriteByte((byte) 82);
 						global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteBytes(stream, global::System.Text.Encoding.UTF8.GetBytes(instance.notice));
 					}
 					stream.WriteByte((byte) 88);

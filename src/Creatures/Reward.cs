@@ -2,7 +2,6 @@ using System;
 using System.IO;
 
 namespace creatures {
-    [global::System.Serializable]
     public partial class Response {
       /// <summary>
       /// A reward made of a type, a value and an optional nested creature.
