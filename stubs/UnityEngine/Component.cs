@@ -373,6 +373,11 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public float volume = 1f;
+		public AudioClip clip;
+
+		public void Play() { }
+
+		public void PlayOneShot(AudioClip clip) { }
 	}
 
 	/// <summary>A camera; the first camera enabled in the scene is Camera.main. Screen and world are the same plane here.</summary>
