@@ -373,6 +373,7 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public float volume = 1f;
+		public bool mute;
 		public AudioClip clip;
 
 		public void Play() { }

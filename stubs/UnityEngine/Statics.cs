@@ -357,6 +357,11 @@ namespace UnityEngine
 			hitInfo.collider = target.GetComponent<Collider>();
 			return true;
 		}
+
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+		{
+			return Raycast(ray, out hitInfo);
+		}
 	}
 
 	/// <summary>A text or binary file from Resources.</summary>

@@ -180,7 +180,7 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		internal Collider collider;
+		public Collider collider;
 	}
 
 	/// <summary>Layer names; the stand-in has none, so every name is layer 0.</summary>
