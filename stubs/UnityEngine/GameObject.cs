@@ -1,5 +1,6 @@
 // Stand-in for Unity's GameObject: a named node with components, active state, lookups and messages by name.
 using System;
+using System.Runtime.CompilerServices;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -189,10 +190,20 @@ namespace UnityEngine
 			return (T)AddComponent(typeof(T));
 		}
 
+		/// <summary>A component as Unity makes one: by its parameterless constructor, or without a constructor when it has none.</summary>
+		internal static Component NewComponent(Type componentType)
+		{
+			if (componentType.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null)
+			{
+				return (Component)RuntimeHelpers.GetUninitializedObject(componentType);
+			}
+			return (Component)Activator.CreateInstance(componentType, true);
+		}
+
 		/// <summary>Adds a component; on an active object its Awake and OnEnable run at once.</summary>
 		public Component AddComponent(Type componentType)
 		{
-			Component c = (Component)Activator.CreateInstance(componentType, true);
+			Component c = NewComponent(componentType);
 			c._gameObject = this;
 			_components.Add(c);
 			if (activeInHierarchy)

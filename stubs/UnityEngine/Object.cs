@@ -181,7 +181,7 @@ namespace UnityEngine
 				{
 					continue;
 				}
-				Component n = (Component)Activator.CreateInstance(c.GetType(), true);
+				Component n = GameObject.NewComponent(c.GetType());
 				n._gameObject = copy;
 				copy._components.Add(n);
 				map[c] = n;

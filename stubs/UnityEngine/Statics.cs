@@ -39,6 +39,9 @@ namespace UnityEngine
 
 		public static bool isPlaying { get { return true; } }
 
+		/// <summary>Held only: the player's frames run on a fixed step.</summary>
+		public static int targetFrameRate;
+
 		/// <summary>The data folder given to the player (PlayerLoop.SetDataFolder).</summary>
 		public static string persistentDataPath { get { return PlayerLoop.DataFolder; } }
 
