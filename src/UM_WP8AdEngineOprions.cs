@@ -1,6 +1,4 @@
-using SA.Common.Pattern;
 using UnityEngine;
-using SA.Common.Models;
 using UnionAssets.FLE;
 
 /// <summary>

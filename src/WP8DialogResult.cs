@@ -1,4 +1,3 @@
-using SA.Common.Models;
 
 /// <summary>
 /// Has the same order as the first five members of MNDialogResult.

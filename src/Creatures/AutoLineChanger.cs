@@ -1,5 +1,4 @@
 using UnityEngine;
-using Reactor;
 
 namespace Creatures
 {

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using creatures;
 using Creatures;
-using DFType;
 
 namespace Creatures
 {

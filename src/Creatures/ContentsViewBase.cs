@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Ghost.Table;
 using UnityEngine;
 
 namespace Creatures {

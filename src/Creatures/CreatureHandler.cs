@@ -1,11 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using creatures;
-using ranking;
-using table;
-using resource;
-using skill;
-using user;
 
 namespace Creatures {
 /// <summary>

@@ -1,8 +1,6 @@
-using Constants;
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Extension.OpenEnum;
 
 namespace Creatures
 {

@@ -136,12 +136,6 @@ namespace Creatures
 		Count,
 	}
 
-	public enum GameOptionState
-	{
-		OFF = 0,
-		ON,
-	}
-
 	/// <summary>
 	/// The numbers are explicit and grouped by tens per popup family; they are used as IDs, so
 	/// never renumber them.

@@ -1,7 +1,4 @@
 using UnityEngine;
-using Characters;
-using Datas;
-using Constants;
 using System.Collections.Generic;
 
 namespace Creatures

@@ -1,7 +1,5 @@
 using UnityEngine;
-using UI.GTween;
 using Creatures;
-using Transition;
 
 namespace Creatures
 {

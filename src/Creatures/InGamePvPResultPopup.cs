@@ -1,8 +1,6 @@
 using System.Collections;
-using UI.GTween;
 using UnityEngine;
 
-using Transition;
 
 namespace Creatures
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Transition;
 
 namespace Creatures
 {

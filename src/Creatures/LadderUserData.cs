@@ -1,6 +1,6 @@
 using UnityEngine;
 using creatures;
-using creatures.Response;
+using static creatures.Response;
 
 namespace Creatures
 {

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Constants;
-using Datas;
 
 namespace Creatures
 {

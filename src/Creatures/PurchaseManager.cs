@@ -1,7 +1,6 @@
 using UnityEngine;
 using creatures;
 using System.Collections.Generic;
-using enums;
 using Soomla;
 using Soomla.Store;
 

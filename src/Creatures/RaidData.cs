@@ -1,5 +1,5 @@
 using UnityEngine;
-using creatures.Response;
+using static creatures.Response;
 using System;
 using System.Collections.Generic;
 

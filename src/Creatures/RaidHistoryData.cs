@@ -1,7 +1,7 @@
 using UnityEngine;
 
 using creatures;
-using creatures.Response;
+using static creatures.Response;
 
 namespace Creatures
 {

@@ -1,18 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using enums;
 using creatures;
-
-/// <summary>
-/// MAX marks the end of the enum rather than a result.
-/// </summary>
-public enum DungeonResultState
-{
-    NONE = 0,
-    CLEAR,
-    DEFEAT,
-    MAX
-}
 
 namespace Creatures
 {
@@ -40,7 +28,7 @@ namespace Creatures
 
         bool _isOpenPostDungeonDialog = false;
 
-        DungeonResultState _dungeonResultState = DungeonResultState.NONE;
+        DungeonResultState _dungeonResultState = DungeonResultState.None;
         ViewNo _lastViewNo = ViewNo.None;
 
         RegionType _lastRegion;

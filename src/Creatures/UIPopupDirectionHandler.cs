@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using creatures.Response;
-using DSInfo;
+using static creatures.Response;
 
 namespace Creatures
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using creatures.Response;
+using static creatures.Response;
 
 namespace Creatures
 {

@@ -6,27 +6,6 @@ using UnityEngine;
 // -- Creatures
 using Creatures;
 
-/// <summary>
-/// Chooses which lifecycle or UI callback fires the configured event.
-/// </summary>
-public enum WhenTheCall
-{
-    Awake,
-    Start,
-    Click,
-    Finished,
-    Duplicate,
-    Parent,
-}
-
-public enum CallTheEvent
-{
-    Active,
-    DeActive,
-    Destroy,
-    Instantiate,
-}
-
 namespace Creatures
 {
 /// <summary>
