@@ -491,7 +491,7 @@ namespace Creatures
                     // Only masters and sub-masters see accept and reject; others see an empty
                     // result label.
                     if (userType == GuildMemberLevel.Master
-                        || userType == GuildMemberLevel.SubMaster
+                        || userType == GuildMemberLevel.Officer
                         )
                     {
                         _joinAccept.gameObject.SetActive(true);

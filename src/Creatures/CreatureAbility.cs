@@ -61,7 +61,7 @@ public class CreatureAbility : CreatureBase
 
         // Blue icons start on the left and step right by 21; red ones mirror this, giving x = -35,
         // -14, 7 for blue.
-        if(teamSide == TeamSide.Blue)
+        if(teamSide == TeamEnum.BlueTeam)
         {
             iconIniPos = new Vector3(-35.0f, -18.0f, 0.0f);
             deltaX     = 21.0f;
@@ -92,7 +92,7 @@ public class CreatureAbility : CreatureBase
         Vector3 iconIniPos = Vector3.zero;
         float deltaX = 0.0f;
 
-        if (teamSide == TeamSide.Blue)
+        if (teamSide == TeamEnum.BlueTeam)
         {
             iconIniPos = new Vector3(-35.0f, -18.0f, 0.0f);
             deltaX = 21.0f;

@@ -326,7 +326,7 @@ namespace Creatures
 		{
 			TileObject tileobjectInfo = potionTile._tileObjectInfo;
 			
-			if( tileobjectInfo.objectType == TileObjectType.None)
+			if( tileobjectInfo.objectType == ObjectType.None)
 			{
 				return 0.0f;
 			}

@@ -260,7 +260,7 @@ namespace Creatures{
         /// </summary>
         public void StartAlphaControl()
         {
-            if (_tweenType == TweenType.Value) { StartCoroutine(AlphaCorutine()); }
+            if (_tweenType == TweenType.Default) { StartCoroutine(AlphaCorutine()); }
             else if (_tweenType == TweenType.PingPong) { StartCoroutine(AlphaCorutinePingPoing()); }
         }
         /// <summary>

@@ -109,7 +109,7 @@ public class CreatureContentsView : ContentsViewBase
 			if (Formation.None == _selectedFormationPortrait.portraitFormation) {
 				// 장착되지 않은 캐릭터 선택시
 				FormationDeck deck = GSingleton<StorageUser>.instance.formationDeckList [FormationDeck.current.index];
-				for (Formation position=Formation.Leader; position<Formation.Max; position++) {
+				for (Formation position=Formation.Leader; position<Formation.Count; position++) {
 					CreatureData creatureData = deck.GetCreatureData(position);
 					if (null == creatureData) continue;
 					if( creatureData.creatureId == _selectedFormationPortrait.creatureId ) {

@@ -273,7 +273,7 @@ namespace Creatures
             {
                 // AvatarLine01,02,03.. 만들어서 레이어 강제로 배치
                 string layerName = "_AvatarLine0" + (i + 1).ToString();
-                CreatureUtil.SetSortingOrder(copy[i].gameObject, layerName);
+                Util.SetSortingLayer(copy[i].gameObject, layerName);
             }
 
             // An empty front slot hides the stat panel rather than showing stale values.

@@ -573,7 +573,7 @@ namespace Creatures
 		public void OpenSellError()
 		{
 			var systemSmallPopup = (SystemPopup)GetPopup(PopupUINo.SystemSmallPopup);
-			systemSmallPopup.OpenPopup(closePrevious: false);
+			systemSmallPopup.OpenPopup(isIndependent: false);
 			systemSmallPopup.SetPopup("Title_Caution" , "Cont_CautionSell", false);
 		}
 
@@ -655,14 +655,14 @@ namespace Creatures
 				if (FormationDeck.IsInMyDecks(_creatureData.creatureId))
 				{
 					GlobalSystemPopup.OpenPopup();
-					GlobalSystemPopup.SetPopup("Title_EquipedCreatureMix", "Cont_EquipedCreatureMix", onlyConfirm:false);
+					GlobalSystemPopup.SetPopup("Title_EquipedCreatureMix", "Cont_EquipedCreatureMix", isCancel:false);
 					return;
 				}
 
 				if (TableCreature.GetMaxLevel(_creatureData.tableIndex) > _creatureData.level)
 				{
 					GlobalSystemPopup.OpenPopup();
-					GlobalSystemPopup.SetPopup("Title_UnableMix", "Cont_UnableMix", onlyConfirm:false);
+					GlobalSystemPopup.SetPopup("Title_UnableMix", "Cont_UnableMix", isCancel:false);
 					return;
 				}
 				ClosePopup();
@@ -730,7 +730,7 @@ namespace Creatures
 			if (levelupCost > GSingleton<StorageUser>.instance.gold)
 			{
 				GlobalSystemPopup.OpenPopup();
-				GlobalSystemPopup.SetPopup("Title_SkillLevelUp", "Cont_NotEnoughGold", onlyConfirm:true);
+				GlobalSystemPopup.SetPopup("Title_SkillLevelUp", "Cont_NotEnoughGold", isCancel:true);
 				GlobalSystemPopup.SetConfirmationFunc(OpenChargeShop);
 				return;
 			}
@@ -801,7 +801,7 @@ namespace Creatures
 			portraitPopup.SetPortraitFromMyCreature(_creatureData.creatureId, 0);
 
 			portraitPopup.SetConfirmationFunc(ConfirmSell);
-            portraitPopup.RefreshPortrait(quantity: 1);
+            portraitPopup.RefreshPortrait(portraitCount: 1);
 		}
 
 		void ResponseSellCreature(creatures.Response msg)

@@ -112,9 +112,9 @@ namespace Creatures
 				return;
 			}
 
-			// With the portrait in the NoImg state nothing else is filled, and the labels stay
+			// With the portrait in the Empty state nothing else is filled, and the labels stay
 			// empty from the reset.
-			if (_portrait.state == IconPortrait.IconState.NoImg) {
+			if (_portrait.state == PortraitState.Empty) {
 				return;
 			}
 

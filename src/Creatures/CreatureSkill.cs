@@ -212,7 +212,7 @@ namespace Creatures
             for (int index = 0; index < GameHandler.gameData.blueTeamCreatures.Count; ++index)
             {
                 CreatureActivation back = GameHandler.gameData.blueTeamCreatures[index];
-                if (back.formation != FormationType.BACK)
+                if (back.formation != Formation.Leader)
                 {
                     continue;
                 }
@@ -222,7 +222,7 @@ namespace Creatures
             for (int index = 0; index < GameHandler.gameData.redTeamCreatures.Count; ++index)
             {
                 CreatureActivation back = GameHandler.gameData.redTeamCreatures[index];
-                if (back.formation != FormationType.BACK)
+                if (back.formation != Formation.Leader)
                 {
                     continue;
                 }
@@ -281,7 +281,7 @@ namespace Creatures
 
 		public void UseLeaderSkill()
 		{
-			if(this.formation != FormationType.BACK)
+			if(this.formation != Formation.Leader)
 				return;
 
 			if(_skillIdLeader == -1)
@@ -310,7 +310,7 @@ namespace Creatures
 		/// </summary>
 		public void CancelLeaderSkill()
 		{
-			if(this.formation != FormationType.BACK)
+			if(this.formation != Formation.Leader)
 				return;
 
 			List<CreatureActivation> teamList = GameHandler.gameData.GetTeamList(this.teamSide);

@@ -453,7 +453,7 @@ namespace Creatures
 			// The result is the longest remaining time among all objects' skill updates. It is 0
 			// when there are no objects.
 			foreach(TileObject tileObject in GameHandler.gameData.dungeonObjectList){
-				if(GameHandler.gameData.currentTeam == TeamType.Blue){
+				if(GameHandler.gameData.currentTeam == TeamEnum.BlueTeam){
 					remainTime = tileObject.UpdateObjectSkillByTurn(GameHandler.gameData.blueTeamCreatures, isChainSkill);
 				}else{ 
 					remainTime = tileObject.UpdateObjectSkillByTurn(GameHandler.gameData.redTeamCreatures, isChainSkill);
@@ -564,7 +564,7 @@ namespace Creatures
 			bool bEmptyTile = false;
 			bool bEmptyObject = false;
 			
-			if(tileInfo._attribute == TileAttr.Normal){
+			if(tileInfo._attribute == TileAttr.Empty){
 				bEmptyTile = true;
 			}
 			TileObject tileObject = tileInfo._tileObjectInfo;
@@ -583,7 +583,7 @@ namespace Creatures
 			bool bEmptyObject = false;
 			
 			// This is the same test as IsEmptyTile, except that BigBoss tiles also count as free.
-			if(tileInfo._attribute == TileAttr.Normal || tileInfo._attribute == TileAttr.BigBoss){
+			if(tileInfo._attribute == TileAttr.Empty || tileInfo._attribute == TileAttr.BigBoss){
 				bEmptyTile = true;
 			}
 			TileObject tileObject = tileInfo._tileObjectInfo;
@@ -602,7 +602,7 @@ namespace Creatures
 			bool bEmptyTile = false;
 			bool bEmptyObject = false;
 			
-			if(tileInfo._attribute == TileAttr.Normal){
+			if(tileInfo._attribute == TileAttr.Empty){
 				bEmptyTile = true;
 			}
 			TileObject tileObject = tileInfo._tileObjectInfo;

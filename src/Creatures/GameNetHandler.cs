@@ -242,9 +242,9 @@ namespace Creatures
                 //	Guild Member Grade Up
                 case (int)S2C_Command.NOTICE_GRADE_UP_GUILD_MEMBER:
                     StorageUser.instance.guildData.memberType = (GuildMemberLevel)msg.changed_level;
-                    // Reaching RED removes the user from the guild: return to the main view and
+                    // Reaching Kickout removes the user from the guild: return to the main view and
                     // clear the stored guild data.
-                    if (msg.changed_level == (int)GuildMemberLevel.RED)
+                    if (msg.changed_level == (int)GuildMemberLevel.Kickout)
                     {
                         if (_gotoMainUIView != null)
                             _gotoMainUIView();

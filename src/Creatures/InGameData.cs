@@ -780,7 +780,7 @@ namespace Creatures
 
             bool isEmpty = true;
             Formation emptyFormation = Formation.None;
-            for (Formation i = Formation.Leader; i < Formation.Max; i++)
+            for (Formation i = Formation.Leader; i < Formation.Count; i++)
             {
                 isEmpty = true;
                 for (int j = 0; j < Creatures.Count; j++)

@@ -1363,14 +1363,14 @@ namespace Creatures {
 			}
 
 			// During the tutorial the move counter advances after each move and is pinned at
-			// ThirdMove once it would reach End. Before the skill step the coroutine stops here
+			// ThirdMove once it would reach Count. Before the skill step the coroutine stops here
 			// and sets no new state, so the tutorial drives what happens next.
 			if (GameHandler.gameData.processorType == ProcessorType.InGameTutorial)
 			{
-				if (GameHandler.tutorial.tutorialState == TutorialState.PrepareMove)
+				if (GameHandler.tutorial.tutorialState == TutorialState.Move)
 				{
 					GameHandler.tutorial.tutorialMoveState++;
-					if (GameHandler.tutorial.tutorialMoveState >= TutorialMoveState.End)
+					if (GameHandler.tutorial.tutorialMoveState >= TutorialMoveState.Count)
 					{
 						GameHandler.tutorial.tutorialMoveState = TutorialMoveState.ThirdMove;
 					}

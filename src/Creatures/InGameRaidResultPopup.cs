@@ -156,7 +156,7 @@ namespace Creatures
         {
             // Thresholds are given in ten-thousandths of boss HP. For example, 5000 on a 200000 HP
             // boss gives 100000 damage.
-            System.Collections.Generic.List<int> dealList = TableInitData.GetDealingForGradeList((int)Lobby.Stage.RaidBossIds.BASIC);
+            System.Collections.Generic.List<int> dealList = TableInitData.GetDealingForGradeList(1);
             System.Collections.Generic.List<int> damageGrades = new System.Collections.Generic.List<int>();
     
             float bossHp = GSingleton<StorageDungeon>.instance.raidBossHp;

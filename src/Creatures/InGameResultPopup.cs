@@ -596,7 +596,7 @@ public class InGameResultPopup : PopupBase {
 		if(_isHaveToSendClearDungeon == false) yield break;
 
 		int levelUpCreatureCount = 0;
-		for(Formation formation = Formation.Leader; formation < Formation.Max; formation++) {
+		for(Formation formation = Formation.Leader; formation < Formation.Count; formation++) {
 			// Deck.
 			for(int j = 0; j < _levelupCreature.Count; j++) {
 				// An empty slot ends the inner loop; this relies on InitializeCreatureLevelup
@@ -614,7 +614,7 @@ public class InGameResultPopup : PopupBase {
 		int completeCount = 0;
 		while(true) {
 			completeCount = 0;
-			for(Formation formation = Formation.Leader; formation < Formation.Max; formation++) {
+			for(Formation formation = Formation.Leader; formation < Formation.Count; formation++) {
 				for(int j = 0; j < _levelupCreature.Count; j++) {
 					if(_rewardCreatureLevelUp[(int)formation].creatureData == null) break;
 
@@ -646,7 +646,7 @@ public class InGameResultPopup : PopupBase {
 		});
 
 		bool notFound = true;
-		for(Formation formation = Formation.Leader; formation < Formation.Max; formation++) {
+		for(Formation formation = Formation.Leader; formation < Formation.Count; formation++) {
 			// 찾으면 false, 못찾으면 true.
 			notFound = true;
 			for(int i = 0; i < GameHandler.gameData.blueTeamCreatures.Count; i++) {
@@ -684,7 +684,7 @@ public class InGameResultPopup : PopupBase {
 		// 던전 결과를 보내는 경우만 던전에 대한 실질적인 결과를 보여준다. (파밍 던전 제외)
 		if(_isHaveToSendClearDungeon == false) return;
 
-		for(Formation formation = Formation.Leader; formation < Formation.Max; formation++) {
+		for(Formation formation = Formation.Leader; formation < Formation.Count; formation++) {
 			for(int j = 0; j < _levelupCreature.Count; j++) {
 				// Runs inside the server reply, after InitializeCreatureLevelup has given the
 				// slots their data.

@@ -149,7 +149,7 @@ namespace Creatures
 		/// <summary>
 		/// Reads from whichever popup is current, which must be an InputPopup or the cast throws.
 		/// </summary>
-		public static string GetValue(int order)
+		public static string GetValue(int order = 0)
 		{
 			return ((InputPopup)current)._inputGroup[order].value;
 		}

@@ -28,7 +28,7 @@ namespace Creatures
 		{						
 			int tier = TableLeague.GetTier(GSingleton<StorageUser>.instance.leagueTableNo);
 
-			if(tier == (int) DefineLeagueTier.None)
+			if(tier == (int) LeagueType.None)
 			{
 				return;
 			}

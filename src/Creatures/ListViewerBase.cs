@@ -416,8 +416,8 @@ namespace Creatures
 				// The viewer counts as admin if flagged, or if their own member type is set and at
 				// or below Admin.
 				if( !isAdmin &&
-				    GSingleton<StorageUser>.instance.guildData.memberType != GuildMemberType.Nothing &&
-				    GSingleton<StorageUser>.instance.guildData.memberType <= GuildMemberType.Admin)
+				    GSingleton<StorageUser>.instance.guildData.memberType != GuildMemberLevel.None &&
+				    GSingleton<StorageUser>.instance.guildData.memberType <= GuildMemberLevel.Officer)
 				{
 					isAdmin = true;
 				}
@@ -429,7 +429,7 @@ namespace Creatures
 				GuildMemberSimpleInfo guildMemberSimpleInfo = (GuildMemberSimpleInfo) SimpleInfoBase.current;
 				UserData memeberData = (UserData) guildMemberSimpleInfo.infoData;
 				
-				if(memeberData._memberLevel != GuildMemberType.Nothing && memeberData._memberLevel <= GuildMemberType.Admin)
+				if(memeberData._memberLevel != GuildMemberLevel.None && memeberData._memberLevel <= GuildMemberLevel.Officer)
 				{
 					isMemberAdmin = true;
 				}

@@ -88,7 +88,7 @@ namespace Creatures
 		public static bool LoadMailData()
 		{
 			// Each account email gets its own file under the persistent data path.
-			string path = (Application.persistentDataPath + Path.AltDirectorySeparatorChar) +
+			string path = (Application.persistentDataPath + System.IO.Path.AltDirectorySeparatorChar) +
 												GSingleton<AccountInfo>.instance.email + "Mail.dfd";
 			FileStream fs = new FileStream(path, FileMode.OpenOrCreate, FileAccess.Read);
 
@@ -146,7 +146,7 @@ namespace Creatures
 
 		public static bool WriteMailData()
 		{
-			string path = (Application.persistentDataPath + Path.AltDirectorySeparatorChar) +
+			string path = (Application.persistentDataPath + System.IO.Path.AltDirectorySeparatorChar) +
 												GSingleton<AccountInfo>.instance.email + "Mail.dfd";
 
 			// When the list is empty, the file is deleted instead of being written with a count of

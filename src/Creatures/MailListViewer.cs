@@ -69,7 +69,7 @@ namespace Creatures
 			{
 				// Empty slots are skipped, but the index i stays the popup slot, so the other
 				// rewards keep their positions.
-				if(_selectedMailData.GetItemType(i) == ItemType.NONE)
+				if(_selectedMailData.GetItemType(i) == ItemType.None)
 				{
 					continue;
 				}

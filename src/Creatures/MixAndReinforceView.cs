@@ -186,7 +186,7 @@ namespace Creatures
 			{
 				return;
 			}
-			else if (PortraitBase.current.state >= PortraitBase.State.Deck)
+			else if (PortraitBase.current.state >= PortraitState.Equipped)
 			{
 				return;
 			}
@@ -384,7 +384,7 @@ namespace Creatures
 			// Slot 0 shows the base creature and slot 1 the selected sacrifice.
 			popup.SetPortraitFromMyCreature(_baseCreatureData.creatureId, 0);
 			popup.SetPortraitFromMyCreature(_selectIconPortraitId, 1);
-			popup.RefreshPortrait((PortraitType.Left | PortraitType.Right));
+			popup.RefreshPortrait(2);
 		}
 
 		bool PrecheckAblePayment()

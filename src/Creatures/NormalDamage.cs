@@ -26,9 +26,10 @@ namespace Creatures
 		protected AttackDir 			_attackDir 	= AttackDir.Start;
 		public  AttackDir attackDir		{ get { return _attackDir; } }
 		/// <summary>
-		/// Maps a direction value d to 8 - d, so 3 becomes 5 and 0 becomes 8.
+		/// Maps a direction value d to 7 - d, so Left (3) becomes Right (4) and TopLeft (0) becomes
+		/// BottomRight (7).
 		/// </summary>
-		public  AttackDir reverseDirection { get { return (AttackDir)(8 - (int)_attackDir); } }
+		public  AttackDir reverseDirection { get { return (AttackDir)(7 - (int)_attackDir); } }
 		
 		private CreatureActivation		_pierceParent;
 		public  CreatureActivation pierceParent	{ get { return _pierceParent; } }

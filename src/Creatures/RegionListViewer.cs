@@ -50,7 +50,7 @@ namespace Creatures
 			}
 
 			// A locked region only shows a popup and never opens the dungeon view.
-			if(RegionState.Lock == regionSimpleInfo.infoData.state)
+			if(RegionState.Lock == ((RegionSimpleData)regionSimpleInfo.infoData).state)
 			{
 				GlobalSystemPopup.OpenPopup();
 				GlobalSystemPopup.SetPopup("Title_RestrictedRegion", "Cont_RestrictedRegion", false);
@@ -61,7 +61,7 @@ namespace Creatures
 			// The view is opened before it is given the region.
 			dungeonListViewer.OpenView();
 			dungeonListViewer.SetDungeonView(regionSimpleInfo);
-			_worldMap.SelectDungeon(regionSimpleInfo.infoData.regionData.no);
+			_worldMap.SelectDungeon(((RegionSimpleData)regionSimpleInfo.infoData).regionData.no);
 
 			
 		}

@@ -262,7 +262,7 @@ namespace Creatures
 			}
 			
 			InputPopup inputPopup = (InputPopup)PopupBase.GetPopup (PopupUINo.InputMiddlePopup);
-			inputPopup.OpenPopup (poolSelecting:true);
+			inputPopup.OpenPopup (isIndependent:true);
 			inputPopup.SetConfirmationFunc(SendRequestUpgrade);
 
 			inputPopup.SetPopupLabel("Title_RequestCreature", "Input_RequestCreature", "Cont_RequestCreature");

@@ -127,7 +127,7 @@ namespace Creatures
             if (category == ShopCategory.Vip)
             {
                 _shopTip.text = TableShopMain.GetShopDescription((int)ShopCategory.Vip);
-                if (TableVipBenefit.GetVipMarketEnable(GSingleton<StorageUser>.instance.vipLevel) == EnableState.ON)
+                if (TableVipBenefit.GetVipMarketEnable(GSingleton<StorageUser>.instance.vipLevel) == 1)
                 {
                     _vipRefresh.gameObject.SetActive(true);
                 }

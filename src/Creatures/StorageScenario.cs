@@ -115,11 +115,11 @@ namespace Creatures
 				{
 					GSingleton<StorageUser>.instance.gold += msg.rewards[i].value;
 				}
-				else if (msg.rewards[i].type == (int)ItemType.Dia)
+				else if (msg.rewards[i].type == (int)ItemType.Gem)
 				{
 					GSingleton<StorageUser>.instance.gem += msg.rewards[i].value;
 				}
-				else if (msg.rewards[i].type == (int)ItemType.MonCard)
+				else if (msg.rewards[i].type == (int)ItemType.Creature)
 				{
 					StringBuilder cr = new StringBuilder("Grade_Del_");
 					int gradeNo = TableCreature.GetRarity(msg.rewards[i].creature.creature_data_id);

@@ -268,13 +268,13 @@ namespace Creatures
             if (_isInitialize)
                 return;
 
-            // The tables are sized by the MAX_COUNT of each enum, so every registered function
-            // type must have a value below MAX_COUNT.
+            // The tables are sized by the Count of each enum, so every registered function
+            // type must have a value below Count.
             if (_funcNoParamsDelegates == null)
-                _funcNoParamsDelegates = new funcNoParamsDelegate[(int)NoParamsFuncType.MAX_COUNT];
+                _funcNoParamsDelegates = new funcNoParamsDelegate[(int)NoParamsFuncType.Count];
 
             if (_funcParamsDelegates == null)
-                _funcParamsDelegates = new funcParamsDelegate[(int)ParamsFuncType.MAX_COUNT];
+                _funcParamsDelegates = new funcParamsDelegate[(int)ParamsFuncType.Count];
 
             // Common functions are registered first, and mode functions registered later to the
             // same slot replace them.
@@ -416,7 +416,7 @@ namespace Creatures
 
                     TutorialState targetState = TutorialState.None;
 
-                    for (TutorialState state = TutorialState.Move; state < TutorialState.MAX_COUNT; ++state)
+                    for (TutorialState state = TutorialState.Move; state < TutorialState.Count; ++state)
                     {
                         if (splitStr[1].Contains(state.ToString().ToLower()))
                         {
@@ -448,7 +448,7 @@ namespace Creatures
 
                     // The search starts at FirstMove, so None can only be the target when no name
                     // matches.
-                    for (TutorialMoveState state = TutorialMoveState.FirstMove; state < TutorialMoveState.MAX_COUNT; ++state)
+                    for (TutorialMoveState state = TutorialMoveState.FirstMove; state < TutorialMoveState.Count; ++state)
                     {
                         if (splitStr[1].Contains(state.ToString().ToLower()))
                         {
@@ -604,7 +604,7 @@ namespace Creatures
             // Every registered type whose lowercase name appears inside the given text is invoked,
             // not only the first one. A name that is a substring of another name therefore also
             // fires.
-            for (NoParamsFuncType funcType = NoParamsFuncType.CloseTutorialHelpText; funcType < NoParamsFuncType.MAX_COUNT; ++funcType)
+            for (NoParamsFuncType funcType = NoParamsFuncType.CloseTutorialHelpText; funcType < NoParamsFuncType.Count; ++funcType)
             {
                 if (funcName.Contains(funcType.ToString().ToLower()))
                 {
@@ -621,7 +621,7 @@ namespace Creatures
             // float_35" gives the boxed values 1 and 35f in that order.
             string[] parameterTexts = paramterText.Trim().Split(',');
 
-            for (ParamsFuncType paramFuncType = ParamsFuncType.ChargingEnergy; paramFuncType < ParamsFuncType.MAX_COUNT; ++paramFuncType)
+            for (ParamsFuncType paramFuncType = ParamsFuncType.ChargingEnergy; paramFuncType < ParamsFuncType.Count; ++paramFuncType)
             {
                 // Unlike calls without parameters, the function name here must match the lowercase
                 // enum name exactly.
@@ -729,7 +729,7 @@ namespace Creatures
             }
             else if (strValues[0].Contains(_tutorialStateTypeTag))
             {
-                for (TutorialState animTextType = TutorialState.Move; animTextType < TutorialState.MAX_COUNT; ++animTextType)
+                for (TutorialState animTextType = TutorialState.Move; animTextType < TutorialState.Count; ++animTextType)
                 {
                     if (strValues[1].Contains(animTextType.ToString().ToLower()))
                     {
@@ -740,7 +740,7 @@ namespace Creatures
             }
             else if (strValues[0].Contains(_animTextTypeTag))
             {
-                for (AnimTextType animTextType = AnimTextType.StartGame; animTextType < AnimTextType.MAX_COUNT; ++animTextType)
+                for (AnimTextType animTextType = AnimTextType.StartGame; animTextType < AnimTextType.Count; ++animTextType)
                 {
                     if (strValues[1].Contains(animTextType.ToString().ToLower()))
                     {
@@ -751,7 +751,7 @@ namespace Creatures
             }
             else if (strValues[0].Contains(_combatStateTypeTag))
             {
-                for (CombatState combatState = CombatState.None; combatState < CombatState.MAX_COUNT; ++combatState)
+                for (CombatState combatState = CombatState.None; combatState < CombatState.Count; ++combatState)
                 {
                     if (strValues[1].Contains(combatState.ToString().ToLower()))
                     {
@@ -762,7 +762,7 @@ namespace Creatures
             }
             else if (strValues[0].Contains(_scenarioEnumTag))
             {
-                for (ScenarioNo scenarioNo = ScenarioNo.Count; scenarioNo < ScenarioNo.MAX_COUNT; ++scenarioNo)
+                for (ScenarioNo scenarioNo = ScenarioNo.Count; scenarioNo < ScenarioNo.Count; ++scenarioNo)
                 {
                     if (strValues[1].Contains(scenarioNo.ToString().ToLower()))
                     {
@@ -775,7 +775,7 @@ namespace Creatures
             {
                 // The tutorial number is matched with Equals rather than Contains, so the value
                 // must be the exact lowercase enum name.
-                for (TutorialNo tutorialNo = TutorialNo.CombatBigboss; tutorialNo < TutorialNo.MAX_COUNT; ++tutorialNo)
+                for (TutorialNo tutorialNo = TutorialNo.CombatBigboss; tutorialNo < TutorialNo.Count; ++tutorialNo)
                 {
                     if (strValues[1].Equals(tutorialNo.ToString().ToLower()))
                     {
@@ -786,7 +786,7 @@ namespace Creatures
             }
             else if (strValues[0].Contains(_animTextTypeEnum))
             {
-                for (AnimTextType animTextType = AnimTextType.StartGame; animTextType < AnimTextType.MAX_COUNT; ++animTextType)
+                for (AnimTextType animTextType = AnimTextType.StartGame; animTextType < AnimTextType.Count; ++animTextType)
                 {
                     if (strValues[1].Contains(animTextType.ToString().ToLower()))
                     {

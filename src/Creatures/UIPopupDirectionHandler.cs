@@ -551,7 +551,7 @@ namespace Creatures
         // 랭크 업
         void RankUpDirection()
         {
-            if (TableUserRank.GetUnlockContents(_flagInstance.chanagedRank) != UnlockContents.None)
+            if (TableUserRank.GetUnlockContents(_flagInstance.chanagedRank) != GameContents.None)
             {
                 ContentsViewBase._tabView.MenuIconRefresh();
             }

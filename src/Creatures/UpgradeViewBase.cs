@@ -187,12 +187,12 @@ namespace Creatures
 		/// </summary>
 		protected void SelectFeeder()
 		{
-			// Taps with no current portrait, or on a portrait whose state is LOADED or later, are
+			// Taps with no current portrait, or on a portrait whose state is Equipped or later, are
 			// ignored.
 			if (null == PortraitBase.current)
                 return;
 
-            if (PortraitBase.current.state >= PortraitBase.PState.LOADED)
+            if (PortraitBase.current.state >= PortraitState.Equipped)
                 return;
 			
 			// 선택된 몬스터인지 체크

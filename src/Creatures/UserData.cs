@@ -74,7 +74,7 @@ namespace Creatures
 			_lastConnectTime = 0;
 			_leaderCreatureTableId = -1;
 			_memberLevel = GuildMemberLevel.None;
-			_leagueTableNo = TableInitData.GetStartLeagueInfo(LadderStartLeagueConditionType.LadderScore);
+			_leagueTableNo = TableInitData.GetStartLeagueInfo(1);
 			_successiveVictoryCount = 0;
 			_ladderPoint = 0;
 			_win = 0;
