@@ -13,10 +13,6 @@ namespace Creatures
 	{
 		private static Transform _attachUIParent = null;
 
-		protected Dictionary<int, GameObject> parts
-		{
-			get { return _parts; }
-		}
 		private Dictionary<int, GameObject> _parts = new Dictionary<int, GameObject>();
 		private bool _isInitialize = false;
 
@@ -58,7 +54,7 @@ namespace Creatures
 
 		protected T GetPart<T>(int partIndex) where T : UnityEngine.Object
 		{
-			if (parts.ContainsKey(partIndex) == false) return null;
+			if (_parts.ContainsKey(partIndex) == false) return null;
 			if (typeof(T) == typeof(GameObject))
 			{
 				return _parts[partIndex] as T;

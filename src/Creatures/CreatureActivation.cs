@@ -639,7 +639,7 @@ namespace Creatures
 		/// 공격 데미지 계산 : 영웅용 ( 발동 가능 성향, 뎀버 연산 프로세스 시작 )
 		/// 데미지를 계산한다.
 		/// </summary>
-		public void ComposeAttackDamage(CreatureActivation target, AttackDir attackDir, bool isEvasion, bool isTest)
+		public void ComposeAttackDamage(CreatureActivation target, AttackDir attackDir, bool isEvasion, bool isTest = false)
 		{
 			NormalDamage damageData = new NormalDamage( this, target, attackDir, false, isEvasion, false, isTest);
 			
@@ -1019,7 +1019,7 @@ namespace Creatures
 		/// <summary>
 		/// 멀티 포지션 공격을 한다.
 		/// </summary>
-		public bool Attack( CreatureActivation target, bool isCounter)
+		public bool Attack( CreatureActivation target, bool isCounter = false)
 		{
 			if( false == IsAttackableCreature())
 			{

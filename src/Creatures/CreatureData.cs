@@ -25,7 +25,7 @@ namespace Creatures
 
         }
 
-        public CreatureData(int creatureId, int tableIndex, int level, int skillLv, long exp, int reinforceLevel = 0, int reinforceBonusPercent = 0, bool isLock = false)
+        public CreatureData(int creatureId, int tableIndex, int level = 1, int skillLv = 1, long exp = 0, int reinforceLevel = 0, int reinforceBonusPercent = 0, bool isLock = false)
         {
             InitializeCreature(creatureId, tableIndex, level, skillLv, exp, reinforceLevel, reinforceBonusPercent, isLock);
         }

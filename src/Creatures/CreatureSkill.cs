@@ -332,7 +332,7 @@ namespace Creatures
 		/// Nothing is shown for dead creatures, for already armed skills, or outside the creature's
 		/// own turn. The casting flag is set only when a player, not the AI, opens the range.
 		/// </summary>
-		public void ShowSkillRange(bool isAIState)
+		public void ShowSkillRange(bool isAIState = false)
 		{
 			if(this.skillId == -1)
 				return;
@@ -676,7 +676,7 @@ namespace Creatures
             UpdateSkillEnergy();
         }
 
-		public void ChargingEnergyByAttack(int attackCount, int comboCount, bool isCritical)
+		public void ChargingEnergyByAttack(int attackCount, int comboCount, bool isCritical = false)
 		{
             // Dead creatures and rule sets with attack energy turned off gain nothing.
             if (!GameHandler.gameRule._isEnableAttackEnergy)

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 namespace Creatures
 {
 	/// <summary>
-	/// Build and run settings: StartApplication.Awake copies the inspector values in, the login
-	/// answer and the store fill the rest.
+	/// Build and run settings: StartApplication.Awake copies the inspector values in; the patch
+	/// check, the login answer and the store fill the rest.
 	/// </summary>
 	public static class CreaturesConfig
 	{
@@ -13,6 +13,7 @@ namespace Creatures
 		public static bool					_enableSoomlaProfile = true;
 		public static bool					_enableSoomlaStore = true;
 		public static ConnectTarget			_connectTarget = ConnectTarget.develope;
+		public static string				_patchServerURL = string.Empty;
 		public static string				_loginServerIP = "127.0.0.1";
 		public static int					_loginServerPort;
 		public static string				_protocolVersion = string.Empty;

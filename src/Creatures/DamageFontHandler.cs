@@ -134,7 +134,7 @@ namespace Creatures {
 			return damageFontobject;
 		}
 		
-		public GameObject PrintNormalText(Vector3 position, string text, string colorString, float playTime, bool isContinue) {
+		public GameObject PrintNormalText(Vector3 position, string text, string colorString, float playTime = 0f, bool isContinue = false) {
 			GameObject damageFontobject = ResourceLoader.CreatePrefab(Path.GetEffectNGUIPath ("ui_font_basic"));
 			DamageFontBasic damagefontbasic = damageFontobject.AddComponent<DamageFontBasic>();
 			
@@ -338,7 +338,7 @@ namespace Creatures {
 		
 		#region AttackDamage
 		
-		public void PrintAttackDamage(NormalDamage damage, Vector3 position, bool isPierce, bool isCritical) {
+		public void PrintAttackDamage(NormalDamage damage, Vector3 position, bool isPierce = false, bool isCritical = false) {
 			if (damage == null) return;
             GameObject damageFontobject = ResourceLoader.CreatePrefab(Path.GetEffectNGUIPath("ui_damage_font_anim_test"));
 			DamageFontAnim damagefontanim = damageFontobject.AddComponent<DamageFontAnim>();

@@ -2303,7 +2303,7 @@ namespace Creatures
 		/// others go to the team root. A positive playTime destroys the effect afterwards. Returns
 		/// null if loading fails.
 		/// </summary>
-		public GameObject ShowCreatureEffect(string effectName, CreatureActivation target, EffectType effectType, float playTime)
+		public GameObject ShowCreatureEffect(string effectName, CreatureActivation target, EffectType effectType, float playTime = 0f)
 		{
 			Vector3 pos = target.transform.position;
 			if (effectType == EffectType.Dust)
@@ -3526,7 +3526,7 @@ namespace Creatures
 		/// Marks fade out and the list is cleared at once. Charging marks are not in this list and
 		/// stay.
 		/// </summary>
-		public void HideAllSkillRangeMark(bool isDoDestroy)
+		public void HideAllSkillRangeMark(bool isDoDestroy = false)
 		{
 			for (int i = 0; i < _skillRangeList.Count; i ++)
 			{

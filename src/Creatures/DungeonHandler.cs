@@ -296,7 +296,7 @@ namespace Creatures
 			}
 			return GameHandler.gameData.gameProcessData.fieldSkillSet.UseFieldSkillSet(isChainSkill);
 		}
-		public float UseFieldSkillByElemental (int friendTileId){
+		public float UseFieldSkillByElemental (int friendTileId = -1){
 			int currentDungeonNo = GameHandler.gameData._currentDungeonNo;
 			int skillPillerNo = TableDungeon.GetDungeonSkillForMove (currentDungeonNo);
 			// A value of -1 means the dungeon has no move skill, and 0 is returned as the effect

@@ -81,7 +81,7 @@ namespace Creatures
             }
 
             //	버젼 갱신 필요
-            if (msg.error_code == (int)ErrorCode.kNeedUpdate)
+            if (msg.error_code == (int)ErrorCodeDefine.ERROR_CODE_UPDATE_VERSION)
             {
                 // The store link comes from the server reply and is used when the popup is
                 // confirmed.

@@ -43,7 +43,7 @@ namespace Creatures
             set { _password = value; }
         }
 
-        private readonly string _baseURL = "http://patch-cdn.example/";
+        private readonly string _baseURL = CreaturesConfig._patchServerURL;
         public string baseURL
         {
             get { return _baseURL; }

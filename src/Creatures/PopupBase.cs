@@ -6,9 +6,9 @@ namespace Creatures
 {
 	/// <summary>
 	/// Base of every popup. Popups are registered once from the popup root's children, keyed by
-	/// PopupUINo, and looked up with GetPopup; popups outside the registry set themselves up on
-	/// their first open. Open popups lie one over another: current is the top one, and closing
-	/// it makes the one beneath current again.
+	/// PopupUINo, and looked up with GetPopup; every popup sets up its parts on its first open.
+	/// Open popups lie one over another: current is the top one, and closing it makes the one
+	/// beneath current again.
 	/// </summary>
 	public abstract class PopupBase : NetBehaviour
 	{
@@ -145,7 +145,7 @@ namespace Creatures
 		}
 
 		/// <summary>
-		/// Registers the popups under parent and sets each up closed.
+		/// Registers the popups under parent, all closed; each sets itself up on its first open.
 		/// </summary>
 		public static void InitializePopupBase(GameObject parent)
 		{
@@ -154,7 +154,6 @@ namespace Creatures
 			_popupList = UI.GetUIChildList<PopupBase>(parent);
 			foreach (var popup in _popupList.Values)
 			{
-				popup.InitPopup();
 				popup._isOpen = false;
 				popup.gameObject.SetActive(false);
 			}

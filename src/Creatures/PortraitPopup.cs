@@ -219,7 +219,7 @@ namespace Creatures
 		/// <summary>
 		/// slotNumber must be a key in _slotParents; the indexer throws otherwise.
 		/// </summary>
-		public void SetSlotFromSprite(string spriteName, int value, int slotNumber, string atlasName = null)
+		public void SetSlotFromSprite(string spriteName, int value, int slotNumber = 0, string atlasName = null)
 		{
 			MakeSpriteSlot(slotNumber);
 			
@@ -241,7 +241,7 @@ namespace Creatures
 			slot.SetSlotCallFunc(_runPortraitFunc);
 		}
 	
-		public void SetPortraitFromTable(int creatureTableIndex, int slotNumber)
+		public void SetPortraitFromTable(int creatureTableIndex, int slotNumber = 0)
 		{
 			MakePortrait(slotNumber);
 			

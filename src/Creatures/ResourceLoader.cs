@@ -41,7 +41,8 @@ namespace Creatures
 		{
 			UnityEngine.Object res;
 			string key = path + ":" + type.Name;
-			if (_cache.TryGetValue(key, out res))
+			// An unloaded (destroyed) asset is loaded again.
+			if (_cache.TryGetValue(key, out res) && null != res)
 			{
 				return res;
 			}
@@ -52,7 +53,7 @@ namespace Creatures
 				Debug.LogError("ResourceLoader: no resource " + path);
 				return null;
 			}
-			_cache.Add(key, res);
+			_cache[key] = res;
 			return res;
 		}
 

@@ -346,7 +346,7 @@ namespace Creatures
 		{
 			// 서버에 요청할 데이타
 			creatures.Request req = new creatures.Request();
-			req.serial	= 1;
+			req.serial	= (int)SerialConstantValue.NORMAL_REQUIRED;
 			
 			SendGameServer(C2S_Command.GET_MY_INFO, req, ResponseGetMyInfo, false);
 		}

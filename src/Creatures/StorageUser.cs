@@ -1321,7 +1321,7 @@ namespace Creatures {
 		/// chat, the guild id and the requested creature. New chats are added by id, and a chat id
 		/// already present throws.
 		/// </summary>
-		public GuildData SetGuildData(Response.GuildInfo info) {
+		public GuildData SetGuildData(Response.GuildInfo info = null) {
 			if (info == null) {
 				if (_guildData == null)
 					return null;

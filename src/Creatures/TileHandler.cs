@@ -849,7 +849,7 @@ namespace Creatures {
         /// and directions in enum order. It returns AttackDir.Start when none matches. With
         /// isCheckArrow false, directions the attacker has no arrows for are also tried.
         /// </summary>
-        public static AttackDir GetAttackDirection(CreatureActivation attacker, CreatureActivation target, bool isCheckArrow) {
+        public static AttackDir GetAttackDirection(CreatureActivation attacker, CreatureActivation target, bool isCheckArrow = true) {
             int tileId = attacker.tileIndexArray[0];
             if (attacker.IsBigBoss()) {
                 for (int i = 0; i < 4; i++) {

@@ -318,7 +318,7 @@ namespace Creatures
         /// coroutine already running is not stopped, and both would share the same line list and
         /// counter.
         /// </summary>
-        public void RunTutorial(string fileName, bool isEnableBackCollider)
+        public void RunTutorial(string fileName, bool isEnableBackCollider = true)
         {
             SetActiveBackCollider(isEnableBackCollider);
 

@@ -17,11 +17,6 @@ namespace Creatures
 			return list;
 		}
 
-		public static Dictionary<int, T> GetUIChildList<T>(Transform parent) where T : UnityEngine.Object
-		{
-			return GetUIChildList<T>(parent.gameObject);
-		}
-
 		/// <summary>
 		/// Adds the children of parent to list; a key already there is replaced.
 		/// </summary>

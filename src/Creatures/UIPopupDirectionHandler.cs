@@ -312,7 +312,7 @@ namespace Creatures
         /// </summary>
         void CheckPackagePopupList(List<string> urlList, bool isWheneverLogin)
         {
-            List<ServiceModule.PackagePopup> packagePopupMainOpenlist = MonoSingleton<ServiceModule>.instance.packagePopupMainOpenList;
+            List<ServiceModule.PackagePopup> packagePopupMainOpenlist = GSingleton<ServiceModule>.instance.packagePopupMainOpenList;
             for (int i = 0; i < packagePopupMainOpenlist.Count; i++)
             {
                 if (isWheneverLogin)

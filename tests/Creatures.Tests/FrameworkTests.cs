@@ -17,7 +17,7 @@ namespace Creatures.Tests
 		public FrameworkTests()
 		{
 			PlayerLoop.Reset();
-			PlayerLoop.SetDataFolder(Path.Combine(Path.GetTempPath(), "core-framework-tests-" + Guid.NewGuid().ToString("N")));
+			PlayerLoop.SetDataFolder(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "core-framework-tests-" + Guid.NewGuid().ToString("N")));
 		}
 
 		[Fact]
@@ -68,7 +68,7 @@ namespace Creatures.Tests
 			Assert.Equal("sns-42", account.mySnsID);
 			Assert.Equal("player@example.com", account.email);
 
-			string path = Path.Combine(Application.persistentDataPath, "account.inf");
+			string path = System.IO.Path.Combine(Application.persistentDataPath, "account.inf");
 			byte[] bytes = File.ReadAllBytes(path);
 			BitConverter.GetBytes(FileVersion.version + 1).CopyTo(bytes, 4);
 			File.WriteAllBytes(path, bytes);

@@ -44,7 +44,7 @@ namespace Creatures.Tests
 		{
 			for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
 			{
-				string sample = Path.Combine(dir.FullName, "stubs", "GameServer", "sample");
+				string sample = System.IO.Path.Combine(dir.FullName, "stubs", "GameServer", "sample");
 				if (Directory.Exists(sample))
 					return sample;
 			}
@@ -57,11 +57,11 @@ namespace Creatures.Tests
 		[Fact]
 		public void AnswersFromFilesUnderTheRequestsRmiIdThenPushes()
 		{
-			string folder = Path.Combine(Path.GetTempPath(), "gameserver-" + Guid.NewGuid());
+			string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "gameserver-" + Guid.NewGuid());
 			Directory.CreateDirectory(folder);
 			foreach (string file in Directory.GetFiles(SampleFolder(), "*.json"))
-				File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
-			File.WriteAllText(Path.Combine(folder, "LOGIN.then.SERVER_NOTICE.json"), "{\"server_notice\": [{\"notice_type\": \"POPUP\", \"title\": \"t\", \"content\": \"Hello\"}]}");
+				File.Copy(file, System.IO.Path.Combine(folder, System.IO.Path.GetFileName(file)));
+			File.WriteAllText(System.IO.Path.Combine(folder, "LOGIN.then.SERVER_NOTICE.json"), "{\"server_notice\": [{\"notice_type\": \"POPUP\", \"title\": \"t\", \"content\": \"Hello\"}]}");
 			var server = new GameServer.Server(0, folder);
 			Task.Run(server.Run);
 			var client = new NetClient();

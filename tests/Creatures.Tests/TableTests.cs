@@ -78,7 +78,7 @@ namespace Creatures.Tests
 		{
 			Assert.Equal(new[] { 1, 2 }, Ints(Call("TableDungeon", "GetAreaNoList", 1)));
 			Assert.Equal("bgm_dungeon_01", Call("TableDungeon", "GetDungeonBgmName", 1));
-			Assert.Empty(Ints(Call("TableCreature", "GetEvoMaterialList", 102)));
+			Assert.Equal(new[] { 101, 102, 103 }, Ints(Call("TableStartSetting", "GetCreatureList", 1)));
 			Assert.Equal(new[] { 1, 2 }, Ints(Call("TableFixedRaidList", "GetFixedRaidNoList", 1)));
 		}
 
