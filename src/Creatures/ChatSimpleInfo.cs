@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using creatures;
 using Creatures;
-using DFType;
 
 namespace Creatures
 {
@@ -492,7 +491,7 @@ namespace Creatures
                     // Only masters and sub-masters see accept and reject; others see an empty
                     // result label.
                     if (userType == GuildMemberLevel.Master
-                        || userType == GuildMemberLevel.SubMaster
+                        || userType == GuildMemberLevel.Officer
                         )
                     {
                         _joinAccept.gameObject.SetActive(true);

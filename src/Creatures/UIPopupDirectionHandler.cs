@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using creatures.Response;
-using DSInfo;
+using static creatures.Response;
 
 namespace Creatures
 {
@@ -313,7 +312,7 @@ namespace Creatures
         /// </summary>
         void CheckPackagePopupList(List<string> urlList, bool isWheneverLogin)
         {
-            List<ServiceModule.PackagePopup> packagePopupMainOpenlist = MonoSingleton<ServiceModule>.instance.packagePopupMainOpenList;
+            List<ServiceModule.PackagePopup> packagePopupMainOpenlist = GSingleton<ServiceModule>.instance.packagePopupMainOpenList;
             for (int i = 0; i < packagePopupMainOpenlist.Count; i++)
             {
                 if (isWheneverLogin)
@@ -552,7 +551,7 @@ namespace Creatures
         // 랭크 업
         void RankUpDirection()
         {
-            if (TableUserRank.GetUnlockContents(_flagInstance.chanagedRank) != UnlockContents.None)
+            if (TableUserRank.GetUnlockContents(_flagInstance.chanagedRank) != GameContents.None)
             {
                 ContentsViewBase._tabView.MenuIconRefresh();
             }
