@@ -25,11 +25,8 @@ namespace Creatures.Tests
 			PlayerLoop.SetDataFolder(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "core-view-tests-" + Guid.NewGuid().ToString("N")));
 			PlayerLoop.LogWriter = _log;
 
-			// The language of the tables' text, as the game's start sets it (the loader is
-			// internal).
-			Type loader = typeof(WorldMap).Assembly.GetType("Creatures.StringTableLoader", true);
-			object instance = loader.BaseType.GetProperty("instance").GetValue(null);
-			loader.GetMethod("ChangeLocalizeNation").Invoke(instance, new object[] { LocalizingNations.USA });
+			// The language of the tables' text, as the game's start sets it.
+			StringTableLoader.instance.ChangeLocalizeNation(LocalizingNations.USA);
 		}
 
 		public void Dispose()
