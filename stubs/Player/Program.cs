@@ -1,6 +1,8 @@
 // Stand-in for the Unity player on the phone: loads scene 0, runs frames on game time and reads the player's typed input.
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using UnityEngine;
 
 namespace Player
@@ -52,7 +54,7 @@ namespace Player
 			switch (command)
 			{
 				case "wait":
-					PlayerLoop.Run(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture));
+					Run(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture));
 					return;
 				case "show":
 					Console.Write(PlayerLoop.Show());
@@ -79,7 +81,26 @@ namespace Player
 				default:
 					throw new ArgumentException("unknown command " + command);
 			}
-			PlayerLoop.Run(1f);
+			Run(1f);
+		}
+
+		/// <summary>
+		/// Runs that much game time at the phone's pace, a frame per 1/30 s of real time, so that the
+		/// servers' answers arrive between frames as they do on a phone.
+		/// </summary>
+		static void Run(float seconds)
+		{
+			Stopwatch watch = Stopwatch.StartNew();
+			int frames = Math.Max(1, (int)Math.Ceiling(seconds / PlayerLoop.FrameTime - 1e-4));
+			for (int i = 1; i <= frames && !PlayerLoop.QuitRequested; i++)
+			{
+				PlayerLoop.RunFrame();
+				int ahead = (int)(i * PlayerLoop.FrameTime * 1000f - watch.ElapsedMilliseconds);
+				if (ahead > 0)
+				{
+					Thread.Sleep(ahead);
+				}
+			}
 		}
 
 		/// <summary>The longest leading part of the text (cut at a space) that names an object; paths may hold spaces.</summary>
