@@ -35,5 +35,14 @@ namespace Creatures
                 }
             }
         }
+
+        /// <summary>
+        /// A tap ends the prologue: on to the tutorial dungeon that LoginSceneUI.RunTutorial set
+        /// up, through the loading scene.
+        /// </summary>
+        void OnClick()
+        {
+            SceneChanger.ChangeScene(SceneList.Tutorial);
+        }
     }
 }

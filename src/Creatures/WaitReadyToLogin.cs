@@ -27,6 +27,8 @@ namespace Creatures
 
         IEnumerator WaitReadyToLoginCoroutine()
         {
+            // A frame first, so the answer comes after LoginSceneUI.Start has hidden the login box.
+            yield return null;
             while (true)
             {
                 if (LoginSceneUI.isInitializedSoomlaStore && LoginSceneUI.isInitializedSoomlaProfile)
