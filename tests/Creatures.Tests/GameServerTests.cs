@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
-using System.Threading;
 using System.Threading.Tasks;
 using creatures;
 using NorreNor;
@@ -15,31 +13,6 @@ namespace Creatures.Tests
 	/// </summary>
 	public class GameServerTests
 	{
-		class Recorder : INetClientEvent, IRmiStub
-		{
-			public bool joined;
-			public List<ReceivedMessage> messages = new List<ReceivedMessage>();
-			public void OnJoinServerComplete(NorreNor.ErrorCode error_code) { joined = error_code == NorreNor.ErrorCode.kOk; }
-			public void OnLeaveServer(string error_info) { }
-			public void OnError(string error_info) { }
-			public void OnWarning(string error_info) { }
-			public void OnInfomation(string error_info) { }
-			public void OnException(string error_info) { }
-			public void OnNoRmiProcessed(int rmi_id) { }
-			public bool ProcessReceivedMessage(ReceivedMessage msg) { messages.Add(msg); return true; }
-		}
-
-		static void Pump(NetClient client, Func<bool> done)
-		{
-			var watch = Stopwatch.StartNew();
-			while (!done())
-			{
-				Assert.True(watch.ElapsedMilliseconds < 5000, "timed out");
-				client.FrameMove();
-				Thread.Sleep(5);
-			}
-		}
-
 		static string SampleFolder()
 		{
 			for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
@@ -67,16 +40,16 @@ namespace Creatures.Tests
 			var client = new NetClient();
 			try
 			{
-				var recorder = new Recorder();
+				var recorder = new NetClientTests.Recorder();
 				client.event_delegate = recorder;
 				client.Connect("127.0.0.1", server.port, "1.0");
-				Pump(client, () => recorder.joined);
+				NetClientTests.Pump(client, () => recorder.events.Contains("join kOk"));
 				client.AttachStub(recorder);
 
 				var login = new MemoryStream();
 				Request.Serialize(login, new Request { serial = 1, version = "1.0", account_info = new Request.Account { email = "guest", sns_id = "guest", sns_type = Request.SnsType.GUEST, device_model = "test", store_code = StoreCode.GOOGLE } });
 				Assert.True(client.Send(1, (int)C2S_Command.LOGIN, EncryptionMode.kNone, login));
-				Pump(client, () => recorder.messages.Count == 2);
+				NetClientTests.Pump(client, () => recorder.messages.Count == 2);
 				Assert.Equal(((int)C2S_Command.LOGIN, (int)S2C_Command.SERVER_NOTICE), (recorder.messages[0].rmi_id, recorder.messages[1].rmi_id));
 				Response.ServerInfo info = Response.Deserialize(recorder.messages[0].buffer).server_info;
 				Assert.Equal(("127.0.0.1", server.port, 1001, true), (info.server_ip, info.server_port, info.user_id, info.has_user_info));
@@ -84,7 +57,7 @@ namespace Creatures.Tests
 
 				Assert.True(client.Send(1, (int)C2S_Command.GET_MY_INFO, EncryptionMode.kNone, new MemoryStream()));
 				Assert.True(client.Send(1, (int)C2S_Command.GET_MAIL, EncryptionMode.kNone, new MemoryStream()));
-				Pump(client, () => recorder.messages.Count == 4);
+				NetClientTests.Pump(client, () => recorder.messages.Count == 4);
 				Assert.Equal((int)C2S_Command.GET_MY_INFO, recorder.messages[2].rmi_id);
 				Response.MyInfo myInfo = Response.Deserialize(recorder.messages[2].buffer).my_info;
 				Assert.Equal(("Tamer", 4, 104), (myInfo.nickname, myInfo.creature_list.Count, myInfo.creature_list[3].creature_data_id));

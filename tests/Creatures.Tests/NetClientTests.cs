@@ -17,7 +17,7 @@ namespace Creatures.Tests
 	/// </summary>
 	public class NetClientTests
 	{
-		class Recorder : INetClientEvent, IRmiStub
+		internal class Recorder : INetClientEvent, IRmiStub
 		{
 			public List<string> events = new List<string>();
 			public List<ReceivedMessage> messages = new List<ReceivedMessage>();
@@ -31,7 +31,7 @@ namespace Creatures.Tests
 			public bool ProcessReceivedMessage(ReceivedMessage msg) { messages.Add(msg); return true; }
 		}
 
-		static void Pump(NetClient client, Func<bool> done)
+		internal static void Pump(NetClient client, Func<bool> done)
 		{
 			var watch = Stopwatch.StartNew();
 			while (!done())
