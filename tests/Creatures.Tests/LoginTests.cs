@@ -129,12 +129,12 @@ namespace Creatures.Tests
 			Assert.Empty(PlayerLoop.Errors);
 			string main = Lobby + "03_ContentView/01_MainUIView/";
 			Assert.Equal("Tamer", Text(main + "02_NickName"));
-			Assert.Equal("3", Text(main + "01_Rank"));
+			Assert.Equal("4", Text(main + "01_Rank"));
 			Assert.Equal("1", Text(main + "31_VipBenefit/01_VipLevel"));
 			Assert.True(Active(main + "22_MailValue"));
 			Assert.Equal("12,500", Text(Lobby + "01_TopUserInfo/07_Gold"));
 			Assert.Equal("340", Text(Lobby + "01_TopUserInfo/09_Gem"));
-			Assert.Equal("60/60", Text(Lobby + "01_TopUserInfo/01_AP"));
+			Assert.Equal("65/65", Text(Lobby + "01_TopUserInfo/01_AP"));
 			// Deck 0: leader 104 (level 8), then 101, 102, 103.
 			string deck = Lobby + "05_CreatureFormationView/";
 			Assert.Equal("8", Text(deck + "03_CreatureInfo/01_Level"));
@@ -158,6 +158,30 @@ namespace Creatures.Tests
 			Assert.Equal(snsId, AccountInfo.instance.mySnsID);
 			Assert.Equal("Tamer", Text(Lobby + "03_ContentView/01_MainUIView/02_NickName"));
 			Assert.Equal("Sample Guild", StorageUser.instance.guildData.name);
+		}
+
+		[Fact]
+		public void TheLobbyButtonsOpenTheOptionsAndThePvPHome()
+		{
+			OpenTitle();
+			GuestLogin();
+			WaitForLobby();
+			string view = Lobby + "03_ContentView/";
+
+			// The options show the stored states, and the account entry that LOGIN's option_view allows.
+			StorageGameOption.instance.stateSfx = GameOptionState.OFF;
+			PlayerLoop.Click(view + "01_MainUIView/33_Option");
+			Assert.False(PlayerLoop.FindPath(view + "71_OptionSettingView/01_Sfx").GetComponent<UIToggle>().value);
+			Assert.True(Active(view + "71_OptionSettingView/06_AccountLink"));
+			PlayerLoop.Click(Lobby + "99_BackButton");
+			Assert.True(Active(view + "01_MainUIView"));
+
+			// Rank 4 unlocks PvP: its home shows the league and record from GET_MY_INFO, under its tabs.
+			PlayerLoop.Click(view + "01_MainUIView/15_PvP");
+			Assert.Equal(TableLeague.GetName(1), Text(view + "41_PvPMainView/02_League"));
+			Assert.Equal("3 / 1", Text(view + "41_PvPMainView/03_WinLose"));
+			Assert.Equal(Localization.Get("Tab_MyLeague"), Text(Lobby + "07_ContentsFrame/03_TopTab/02_Tab"));
+			Assert.Empty(PlayerLoop.Errors);
 		}
 
 		[Fact]

@@ -9,9 +9,8 @@ namespace Creatures.Tests
 {
 	/// <summary>
 	/// Lobby views and popups, each opened the way the game opens it: the PvP home, the options,
-	/// the daily reward and evolution popups, the notice and terms pages and the world map. The views and
-	/// popups come from this folder's Resources/ViewTests layouts; the world map from the game's
-	/// own layout.
+	/// the daily reward and evolution popups, the notice and terms pages and the world map. The views,
+	/// popups and world map come from the game's own layouts.
 	/// </summary>
 	[Collection("Engine")]
 	public class ViewTests : IDisposable
@@ -35,17 +34,17 @@ namespace Creatures.Tests
 		}
 
 		/// <summary>
-		/// The views and popups of this folder's layouts; the popups are registered as the lobby
-		/// registers them.
+		/// The views and the popups of the lobby scene's layout, without the lobby around them; the
+		/// popups register themselves as in the lobby.
 		/// </summary>
 		static void LoadLobby()
 		{
-			GameObject views = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("ViewTests/Views"));
+			Transform lobby = ((GameObject)Resources.Load("Scenes/04_ContentUI")).transform;
+			GameObject views = (GameObject)UnityEngine.Object.Instantiate(lobby.Find("LayoutRoot/03_ContentView").gameObject);
 			views.name = "Views";
-			GameObject popups = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("ViewTests/Popups"));
+			GameObject popups = (GameObject)UnityEngine.Object.Instantiate(lobby.Find("PopupRoot").gameObject);
 			popups.name = "Popups";
 			ContentsViewBase.DestroyAllView();
-			PopupBase.InitializePopupBase(popups);
 		}
 
 		static T Find<T>(string path) where T : Component
