@@ -13,6 +13,10 @@ namespace creatures
 			ICT_BATTLE = 100,
 		}
 
+		/// <summary>
+		/// Serializable for the guild chat cache, which ChatData keeps with BinaryFormatter.
+		/// </summary>
+		[global::System.Serializable]
 		public partial class ChatMessage
 		{
 			public static ChatMessage DeserializeLengthDelimited(Stream stream)
