@@ -56,12 +56,12 @@ namespace Creatures.Tests
 				Assert.Equal("Hello", Response.Deserialize(recorder.messages[1].buffer).server_notice[0].content);
 
 				Assert.True(client.Send(1, (int)C2S_Command.GET_MY_INFO, EncryptionMode.kNone, new MemoryStream()));
-				Assert.True(client.Send(1, (int)C2S_Command.GET_MAIL, EncryptionMode.kNone, new MemoryStream()));
+				Assert.True(client.Send(1, (int)C2S_Command.COUPON_CHECK, EncryptionMode.kNone, new MemoryStream()));
 				NetClientTests.Pump(client, () => recorder.messages.Count == 4);
 				Assert.Equal((int)C2S_Command.GET_MY_INFO, recorder.messages[2].rmi_id);
 				Response.MyInfo myInfo = Response.Deserialize(recorder.messages[2].buffer).my_info;
 				Assert.Equal(("Tamer", 4, 104), (myInfo.nickname, myInfo.creature_list.Count, myInfo.creature_list[3].creature_data_id));
-				Assert.Equal(((int)C2S_Command.GET_MAIL, 0), (recorder.messages[3].rmi_id, recorder.messages[3].buffer.Length));
+				Assert.Equal(((int)C2S_Command.COUPON_CHECK, 0), (recorder.messages[3].rmi_id, recorder.messages[3].buffer.Length));
 			}
 			finally
 			{

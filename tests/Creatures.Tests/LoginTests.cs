@@ -18,8 +18,8 @@ namespace Creatures.Tests
 	[Collection("Engine")]
 	public class LoginTests : IDisposable
 	{
-		const string Popup = "UI Root/GlobalSystemPopup/00_SystemSmallPopup(Clone)";
-		const string Lobby = "UI Root/LayoutRoot/";
+		internal const string Popup = "UI Root/GlobalSystemPopup/00_SystemSmallPopup(Clone)";
+		internal const string Lobby = "UI Root/LayoutRoot/";
 
 		readonly string _dataFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "core-login-data-" + Guid.NewGuid().ToString("N"));
 		readonly string _answers = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "core-login-answers-" + Guid.NewGuid().ToString("N"));
@@ -27,43 +27,58 @@ namespace Creatures.Tests
 
 		public LoginTests()
 		{
-			Directory.CreateDirectory(_answers);
-			foreach (string file in Directory.GetFiles(SampleFolder(), "*.json"))
-			{
-				File.Copy(file, System.IO.Path.Combine(_answers, System.IO.Path.GetFileName(file)));
-			}
-			_server = new GameServer.Server(0, _answers);
-			Task.Run(_server.Run);
-
-			PlayerLoop.Reset();
-			PlayerLoop.SetDataFolder(_dataFolder);
-			// What the logo scene leaves behind: the tables' language, and the login server that
-			// connectinfo.txt names.
-			StringTableLoader.instance.ChangeLocalizeNation(LocalizingNations.USA);
-			CreaturesConfig._loginServerIP = "127.0.0.1";
-			CreaturesConfig._loginServerPort = _server.port;
-			CreaturesConfig._protocolVersion = "1";
-			ForgetViews();
+			_server = StartServer(_answers, _dataFolder);
 		}
 
 		public void Dispose()
 		{
+			StopServer(_server, _answers, _dataFolder);
+		}
+
+		/// <summary>
+		/// A fresh player on dataFolder and the server stand-in on a free port answering from
+		/// answers, a copy of the sample folder; the login server that connectinfo.txt names.
+		/// </summary>
+		internal static GameServer.Server StartServer(string answers, string dataFolder)
+		{
+			Directory.CreateDirectory(answers);
+			foreach (string file in Directory.GetFiles(SampleFolder(), "*.json"))
+			{
+				File.Copy(file, System.IO.Path.Combine(answers, System.IO.Path.GetFileName(file)));
+			}
+			GameServer.Server server = new GameServer.Server(0, answers);
+			Task.Run(server.Run);
+
+			PlayerLoop.Reset();
+			PlayerLoop.SetDataFolder(dataFolder);
+			// What the logo scene leaves behind: the tables' language, and the login server that
+			// connectinfo.txt names.
+			StringTableLoader.instance.ChangeLocalizeNation(LocalizingNations.USA);
+			CreaturesConfig._loginServerIP = "127.0.0.1";
+			CreaturesConfig._loginServerPort = server.port;
+			CreaturesConfig._protocolVersion = "1";
+			ForgetViews();
+			return server;
+		}
+
+		internal static void StopServer(GameServer.Server server, string answers, string dataFolder)
+		{
 			NetSingleton<LoginNetHandlder_Clone>.instance.DisconnectServer();
 			NetSingleton<GameNetHandler_Clone>.instance.DisconnectServer();
 			PlayerLoop.Reset();
-			_server.Stop();
-			Directory.Delete(_answers, true);
-			Directory.Delete(_dataFolder, true);
+			server.Stop();
+			Directory.Delete(answers, true);
+			Directory.Delete(dataFolder, true);
 		}
 
 		/// <summary>No view or popup that another test registered.</summary>
-		static void ForgetViews()
+		internal static void ForgetViews()
 		{
 			ContentsViewBase.DestroyAllView();
 			PopupBase.DestroyAllView();
 		}
 
-		static string SampleFolder()
+		internal static string SampleFolder()
 		{
 			for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
 			{
@@ -75,7 +90,7 @@ namespace Creatures.Tests
 		}
 
 		/// <summary>Runs frames until the condition holds; the servers answer between frames, in real time.</summary>
-		static void RunUntil(Func<bool> done)
+		internal static void RunUntil(Func<bool> done)
 		{
 			Stopwatch watch = Stopwatch.StartNew();
 			while (!done())
@@ -86,24 +101,24 @@ namespace Creatures.Tests
 			}
 		}
 
-		static bool Active(string path)
+		internal static bool Active(string path)
 		{
 			GameObject go = PlayerLoop.FindPath(path);
 			return go != null && go.activeInHierarchy;
 		}
 
-		static string Text(string path)
+		internal static string Text(string path)
 		{
 			return PlayerLoop.FindPath(path).GetComponent<UILabel>().text;
 		}
 
-		static void OpenTitle()
+		internal static void OpenTitle()
 		{
 			PlayerLoop.LoadScene("01_Title");
 			RunUntil(() => Active("UI Root/LoginBox"));
 		}
 
-		static void WaitForLobby()
+		internal static void WaitForLobby()
 		{
 			RunUntil(() => PlayerLoop.SceneName == "04_ContentUI" && Active(Lobby + "03_ContentView/01_MainUIView"));
 			// The top bar fills in at its Start, in the scene's first frame.
@@ -111,7 +126,7 @@ namespace Creatures.Tests
 		}
 
 		/// <summary>The guest button, its confirm popup, then the login and game servers and the loading scene.</summary>
-		static void GuestLogin()
+		internal static void GuestLogin()
 		{
 			PlayerLoop.Click("UI Root/LoginBox/03_GuestLogin");
 			PlayerLoop.RunFrame();
