@@ -27,33 +27,48 @@ namespace Creatures.Tests
 
 		public LoginTests()
 		{
-			Directory.CreateDirectory(_answers);
-			foreach (string file in Directory.GetFiles(SampleFolder(), "*.json"))
-			{
-				File.Copy(file, System.IO.Path.Combine(_answers, System.IO.Path.GetFileName(file)));
-			}
-			_server = new GameServer.Server(0, _answers);
-			Task.Run(_server.Run);
-
-			PlayerLoop.Reset();
-			PlayerLoop.SetDataFolder(_dataFolder);
-			// What the logo scene leaves behind: the tables' language, and the login server that
-			// connectinfo.txt names.
-			StringTableLoader.instance.ChangeLocalizeNation(LocalizingNations.USA);
-			CreaturesConfig._loginServerIP = "127.0.0.1";
-			CreaturesConfig._loginServerPort = _server.port;
-			CreaturesConfig._protocolVersion = "1";
-			ForgetViews();
+			_server = StartServer(_answers, _dataFolder);
 		}
 
 		public void Dispose()
 		{
+			StopServer(_server, _answers, _dataFolder);
+		}
+
+		/// <summary>
+		/// A fresh player on dataFolder and the server stand-in on a free port answering from
+		/// answers, a copy of the sample folder; the login server that connectinfo.txt names.
+		/// </summary>
+		internal static GameServer.Server StartServer(string answers, string dataFolder)
+		{
+			Directory.CreateDirectory(answers);
+			foreach (string file in Directory.GetFiles(SampleFolder(), "*.json"))
+			{
+				File.Copy(file, System.IO.Path.Combine(answers, System.IO.Path.GetFileName(file)));
+			}
+			GameServer.Server server = new GameServer.Server(0, answers);
+			Task.Run(server.Run);
+
+			PlayerLoop.Reset();
+			PlayerLoop.SetDataFolder(dataFolder);
+			// What the logo scene leaves behind: the tables' language, and the login server that
+			// connectinfo.txt names.
+			StringTableLoader.instance.ChangeLocalizeNation(LocalizingNations.USA);
+			CreaturesConfig._loginServerIP = "127.0.0.1";
+			CreaturesConfig._loginServerPort = server.port;
+			CreaturesConfig._protocolVersion = "1";
+			ForgetViews();
+			return server;
+		}
+
+		internal static void StopServer(GameServer.Server server, string answers, string dataFolder)
+		{
 			NetSingleton<LoginNetHandlder_Clone>.instance.DisconnectServer();
 			NetSingleton<GameNetHandler_Clone>.instance.DisconnectServer();
 			PlayerLoop.Reset();
-			_server.Stop();
-			Directory.Delete(_answers, true);
-			Directory.Delete(_dataFolder, true);
+			server.Stop();
+			Directory.Delete(answers, true);
+			Directory.Delete(dataFolder, true);
 		}
 
 		/// <summary>No view or popup that another test registered.</summary>
