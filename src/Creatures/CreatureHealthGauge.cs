@@ -170,7 +170,7 @@ namespace Creatures
             _healthGaugeObject.SetActive(isActive);
             // Re-showing or hiding the gauge clears its die-callback flag so the callback can fire
             // again.
-            _uiHealthGauge.isCallDieFunc = false;
+            GetUIHealthGauge().isCallDieFunc = false;
         }
 
         public void UpdateMaxHpGauge(float maxHp)
