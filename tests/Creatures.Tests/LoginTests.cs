@@ -19,10 +19,10 @@ namespace Creatures.Tests
 	public class LoginTests : IDisposable
 	{
 		const string Popup = "UI Root/GlobalSystemPopup/00_SystemSmallPopup(Clone)";
-		const string Lobby = "UI Root/LayoutRoot/";
+		internal const string Lobby = "UI Root/LayoutRoot/";
 
 		readonly string _dataFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "core-login-data-" + Guid.NewGuid().ToString("N"));
-		readonly string _answers = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "core-login-answers-" + Guid.NewGuid().ToString("N"));
+		internal readonly string _answers = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "core-login-answers-" + Guid.NewGuid().ToString("N"));
 		readonly GameServer.Server _server;
 
 		public LoginTests()
@@ -57,13 +57,13 @@ namespace Creatures.Tests
 		}
 
 		/// <summary>No view or popup that another test registered.</summary>
-		static void ForgetViews()
+		internal static void ForgetViews()
 		{
 			ContentsViewBase.DestroyAllView();
 			PopupBase.DestroyAllView();
 		}
 
-		static string SampleFolder()
+		internal static string SampleFolder()
 		{
 			for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
 			{
@@ -75,7 +75,7 @@ namespace Creatures.Tests
 		}
 
 		/// <summary>Runs frames until the condition holds; the servers answer between frames, in real time.</summary>
-		static void RunUntil(Func<bool> done)
+		internal static void RunUntil(Func<bool> done)
 		{
 			Stopwatch watch = Stopwatch.StartNew();
 			while (!done())
@@ -86,24 +86,24 @@ namespace Creatures.Tests
 			}
 		}
 
-		static bool Active(string path)
+		internal static bool Active(string path)
 		{
 			GameObject go = PlayerLoop.FindPath(path);
 			return go != null && go.activeInHierarchy;
 		}
 
-		static string Text(string path)
+		internal static string Text(string path)
 		{
 			return PlayerLoop.FindPath(path).GetComponent<UILabel>().text;
 		}
 
-		static void OpenTitle()
+		internal static void OpenTitle()
 		{
 			PlayerLoop.LoadScene("01_Title");
 			RunUntil(() => Active("UI Root/LoginBox"));
 		}
 
-		static void WaitForLobby()
+		internal static void WaitForLobby()
 		{
 			RunUntil(() => PlayerLoop.SceneName == "04_ContentUI" && Active(Lobby + "03_ContentView/01_MainUIView"));
 			// The top bar fills in at its Start, in the scene's first frame.
@@ -111,7 +111,7 @@ namespace Creatures.Tests
 		}
 
 		/// <summary>The guest button, its confirm popup, then the login and game servers and the loading scene.</summary>
-		static void GuestLogin()
+		internal static void GuestLogin()
 		{
 			PlayerLoop.Click("UI Root/LoginBox/03_GuestLogin");
 			PlayerLoop.RunFrame();
