@@ -11,24 +11,10 @@ namespace Creatures.Tests
 	/// helpers): GET_MAIL's rows, newest first, and a mail's item taken through RECEIVE_ITEM_OF_MAIL.
 	/// </summary>
 	[Collection("Engine")]
-	public class MailTests : IDisposable
+	public class MailTests : ServerTest
 	{
 		const string Mail = Lobby + "03_ContentView/81_MailListViewer/999_List/";
 		const string MailPopup = "UI Root/PopupRoot/22_PortraitMailPopup/";
-
-		readonly string _dataFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "mail-data-" + Guid.NewGuid().ToString("N"));
-		readonly string _answers = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "mail-answers-" + Guid.NewGuid().ToString("N"));
-		readonly GameServer.Server _server;
-
-		public MailTests()
-		{
-			_server = StartServer(_answers, _dataFolder);
-		}
-
-		public void Dispose()
-		{
-			StopServer(_server, _answers, _dataFolder);
-		}
 
 		[Fact]
 		public void TheMailButtonListsTheMailsAndAMailsItemIsTakenFromTheAnswer()

@@ -15,28 +15,19 @@ namespace Creatures.Tests
 	/// folders.
 	/// </summary>
 	[Collection("Engine")]
-	public class PvPTests : IDisposable
+	public class PvPTests : ServerTest
 	{
 		const string View = Lobby + "03_ContentView/";
 		const string Tabs = Lobby + "07_ContentsFrame/03_TopTab/";
 		const string Raid = View + "56_RaidView/";
 
-		readonly string _dataFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "pvp-data-" + Guid.NewGuid().ToString("N"));
-		readonly string _answers = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "pvp-answers-" + Guid.NewGuid().ToString("N"));
-		readonly GameServer.Server _server;
-
-		public PvPTests()
-		{
-			_server = StartServer(_answers, _dataFolder);
-		}
-
-		public void Dispose()
+		public override void Dispose()
 		{
 			// The raid's battle leaves its way back (kept by the process, as in the game) for the
 			// next lobby; the next test starts as a new process would.
 			StorageDungeon.instance.lastViewNo = ViewNo.None;
 			NetSingleton<ArenaNetHandler_Clone>.instance.DisconnectServer();
-			StopServer(_server, _answers, _dataFolder);
+			base.Dispose();
 		}
 
 		/// <summary>The answers of the sample's overlay folder over the copied ones.</summary>

@@ -12,24 +12,10 @@ namespace Creatures.Tests
 	/// claimed through the server; the clear notices it pushes.
 	/// </summary>
 	[Collection("Engine")]
-	public class QuestTests : IDisposable
+	public class QuestTests : ServerTest
 	{
 		const string Views = Lobby + "03_ContentView/";
 		const string Tabs = Lobby + "07_ContentsFrame/03_TopTab/";
-
-		readonly string _dataFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "quest-data-" + Guid.NewGuid().ToString("N"));
-		readonly string _answers = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "quest-answers-" + Guid.NewGuid().ToString("N"));
-		readonly GameServer.Server _server;
-
-		public QuestTests()
-		{
-			_server = StartServer(_answers, _dataFolder);
-		}
-
-		public void Dispose()
-		{
-			StopServer(_server, _answers, _dataFolder);
-		}
 
 		/// <summary>Claims the first row's reward and waits for the reward popup with that title.</summary>
 		static void ClaimFirst(string row, string title)

@@ -15,24 +15,10 @@ namespace Creatures.Tests
 	/// a gem summon and its repeat, and the exp, buff and hot-time tooltips.
 	/// </summary>
 	[Collection("Engine")]
-	public class ShopTests : IDisposable
+	public class ShopTests : ServerTest
 	{
 		const string Shop = Lobby + "03_ContentView/31_ShopItemListViewer/";
 		const string Main = Lobby + "03_ContentView/01_MainUIView/";
-
-		readonly string _dataFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "shop-data-" + Guid.NewGuid().ToString("N"));
-		readonly string _answers = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "shop-answers-" + Guid.NewGuid().ToString("N"));
-		readonly GameServer.Server _server;
-
-		public ShopTests()
-		{
-			_server = StartServer(_answers, _dataFolder);
-		}
-
-		public void Dispose()
-		{
-			StopServer(_server, _answers, _dataFolder);
-		}
 
 		static void EnterLobby()
 		{
