@@ -212,6 +212,9 @@ namespace Creatures.Tests
 
 			PlayerLoop.Click("Prologue");
 			RunUntil(() => PlayerLoop.SceneName == "02_Tutorial");
+			// The start dungeon's tutorial script builds the board: the player's creatures and the enemies.
+			RunUntil(() => GameHandler.gameData.blueTeamCreatures.Count > 0 && GameHandler.gameData.redTeamCreatures.Count > 0);
+			Assert.Equal(ProcessorType.InGameTutorial, GameHandler.gameData.processorType);
 			Assert.Empty(PlayerLoop.Errors);
 			Assert.False(NetSingleton<GameNetHandler_Clone>.instance.isConnecting);
 		}
