@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Creatures;
 using UnityEngine;
 using Xunit;
@@ -10,9 +11,9 @@ namespace Creatures.Tests
 	/// <summary>
 	/// PvP and the guild raid from the lobby reached by guest login against the server stand-in
 	/// (LoginTests' helpers): the league lists, the battle records and a new season's push; the
-	/// match search and its cancel; the raid view's donation, browsing, point gacha, history and
-	/// the raid battle's start. Overlay answers come from the sample's match/, season/ and raid/
-	/// folders.
+	/// match search, its cancel and the duel's board; the raid view's donation, browsing, point
+	/// gacha, history and the raid battle's start. Overlay answers come from the sample's match/,
+	/// season/ and raid/ folders.
 	/// </summary>
 	[Collection("Engine")]
 	public class PvPTests : ServerTest
@@ -104,6 +105,8 @@ namespace Creatures.Tests
 		[Fact]
 		public void TheBattleButtonSearchesCancelClosesTheSearchAndAFoundMatchGoesThroughTheDeckSelectToTheDuel()
 		{
+			// What the logo scene leaves behind: the language that effect paths follow.
+			CreaturesConfig._language = LocalizingNations.USA;
 			OpenTitle();
 			GuestLogin();
 			WaitForLobby();
@@ -133,6 +136,16 @@ namespace Creatures.Tests
 			RunUntil(() => PlayerLoop.SceneName == "07_Loading");
 			Assert.Equal(ViewNo.PVP, StorageDungeon.instance.lastViewNo);
 			RunUntil(() => PlayerLoop.SceneName == "06_InGamePvP");
+
+			// The duel's board: both decks of the loading push on their sides; the start push
+			// hands the first turn to the player.
+			RunUntil(() => GameHandler.gameData != null && GameHandler.gameData.combatState == CombatState.SelectTile);
+			InGameData data = GameHandler.gameData;
+			Assert.Equal(new[] { 104, 101, 102, 103 }, data.blueTeamCreatures.Select(c => c.tableIndex));
+			Assert.Equal(new[] { 103, 102, 101, 104 }, data.redTeamCreatures.Select(c => c.tableIndex));
+			Assert.Equal(new[] { 7, 11, 15, 14 }, data.blueTeamCreatures.Select(c => c.tileIndexArray[0]));
+			Assert.Equal(new[] { 8, 4, 0, 1 }, data.redTeamCreatures.Select(c => c.tileIndexArray[0]));
+			Assert.True(data.isEnemyAIMode);
 			Assert.Empty(PlayerLoop.Errors);
 		}
 
