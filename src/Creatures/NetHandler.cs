@@ -166,6 +166,10 @@ namespace Creatures
         public void DisconnectServer()
         {
             _netClient.Disconnect();
+            // Closing the link on purpose raises no leave, so the state a leave clears is cleared
+            // here: the next ConnectServer connects again instead of logging in on a closed link.
+            _isConnecting = false;
+            _isServerLogin = false;
 
             OnDisconnectServer();
         }

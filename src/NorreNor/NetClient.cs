@@ -90,7 +90,9 @@ namespace NorreNor
 			if (connection == null)
 				return;
 			ReceivedMessage message;
-			while (_connection == connection && connection.received.TryDequeue(out message))
+			// What arrives while these are handled waits for the next call, as it would on a phone.
+			int count = connection.received.Count;
+			while (count-- > 0 && _connection == connection && connection.received.TryDequeue(out message))
 				Deliver(message);
 			if (_connection != connection)
 				return;

@@ -1,6 +1,7 @@
 // Stand-in for the game's login, game and arena servers: answers each request with the Response read from a JSON file.
 using System;
 using System.Buffers.Binary;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -35,6 +36,7 @@ namespace GameServer
 		readonly TcpListener _listener;
 		readonly string _folder;
 		volatile bool _stopped;
+		readonly List<TcpClient> _clients = new List<TcpClient>();
 		int _lastHostId = (int)HostIDType.kHostID_Last - 1;
 
 		public int port
@@ -78,14 +80,21 @@ namespace GameServer
 				{
 					return;
 				}
+				lock (_clients)
+					_clients.Add(client);
 				Task.Run(() => Serve(client));
 			}
 		}
 
+		/// <summary>
+		/// Stops listening and closes every open connection, as a server going down does.
+		/// </summary>
 		public void Stop()
 		{
 			_stopped = true;
 			_listener.Stop();
+			lock (_clients)
+				_clients.ForEach(c => c.Close());
 		}
 
 		/// <summary>
