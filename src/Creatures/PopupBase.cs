@@ -55,6 +55,10 @@ namespace Creatures
 
 			UI.GetUIChildList<GameObject>(_parts, this.gameObject);
 			_cancelButton = GetPart<UIButton>(CancelPart);
+			if (null != _cancelButton)
+			{
+				EventDelegate.Add(_cancelButton.onClick, ClosePopup);
+			}
 			foreach (UILabel label in GetComponentsInChildren<UILabel>(true))
 			{
 				if (label.name == CostValueName)
