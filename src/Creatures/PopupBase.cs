@@ -46,7 +46,8 @@ namespace Creatures
 
 		/// <summary>
 		/// Parts, the cancel button and the cost label are found before OnInitialize, so
-		/// subclasses use them there.
+		/// subclasses use them there; the cancel button closes the popup unless a caller sets
+		/// another handler on it.
 		/// </summary>
 		void InitPopup()
 		{

@@ -9,8 +9,8 @@ namespace Creatures.Tests
 	/// <summary>
 	/// The guild's level-up help from the lobby (the guild-help answers laid over the sample): asking
 	/// for help, a mate's request fed, the help applied or the request cancelled; then the rank-up
-	/// popup, the guild list's sort and refresh buttons, the test-ID login and the popups' cancel
-	/// button.
+	/// popup, the guild list's sort and refresh buttons, the test-ID login, the popups' cancel
+	/// button and the starter present's days left.
 	/// </summary>
 	[Collection("Engine")]
 	public class GuildHelpTests : ServerTest
