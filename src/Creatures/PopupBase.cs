@@ -46,7 +46,8 @@ namespace Creatures
 
 		/// <summary>
 		/// Parts, the cancel button and the cost label are found before OnInitialize, so
-		/// subclasses use them there.
+		/// subclasses use them there; the cancel button closes the popup unless a caller sets
+		/// another handler on it.
 		/// </summary>
 		void InitPopup()
 		{
@@ -55,6 +56,10 @@ namespace Creatures
 
 			UI.GetUIChildList<GameObject>(_parts, this.gameObject);
 			_cancelButton = GetPart<UIButton>(CancelPart);
+			if (null != _cancelButton)
+			{
+				EventDelegate.Add(_cancelButton.onClick, ClosePopup);
+			}
 			foreach (UILabel label in GetComponentsInChildren<UILabel>(true))
 			{
 				if (label.name == CostValueName)
