@@ -1,6 +1,7 @@
-// Stand-in for Soomla Profile (social sign-in): reports initialized and is never logged in; login and contacts fail.
+// Stand-in for Soomla Profile (social sign-in): signs in on this machine. Login finishes with a profile whose id and email are made from the device id and the provider; it stays signed in (kept in PlayerPrefs) until Logout; contacts finish with an empty page.
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace Soomla.Profile
 {
@@ -11,8 +12,8 @@ namespace Soomla.Profile
 	}
 
 	/// <summary>
-	/// The profile's events. The stand-in never raises OnLoginFinished, OnLoginCancelled,
-	/// OnLogoutFailed or OnGetContactsFinished.
+	/// The profile's events. The stand-in never raises OnLoginCancelled, OnLoginFailed,
+	/// OnLogoutFailed or OnGetContactsFailed.
 	/// </summary>
 	public static class ProfileEvents
 	{
@@ -31,42 +32,58 @@ namespace Soomla.Profile
 
 	public static class SoomlaProfile
 	{
-		const string NotSignedIn = "Sign-in is not available.";
-
 		public static void Initialize()
 		{
 			ProfileEvents.OnSoomlaProfileInitialized();
 		}
 
-		/// <summary>Starts a user login and fails it; no provider is ever logged in.</summary>
+		/// <summary>A user login that always finishes: the provider is signed in from now on.</summary>
 		public static void Login(Provider provider, string payload = "", object reward = null)
 		{
 			ProfileEvents.OnLoginStarted(provider, false, payload);
-			ProfileEvents.OnLoginFailed(provider, NotSignedIn, false, payload);
+			PlayerPrefs.SetString(LoggedInKey(provider), "1");
+			ProfileEvents.OnLoginFinished(GetStoredUserProfile(provider), false, payload);
 		}
 
-		/// <summary>Logging out of a provider that is not logged in always finishes.</summary>
 		public static void Logout(Provider provider)
 		{
 			ProfileEvents.OnLogoutStarted(provider);
+			PlayerPrefs.SetString(LoggedInKey(provider), "");
 			ProfileEvents.OnLogoutFinished(provider);
 		}
 
 		public static bool IsLoggedIn(Provider provider)
 		{
-			return false;
+			return PlayerPrefs.GetString(LoggedInKey(provider), "") == "1";
 		}
 
-		/// <summary>Null: no profile is ever stored.</summary>
+		/// <summary>
+		/// The signed-in profile, or null. Its id is a number, as the providers' ids are: a hash of
+		/// the device id and the provider (FNV-1a, 64 bits), kept below 10^15.
+		/// </summary>
 		public static UserProfile GetStoredUserProfile(Provider provider)
 		{
-			return null;
+			if (!IsLoggedIn(provider))
+				return null;
+			ulong hash = 14695981039346656037UL;
+			foreach (char c in SystemInfo.deviceUniqueIdentifier + "/" + provider)
+			{
+				hash = (hash ^ c) * 1099511628211UL;
+			}
+			string id = (hash % 1000000000000000UL).ToString();
+			return new UserProfile(id, id + "@" + provider.ToString().ToLowerInvariant() + ".invalid");
 		}
 
+		/// <summary>No contacts: one empty page.</summary>
 		public static void GetContacts(Provider provider, bool fromStart, string payload = "")
 		{
 			ProfileEvents.OnGetContactsStarted(provider, fromStart, payload);
-			ProfileEvents.OnGetContactsFailed(provider, NotSignedIn, fromStart, payload);
+			ProfileEvents.OnGetContactsFinished(provider, new SocialPageData<UserProfile> { PageData = new List<UserProfile>(), HasMore = false }, payload);
+		}
+
+		static string LoggedInKey(Provider provider)
+		{
+			return "soomla.profile.loggedin." + provider;
 		}
 	}
 
@@ -74,6 +91,12 @@ namespace Soomla.Profile
 	{
 		public string ProfileId { get; private set; }
 		public string Email { get; private set; }
+
+		public UserProfile(string profileId, string email)
+		{
+			ProfileId = profileId;
+			Email = email;
+		}
 	}
 
 	/// <summary>One page of a provider's list.</summary>

@@ -12,8 +12,7 @@ namespace Creatures.Tests
 	/// <summary>
 	/// The way in, through the game's own code against the server stand-in (stubs/GameServer) on a
 	/// free port, answering from a copy of its sample folder: the title scene, the guest login,
-	/// the loading scene and the lobby; an error answer; and the store and the sign-in SDK, which
-	/// never pay and never sign in.
+	/// the loading scene and the lobby; an error answer; and the store, which never pays.
 	/// </summary>
 	[Collection("Engine")]
 	public class LoginTests : IDisposable
@@ -233,18 +232,11 @@ namespace Creatures.Tests
 		}
 
 		[Fact]
-		public void AStorePurchaseEndsUnpaidAndAFacebookLoginFails()
+		public void AStorePurchaseEndsUnpaid()
 		{
 			// The server would answer a purchase; it is never asked.
 			File.WriteAllText(System.IO.Path.Combine(_answers, "BUY_SHOP_ITEM.json"), "{\"rewards\": [{\"type\": 4, \"value\": 100}]}");
 			OpenTitle();
-
-			// Facebook: the sign-in fails and the login box comes back; no account is kept.
-			PlayerLoop.Click("UI Root/LoginBox/01_FacebookLogin");
-			Assert.True(Active("UI Root/LoginBox"));
-			Assert.False(WaitCollider.instance.gameObject.activeSelf);
-			Assert.False(File.Exists(System.IO.Path.Combine(_dataFolder, "account.inf")));
-
 			GuestLogin();
 			WaitForLobby();
 			bool paid = false;

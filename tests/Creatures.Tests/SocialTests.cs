@@ -7,7 +7,7 @@ using Xunit;
 namespace Creatures.Tests
 {
 	/// <summary>
-	/// The guild, friends and chat from the lobby, reached through the guest login of LoginTests
+	/// The guild and chat from the lobby, reached through the guest login of LoginTests
 	/// (its server stand-in on a copy of the sample answers): the buttons a player taps, the
 	/// requests they send and the answers shown.
 	/// </summary>
@@ -222,24 +222,6 @@ namespace Creatures.Tests
 			Assert.Equal(Localization.Get("Title_GuildLeave"), Text(Global + "01_Title"));
 			ClickUntil(Global + "03_DoneButton", () => LoginTests.Active(View + "54_GuildInfoListViewer/999_List/GuildSimpleInfo(Clone)"));
 			Assert.True(StorageUser.instance.guildId <= 0);
-			Assert.Empty(PlayerLoop.Errors);
-		}
-
-		[Fact]
-		public void TheFriendListOfAGuestOffersTheFacebookLinkWhoseSignInFails()
-		{
-			EnterLobby();
-			PlayerLoop.Click(View + "01_MainUIView/34_Friend");
-			string friends = View + "61_FriendsListViewer/";
-			Assert.Equal(Localization.Get("FBFriendConnect"), Text(friends + "02_LogInOut/01_State"));
-			Assert.Equal(Localization.Get("NoList_FriendsMain"), Text(friends + "99_NoData/01_Main"));
-
-			PlayerLoop.Click(friends + "02_LogInOut");
-			Assert.Equal(Localization.Get("Title_FacebookFriendLink"), Text(Popups + "01_SystemSmallPopup/01_Title"));
-			PlayerLoop.Click(Popups + "01_SystemSmallPopup/03_DoneButton");
-			LoginTests.RunUntil(() => LoginTests.Active(LoginTests.Popup));
-			Assert.Equal("!", Text(Global + "01_Title"));
-			Assert.Equal(string.Empty, AccountInfo.instance.friendFacebookId ?? string.Empty);
 			Assert.Empty(PlayerLoop.Errors);
 		}
 	}

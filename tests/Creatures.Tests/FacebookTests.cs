@@ -1,0 +1,216 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using creatures;
+using Creatures;
+using Soomla.Profile;
+using UnityEngine;
+using Xunit;
+using static Creatures.Tests.LoginTests;
+
+namespace Creatures.Tests
+{
+	/// <summary>
+	/// The Facebook paths through the sign-in stand-in (it signs in with a profile made from the
+	/// device id) and the server stand-in on a copy of the sample answers: the title's Facebook
+	/// login, the account link from the options and from a guest's lobby button, and the friend
+	/// list with its battle button.
+	/// </summary>
+	[Collection("Engine")]
+	public class FacebookTests : ServerTest
+	{
+		const string View = Lobby + "03_ContentView/";
+		const string Popups = "UI Root/PopupRoot/";
+		const string Friends = View + "61_FriendsListViewer/";
+
+		public FacebookTests()
+		{
+			ForgetSignInHandlers();
+			// Kept by the process from an earlier test's link; a new process reads it from its account.inf.
+			AccountInfo.instance.friendFacebookId = null;
+		}
+
+		public override void Dispose()
+		{
+			ForgetSignInHandlers();
+			base.Dispose();
+		}
+
+		/// <summary>
+		/// The sign-in events as a new process has them, with only their first, empty handler: the
+		/// handlers of views and popups that an earlier test left open go.
+		/// </summary>
+		static void ForgetSignInHandlers()
+		{
+			foreach (FieldInfo field in typeof(ProfileEvents).GetFields(BindingFlags.Public | BindingFlags.Static))
+			{
+				field.SetValue(null, ((Delegate)field.GetValue(null)).GetInvocationList()[0]);
+			}
+		}
+
+		static string FacebookId
+		{
+			get { return SoomlaProfile.GetStoredUserProfile(Provider.FACEBOOK).ProfileId; }
+		}
+
+		/// <summary>The game as a new process finds it: the saved account only.</summary>
+		static void StartAgain()
+		{
+			NetSingleton<LoginNetHandlder_Clone>.instance.DisconnectServer();
+			NetSingleton<GameNetHandler_Clone>.instance.DisconnectServer();
+			PlayerLoop.Reset();
+			ForgetViews();
+			AccountInfo.instance.ClearAccountInfo();
+			PlayerLoop.LoadScene("01_Title");
+		}
+
+		/// <summary>Job 3: the title's Facebook button; the next start logs in from the saved account.</summary>
+		[Fact]
+		public void TheFacebookButtonLogsInWithTheProfileAndTheNextStartLogsInByItself()
+		{
+			OpenTitle();
+			PlayerLoop.Click("UI Root/LoginBox/01_FacebookLogin");
+			WaitForLobby();
+			Assert.Empty(PlayerLoop.Errors);
+			Assert.Equal(Request.SnsType.FACEBOOK, AccountInfo.instance.snsType);
+			Assert.Equal(FacebookId, AccountInfo.instance.mySnsID);
+			Assert.Equal("Tamer", Text(View + "01_MainUIView/02_NickName"));
+			// Only a guest is offered the account button.
+			Assert.False(Active(View + "01_MainUIView/06_EnterAccount"));
+
+			StartAgain();
+			WaitForLobby();
+			Assert.Empty(PlayerLoop.Errors);
+			Assert.Equal(Request.SnsType.FACEBOOK, AccountInfo.instance.snsType);
+			Assert.Equal(FacebookId, AccountInfo.instance.mySnsID);
+		}
+
+		/// <summary>
+		/// Job 13: the guest links the account to Facebook from the options. An account in use
+		/// elsewhere keeps the guest; the link replaces the local data and restarts the game.
+		/// </summary>
+		[Fact]
+		public void TheOptionsLinkTheGuestToFacebookAndRestartUnlessTheAccountIsInUse()
+		{
+			File.Copy(System.IO.Path.Combine(SampleFolder(), "exist-sns-account", "SNS_LOGIN.json"), System.IO.Path.Combine(_answers, "SNS_LOGIN.json"), true);
+			OpenTitle();
+			GuestLogin();
+			WaitForLobby();
+			string guestId = AccountInfo.instance.mySnsID;
+			PlayerLoop.Click(View + "01_MainUIView/33_Option");
+			PlayerLoop.Click(View + "71_OptionSettingView/06_AccountLink");
+			PlayerLoop.Click(Popups + "70_AccountLinkPopup/10_Facebook");
+			RunUntil(() => Active(Popup) && Text(Popup + "/02_Message") == Localization.Get("kExistSnsAccount"));
+			Assert.False(SoomlaProfile.IsLoggedIn(Provider.FACEBOOK));
+			AccountInfo.instance.ClearAccountInfo();
+			Assert.True(AccountInfo.instance.LoadUserAccount());
+			Assert.Equal(guestId, AccountInfo.instance.mySnsID);
+			PlayerLoop.Click(Popup + "/03_DoneButton");
+
+			File.Copy(System.IO.Path.Combine(SampleFolder(), "SNS_LOGIN.json"), System.IO.Path.Combine(_answers, "SNS_LOGIN.json"), true);
+			string replay = System.IO.Path.Combine(_dataFolder, "1.replay");
+			File.WriteAllText(replay, "");
+			PlayerLoop.Click(Popups + "70_AccountLinkPopup/10_Facebook");
+			RunUntil(() => PlayerLoop.SceneName == "00_Logo");
+			Assert.False(File.Exists(replay));
+			AccountInfo.instance.ClearAccountInfo();
+			Assert.True(AccountInfo.instance.LoadUserAccount());
+			Assert.Equal(Request.SnsType.FACEBOOK, AccountInfo.instance.snsType);
+			Assert.Equal(FacebookId, AccountInfo.instance.mySnsID);
+		}
+
+		/// <summary>
+		/// Job 14: a guest's account button in the lobby signs in to Facebook and links the account
+		/// (an account in use elsewhere keeps the guest); the friend list's link sends a guest the
+		/// same way, after its own popup.
+		/// </summary>
+		[Fact]
+		public void AGuestsAccountButtonAndFriendLinkSignInToFacebookAndLinkTheAccount()
+		{
+			File.Copy(System.IO.Path.Combine(SampleFolder(), "exist-sns-account", "SNS_LOGIN.json"), System.IO.Path.Combine(_answers, "SNS_LOGIN.json"), true);
+			OpenTitle();
+			GuestLogin();
+			WaitForLobby();
+			PlayerLoop.Click(View + "01_MainUIView/06_EnterAccount");
+			RunUntil(() => Active(Popup) && Text(Popup + "/02_Message") == Localization.Get("kExistSnsAccount"));
+			Assert.False(SoomlaProfile.IsLoggedIn(Provider.FACEBOOK));
+			PlayerLoop.Click(Popup + "/03_DoneButton");
+
+			File.Copy(System.IO.Path.Combine(SampleFolder(), "SNS_LOGIN.json"), System.IO.Path.Combine(_answers, "SNS_LOGIN.json"), true);
+			PlayerLoop.Click(View + "01_MainUIView/34_Friend");
+			PlayerLoop.Click(Friends + "02_LogInOut");
+			Assert.Equal(Localization.Get("Title_FacebookFriendLink"), Text(Popups + "01_SystemSmallPopup/01_Title"));
+			PlayerLoop.Click(Popups + "01_SystemSmallPopup/03_DoneButton");
+			RunUntil(() => PlayerLoop.SceneName == "00_Logo");
+			AccountInfo.instance.ClearAccountInfo();
+			Assert.True(AccountInfo.instance.LoadUserAccount());
+			Assert.Equal(Request.SnsType.FACEBOOK, AccountInfo.instance.snsType);
+			Assert.Equal(FacebookId, AccountInfo.instance.mySnsID);
+		}
+
+		static string Row(int row, string part)
+		{
+			return PlayerLoop.FindPath(Friends + "999_List").transform.GetChild(row).Find(part).GetComponent<UILabel>().text;
+		}
+
+		/// <summary>
+		/// Jobs 103 and 104 up to the rows: a Facebook player's friend list links the Facebook
+		/// friends. The sign-in stand-in's contacts page is empty; the two friends' page comes from
+		/// the test, as the player's Facebook would send it.
+		/// </summary>
+		void LinkFriends()
+		{
+			OpenTitle();
+			PlayerLoop.Click("UI Root/LoginBox/01_FacebookLogin");
+			WaitForLobby();
+			PlayerLoop.Click(View + "01_MainUIView/34_Friend");
+			Assert.Equal(Localization.Get("FBFriendConnect"), Text(Friends + "02_LogInOut/01_State"));
+			PlayerLoop.Click(Friends + "02_LogInOut");
+			var page = new SocialPageData<UserProfile> { PageData = new List<UserProfile> { new UserProfile("1001", ""), new UserProfile("1002", "") } };
+			ProfileEvents.OnGetContactsFinished(Provider.FACEBOOK, page, "");
+			RunUntil(() => PlayerLoop.FindPath(Friends + "999_List").transform.childCount == 2);
+		}
+
+		/// <summary>Jobs 103, 104 and 106: the link, the friend rows and the refresh.</summary>
+		[Fact]
+		public void TheFriendListLinksFacebookFriendsShowsTheirRowsAndRefreshes()
+		{
+			LinkFriends();
+			Assert.Equal(FacebookId, AccountInfo.instance.friendFacebookId);
+			Assert.False(Active(Friends + "02_LogInOut"));
+			Assert.True(Active(Friends + "03_Refresh"));
+			Assert.Equal("2", Text(Friends + "01_FriendCount"));
+			Assert.Equal("Ranger", Row(0, "02_UserName"));
+			Assert.Equal("Rank. 5", Row(0, "03_RankValue"));
+			Assert.Equal(Localization.Get("Online"), Row(0, "05_OnLineState"));
+			Assert.Equal(Localization.Get("Offline"), Row(1, "05_OnLineState"));
+			Assert.Equal(103, PlayerLoop.FindPath(Friends + "999_List").transform.GetChild(0).GetComponentInChildren<IconPortrait>().creatureTableIndex);
+			Assert.Equal(102, PlayerLoop.FindPath(Friends + "999_List").transform.GetChild(1).GetComponentInChildren<IconPortrait>().creatureTableIndex);
+
+			// The refresh links again and lists what the server now answers.
+			string friends = System.IO.Path.Combine(_answers, "GET_FRIENDS.json");
+			File.WriteAllText(friends, File.ReadAllText(friends).Replace("\"Sage\"", "\"Scout\""));
+			PlayerLoop.Click(Friends + "03_Refresh");
+			RunUntil(() => Row(1, "02_UserName") == "Scout");
+			Assert.Empty(PlayerLoop.Errors);
+		}
+
+		/// <summary>Job 61: a friend's battle button asks for a friendly match and waits as the ranked search does.</summary>
+		[Fact]
+		public void AFriendsBattleButtonSearchesForTheFriendlyMatch()
+		{
+			LinkFriends();
+			PlayerLoop.Click(Friends + "999_List/FriendSimpleInfo(Clone)/04_Battle");
+			string search = Popups + "02_SearchPopup";
+			Assert.True(Active(search));
+			Assert.True(SearchPopup.isFriendMatch);
+			Assert.Equal(Localization.Get("Title_WiatFriendBattle"), Text(search + "/04_Title"));
+			Assert.Equal(Localization.Get("Cont_WiatFriendBattle01"), Text(search + "/02_Text"));
+			PlayerLoop.Click(search + "/99_Cancel");
+			RunUntil(() => !Active(search));
+			Assert.False(SearchPopup.isFriendMatch);
+			Assert.Empty(PlayerLoop.Errors);
+		}
+	}
+}
