@@ -163,6 +163,14 @@ namespace Creatures.Tests
 			Assert.Contains("\"snapshot\":\"" + Convert.ToBase64String(File.ReadAllBytes(Directory.GetFiles(PlayerLoop.DataFolder, "*.replay").Single())) + "\"", share);
 			Assert.False(Active(Input));
 
+			// A second share within the guild's cooldown stays on this device (one SHARE_REPLAY
+			// in the server's log at the end).
+			PlayerLoop.Click(Records + Row(0).name + "/09_Share");
+			PlayerLoop.TypeInto(Input + "02_InputGroup/01_Input", "Again");
+			PlayerLoop.Click(Input + "03_DoneButton");
+			Assert.Equal(Localization.Get("Title_CoolTime"), Text(Popup + "/01_Title"));
+			PlayerLoop.Click(Popup + "/03_DoneButton");
+
 			// The row in the guild chat: the message, the opponent and the ladder points; its
 			// replay button downloads the replay and plays it.
 			const string Chat = Lobby + "04_ChatView/01_ChattingPage/03_GuildChatList/ChatItem(Clone)/";
@@ -173,6 +181,7 @@ namespace Creatures.Tests
 			PlayerLoop.Click(Chat + "05_Replay/01_Replay");
 			RunUntil(() => PlayerLoop.SceneName == "08_InGameReplay" && GameHandler.gameData != null && GameHandler.gameData.redTeamCreatures.Count == 4);
 			Assert.Contains(": DOWNLOAD_REPLAY {\"duel_id\":5001}", _serverLog.ToString());
+			Assert.Single(_serverLog.ToString().Split('\n'), l => l.Contains(": SHARE_REPLAY "));
 			Assert.Equal(new[] { 103, 102, 101, 104 }, GameHandler.gameData.redTeamCreatures.Select(c => c.tableIndex));
 			RunUntil(() => Active(Main + "115_Popup_ReplayResult"));
 			Assert.Empty(PlayerLoop.Errors);
