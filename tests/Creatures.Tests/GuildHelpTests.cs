@@ -22,18 +22,6 @@ namespace Creatures.Tests
 		const string Popups = "UI Root/PopupRoot/";
 		const string Global = LoginTests.Popup + "/";
 
-		public GuildHelpTests()
-		{
-			// The guild chat's order counter is static, as a new process would start it.
-			ChatData.guildChatLastOrder = 0;
-		}
-
-		public override void Dispose()
-		{
-			base.Dispose();
-			ChatData.guildChatLastOrder = 0;
-		}
-
 		static string Text(string path)
 		{
 			return LoginTests.Text(path);
@@ -158,7 +146,7 @@ namespace Creatures.Tests
 			Assert.Equal("[ffd776]Lv.5 [ffffff]" + TableCreature.GetName(103), Label(row, "04_RequestUpgrade/04_CreatureName"));
 
 			// Support: the chat closes on the Request view, where the spare creature 5 is picked and sent.
-			PlayerLoop.Click(Chat + "03_GuildChatList/" + row.name + "/04_RequestUpgrade/01_Support");
+			row.Find("04_RequestUpgrade/01_Support").gameObject.SendMessage("OnClick");
 			Assert.True(LoginTests.Active(Request));
 			Assert.Equal(Localization.Get("DonationInfo"), Text(Request + "25_Description"));
 			((CreatureInventory)ContentsViewBase.GetAttachUI(AttachUINo.CreatureInventory)).GetPortraitByCreatureId(5).gameObject.SendMessage("OnClick");

@@ -56,6 +56,11 @@ namespace Creatures.Tests
 			CreaturesConfig._loginServerIP = "127.0.0.1";
 			CreaturesConfig._loginServerPort = server.port;
 			CreaturesConfig._protocolVersion = "1";
+			// The chats and their static order counters start as a new process starts them.
+			StorageUser.instance.guildChatList.Clear();
+			StorageUser.instance.allChatList.Clear();
+			ChatData.guildChatLastOrder = 0;
+			ChatData.allChatLastOrder = 0;
 			ForgetViews();
 			return server;
 		}
