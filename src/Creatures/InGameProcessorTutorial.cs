@@ -123,6 +123,8 @@ namespace Creatures
 
             GameHandler.gameData.blueTeamCreatures.Clear();
             GameHandler.gameData.redTeamCreatures.Clear();
+            // The tiles let go of the destroyed creatures, so the new board can be walked again.
+            GameHandler.gameData.ReleaseAllTileInfo();
 
             GameHandler.direction.DestroyEffectByCreatureTurn();
             GameHandler.direction.DestroyAllEffect();
@@ -132,6 +134,11 @@ namespace Creatures
 
             // Cleared so the boss entrance runs again when the tutorial restarts.
             GameHandler.direction.isCompleteBossApeear = false;
+
+            // The lost fight's result is cleared too: while the state stays Result, every state
+            // change the rerun script asks for is ignored.
+            GameHandler.gameData.combatState = CombatState.None;
+            GameHandler.gameData.resultState = ResultState.None;
 
             MonoSingleton<TutorialHandler>.instance.ReseTutorialState();
 

@@ -166,6 +166,9 @@ namespace Creatures
         public void DisconnectServer()
         {
             _netClient.Disconnect();
+            // A dropped connection delivers no leave, so the next ConnectServer must connect again
+            // rather than log in on the closed one.
+            _isConnecting = false;
 
             OnDisconnectServer();
         }
