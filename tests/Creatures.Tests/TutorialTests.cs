@@ -9,8 +9,8 @@ namespace Creatures.Tests
 	/// <summary>
 	/// A new account from the title, through the game's own code against the server stand-in on
 	/// the new-account answers: the boss tutorial (won, or lost and started again), the Create
-	/// scene with its dialogues, the starter and the nickname, INIT_USER, and the lobby's first
-	/// tutorial with its reward.
+	/// scene with its dialogues, the starter and the nickname, INIT_USER; then the new tamer's lobby
+	/// tutorials: the first day's reward and the way to the shop's tutorial summon.
 	/// </summary>
 	[Collection("Engine")]
 	public class TutorialTests : ServerTest
@@ -25,6 +25,8 @@ namespace Creatures.Tests
 			// What the logo scene leaves behind: the language of effects and dialogues.
 			CreaturesConfig._language = LocalizingNations.USA;
 			PlayerPrefs.SetString("Language", "USA");
+			// No tutorial flags left from another test's account.
+			StorageScenario.instance.ClearCompleteList();
 			foreach (string file in Directory.GetFiles(System.IO.Path.Combine(LoginTests.SampleFolder(), "new-account"), "*.json"))
 			{
 				File.Copy(file, System.IO.Path.Combine(_answers, System.IO.Path.GetFileName(file)), true);
@@ -118,16 +120,10 @@ namespace Creatures.Tests
 			File.Copy(System.IO.Path.Combine(LoginTests.SampleFolder(), "new-account", "created", "GET_MY_INFO.json"), System.IO.Path.Combine(_answers, "GET_MY_INFO.json"), true);
 			NextLine();
 
-			// The lobby with the new profile; its first tutorial completes the first day
-			// (CLEAR_TUTORIAL), whose reward from the answer (10 gems) shows in its popup.
+			// The lobby with the new tamer's profile and starter.
 			LoginTests.WaitForLobby();
 			Assert.Equal("Rookie", LoginTests.Text(LoginTests.Lobby + "03_ContentView/01_MainUIView/02_NickName"));
 			Assert.Equal(TableCreature.GetName(102), LoginTests.Text(LoginTests.Lobby + "05_CreatureFormationView/03_CreatureInfo/03_Name"));
-			string reward = LoginTests.Lobby + "UIPopupDirectionHandler/TutorialPopup(Clone)";
-			LoginTests.RunUntil(() => LoginTests.Active(reward) && PlayerLoop.FindPath(reward).GetComponent<UIButton>().enabled);
-			Assert.True(StorageScenario.instance.IsCompletedTutorial(TutorialNo.FirstContents));
-			Assert.Equal("10", LoginTests.Text(reward + "/01_Slot/00_Slot/SlotSprite(Clone)/02_Value"));
-			Assert.Equal("60", LoginTests.Text(LoginTests.Lobby + "01_TopUserInfo/09_Gem"));
 			Assert.Empty(PlayerLoop.Errors);
 		}
 
@@ -156,6 +152,48 @@ namespace Creatures.Tests
 			MoveBesideTheBoss();
 			LoginTests.RunUntil(() => PlayerLoop.SceneName == "03_Create");
 			Assert.True(StorageScenario.instance.IsCompletedTutorial(TutorialNo.CombatBigboss));
+		}
+
+		[Fact]
+		public void TheNewTamersLobbyTutorialsRewardTheFirstDayAndLeadToTheShopsTutorialSummon()
+		{
+			// The new tamer's profile (new-account/created) on the usual login.
+			foreach (string file in Directory.GetFiles(System.IO.Path.Combine(LoginTests.SampleFolder(), "new-account", "created"), "*.json"))
+			{
+				File.Copy(file, System.IO.Path.Combine(_answers, System.IO.Path.GetFileName(file)), true);
+			}
+			File.Copy(System.IO.Path.Combine(LoginTests.SampleFolder(), "LOGIN.json"), System.IO.Path.Combine(_answers, "LOGIN.json"), true);
+			LoginTests.OpenTitle();
+			LoginTests.GuestLogin();
+			LoginTests.WaitForLobby();
+
+			// The first day (TutorialContentsBegin) is completed with CLEAR_TUTORIAL, whose reward
+			// from the answer (10 gems) shows in its popup; the back key closes it.
+			string reward = LoginTests.Lobby + "UIPopupDirectionHandler/TutorialPopup(Clone)";
+			LoginTests.RunUntil(() => LoginTests.Active(reward) && PlayerLoop.FindPath(reward).GetComponent<UIButton>().enabled);
+			Assert.True(StorageScenario.instance.IsCompletedTutorial(TutorialNo.FirstContents));
+			Assert.Equal("10", LoginTests.Text(reward + "/01_Slot/00_Slot/SlotSprite(Clone)/02_Value"));
+			Assert.Equal("60", LoginTests.Text(LoginTests.Lobby + "01_TopUserInfo/09_Gem"));
+			PlayerLoop.Key("Escape");
+
+			// Then TutorialContinue: the arrow and the tutorial's button over the shop tab, which
+			// passes the touch on to the tab.
+			string button = "UI Root/TutorialUI(Clone)/Button";
+			LoginTests.RunUntil(() => LoginTests.Active(button));
+			Assert.False(LoginTests.Active(reward));
+			Assert.True(LoginTests.Active("UI Root/TutorialUI(Clone)/Arrow"));
+			PlayerLoop.Click(button);
+
+			// The shop shows only the tutorial summons, each with its creature; buying one (free)
+			// completes the first summon with CLEAR_TUTORIAL.
+			string shop = LoginTests.Lobby + "03_ContentView/31_ShopItemListViewer/";
+			Assert.Equal(TableShopMain.GetShopDescription((int)ShopCategory.TutorialGamble), LoginTests.Text(shop + "10_Tip"));
+			Assert.True(LoginTests.Active(shop + "999_List/16/05_ItemIcon/Portrait(Clone)"));
+			PlayerLoop.Click(shop + "999_List/17");
+			PlayerLoop.Click(LoginTests.Popup + "/03_DoneButton");
+			LoginTests.RunUntil(() => StorageScenario.instance.IsCompletedTutorial(TutorialNo.FirstCpGamble));
+			Assert.False(LoginTests.Active(button));
+			Assert.Empty(PlayerLoop.Errors);
 		}
 	}
 }
