@@ -1189,7 +1189,7 @@ namespace Creatures {
 			
 				ChangeRank(rank+1);
 
-				DirectionFlags.instance.ChageRankDirectionInfo(rank+1);
+				DirectionFlags.instance.ChageRankDirectionInfo(rank);
 			}
 
 			return rank;
