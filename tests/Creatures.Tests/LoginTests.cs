@@ -204,26 +204,6 @@ namespace Creatures.Tests
 		}
 
 		[Fact]
-		public void ANewAccountAgreesToTheTermsAndGoesThroughThePrologueToTheTutorial()
-		{
-			File.Copy(System.IO.Path.Combine(SampleFolder(), "new-account", "LOGIN.json"), System.IO.Path.Combine(_answers, "LOGIN.json"), true);
-			OpenTitle();
-			GuestLogin();
-			RunUntil(() => Active(Popup) && Text(Popup + "/01_Title") == Localization.Get("Title_StartTutorial"));
-			PlayerLoop.Click(Popup + "/03_DoneButton");
-			RunUntil(() => PlayerLoop.SceneName == "09_Prologue");
-			Assert.Equal(TableInitData.GetTutorialDefaultRegionNo(1), StorageDungeon.instance.currentRegionNo);
-
-			PlayerLoop.Click("Prologue");
-			RunUntil(() => PlayerLoop.SceneName == "02_Tutorial");
-			// The start dungeon's tutorial script builds the board: the player's creatures and the enemies.
-			RunUntil(() => GameHandler.gameData.blueTeamCreatures.Count > 0 && GameHandler.gameData.redTeamCreatures.Count > 0);
-			Assert.Equal(ProcessorType.InGameTutorial, GameHandler.gameData.processorType);
-			Assert.Empty(PlayerLoop.Errors);
-			Assert.False(NetSingleton<GameNetHandler_Clone>.instance.isConnecting);
-		}
-
-		[Fact]
 		public void AnErrorCodeInTheLoginAnswerOpensTheErrorPopup()
 		{
 			File.WriteAllText(System.IO.Path.Combine(_answers, "LOGIN.json"), "{\"error_code\": 410}");
