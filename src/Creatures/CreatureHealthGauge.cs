@@ -142,11 +142,9 @@ namespace Creatures
 
         public void UpdateHPGauge()
         {
-            // _uiHealthGauge is filled only by GetUIHealthGauge, so this update is skipped until
-            // that getter has run once.
-            if (null != _uiHealthGauge)
+            if (null != GetUIHealthGauge())
             {
-                _uiHealthGauge.SetGauge(hp);
+                GetUIHealthGauge().SetGauge(hp);
             }
 
             if (creatureType == CreatureType.BigBossNPC)

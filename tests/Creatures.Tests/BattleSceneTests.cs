@@ -15,6 +15,7 @@ namespace Creatures.Tests
 	{
 		const string Views = LoginTests.Lobby + "03_ContentView/";
 		const string Main = "UI Root/InGameMain/";
+		const string Tiles = "Logic_Game/GameHandler/DungeonHandler/TileColliderRoot/";
 
 		public BattleSceneTests()
 		{
@@ -64,6 +65,114 @@ namespace Creatures.Tests
 			PlayerLoop.Click(LoginTests.Popup + "/03_DoneButton");
 			LoginTests.RunUntil(() => PlayerLoop.SceneName == "04_ContentUI" && LoginTests.Active(Views + "11_RegionListViewer"));
 			Assert.False(LoginTests.Active(Views + "12_DungeonListViewer"));
+			Assert.All(PlayerLoop.Errors, e => Assert.Contains("GetAttachUI", e.StackTrace));
+		}
+
+		[Fact]
+		public void ASkillFromThePortraitsTooltipBuffsTheTeamAndHoldingACreatureShowsTheBuff()
+		{
+			EnterStoryDungeon();
+			InGameData data = GameHandler.gameData;
+			CreatureActivation pup = data.blueTeamCreatures.Single(c => c.formation == Formation.First);
+			CreatureSkill skill = pup.GetCreatureskill();
+
+			// The first turn: the Flame Pup's skill has no energy yet, its use button is off.
+			PlayerLoop.Click(Main + "07_UserFirst");
+			PlayerLoop.Run(0.3f);
+			Assert.Equal(TableCreatureSkill.GetName(1004), LoginTests.Text(Main + "20_SkillToolTip/03_SkillName"));
+			Assert.False(PlayerLoop.FindPath(Main + "20_SkillToolTip/01_UseSkill").GetComponent<UIButton>().isEnabled);
+			PlayerLoop.Click(Main + "20_SkillToolTip");
+			PlayerLoop.Run(0.3f);
+
+			// The turn's end charges it: by the next turn the tooltip's button uses it.
+			PlayerLoop.Touch(Tiles + "7-3x1");
+			PlayerLoop.RunFrame();
+			PlayerLoop.RunFrame();
+			PlayerLoop.Release(Tiles + "5-1x1");
+			bool enemyTurn = false;
+			LoginTests.RunUntil(() =>
+			{
+				enemyTurn |= data.currentTeam == TeamEnum.RedTeam;
+				return enemyTurn && data.currentTeam == TeamEnum.BlueTeam && data.combatState == CombatState.SelectTile;
+			});
+			Assert.True(skill.IsEnableUseSkill());
+			CreatureActivation leader = data.blueTeamCreatures.Single(c => c.formation == Formation.Leader);
+			float attack = leader.attack;
+			PlayerLoop.Click(Main + "07_UserFirst");
+			PlayerLoop.Run(0.3f);
+			PlayerLoop.Click(Main + "20_SkillToolTip/01_UseSkill");
+			LoginTests.RunUntil(() => data.combatState == CombatState.SelectTile);
+			PlayerLoop.Run(0.5f);
+			Assert.True(leader.attack > attack, "War Cry raises the team's attack");
+
+			// Holding a buffed creature (the leader) shows its buff icon.
+			GameObject buffs = leader.GetCreatureHealthGauge().creatureStateViewer.transform.FindChild("BuffStack").gameObject;
+			Assert.False(buffs.activeSelf);
+			PlayerLoop.Touch(Tiles + "5-1x1");
+			PlayerLoop.RunFrame();
+			PlayerLoop.RunFrame();
+			Assert.True(buffs.activeSelf);
+			Assert.Equal("icon_skill_1004", buffs.transform.FindChild("Buff1").GetComponent<UISprite>().spriteName);
+			Assert.All(PlayerLoop.Errors, e => Assert.Contains("GetAttachUI", e.StackTrace));
+		}
+
+		/// <summary>Runs frames, unslept, until the condition holds: the board needs no server (at most ten minutes of game time).</summary>
+		static void Play(Func<bool> done)
+		{
+			for (int i = 0; i < 18000 && !done(); i++)
+			{
+				PlayerLoop.RunFrame();
+			}
+			Assert.True(done(), "not reached in ten minutes of game time\n" + PlayerLoop.Show());
+		}
+
+		/// <summary>On auto, the player's side wins dungeon 1's three areas, up to the result popup's buttons.</summary>
+		static void WinOnAuto()
+		{
+			EnterStoryDungeon();
+			PlayerLoop.Click(Main + "21_Auto");
+			Play(() => GameHandler.gameData.resultState == ResultState.Victory);
+			LoginTests.RunUntil(() => LoginTests.Active(Main + "111_Popup_Result") && PlayerLoop.FindPath(Main + "111_Popup_Result/07_Exit").GetComponent<UIButton>().isEnabled);
+		}
+
+		[Theory]
+		[InlineData("07_Exit", "01_MainUIView")]
+		[InlineData("08_Retry", "13_SupporterSelectListViewer")]
+		[InlineData("09_Next", "12_DungeonListViewer")]
+		public void AWonDungeonShowsTheRewardsAndItsButtonsReturnToTheLastView(string button, string view)
+		{
+			WinOnAuto();
+			InGameData data = GameHandler.gameData;
+			Assert.Equal(ResultState.Victory, data.resultState);
+			Assert.Equal(3, data.currentAreaNo);
+			// The kills' gold and the VIP level's bonus, the kills' exp.
+			Assert.True(data.acquireGold > 0 && data.acquireExp > 0);
+			int gold = data.acquireGold + (int)(data.acquireGold * TableVipBenefit.GetVipDungeonGoldBonus(StorageUser.instance.vipLevel));
+			Assert.Equal(gold.ToString(), LoginTests.Text(Main + "111_Popup_Result/05_AcquireGold"));
+			Assert.Equal(data.acquireExp.ToString(), LoginTests.Text(Main + "111_Popup_Result/04_AcquireExp"));
+
+			PlayerLoop.Click(Main + "111_Popup_Result/" + button);
+			// Exit stays in the lobby, Retry picks a supporter again, Next the region's dungeons.
+			LoginTests.RunUntil(() => PlayerLoop.SceneName == "04_ContentUI" && LoginTests.Active(Views + view));
+			Assert.Equal(ViewNo.None, StorageDungeon.instance.lastViewNo);
+			Assert.Equal(button == "09_Next", LoginTests.Active(Views + "12_DungeonListViewer"));
+			Assert.All(PlayerLoop.Errors, e => Assert.Contains("GetAttachUI", e.StackTrace));
+		}
+
+		[Fact]
+		public void OnAutoTheLeafPupArmsItsChargedSkillAndItHitsAfterTheMoveBeforeTheFight()
+		{
+			EnterStoryDungeon();
+			InGameData data = GameHandler.gameData;
+			CreatureSkill thorn = data.blueTeamCreatures.Single(c => c.formation == Formation.Third).GetCreatureskill();
+			Assert.Equal(1005, thorn.skillId);
+			PlayerLoop.Click(Main + "21_Auto");
+
+			Play(() => thorn.isCharged);
+			float enemyHp = data.redTeamCreatures.Sum(c => c.hp);
+			Play(() => data.combatState == CombatState.Combat);
+			Assert.False(thorn.isCharged);
+			Assert.True(data.redTeamCreatures.Sum(c => c.hp) < enemyHp, "Thorn Charge hit the enemies around");
 			Assert.All(PlayerLoop.Errors, e => Assert.Contains("GetAttachUI", e.StackTrace));
 		}
 	}
