@@ -164,7 +164,7 @@ namespace Creatures
 
             int regionNo = TableRaidList.GetRaidRegionNo(raidTableNo);
             int dungeonNo = TableRegion.GetStartDungeonNo(regionNo);
-            List<int> areaNoList = TableDungeon.GetAreaNoList(dungeonNo);
+            List<int> areaNoList = new List<int>(TableDungeon.GetAreaNoList(dungeonNo));
 
             _raidBossHp = hp;
             _raidBossLevel = bossLevel;

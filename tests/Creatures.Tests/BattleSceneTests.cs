@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using Creatures;
 using UnityEngine;
@@ -23,6 +24,7 @@ namespace Creatures.Tests
 			CreaturesConfig._language = LocalizingNations.USA;
 			// A new start: no battle that another test left to return to.
 			StorageDungeon.instance.lastViewNo = ViewNo.None;
+			StorageDungeon.instance.lastRaidNum = -1;
 		}
 
 		/// <summary>Story dungeon 1 with the friend's supporter, up to the player's first turn.</summary>
@@ -173,6 +175,50 @@ namespace Creatures.Tests
 			Play(() => data.combatState == CombatState.Combat);
 			Assert.False(thorn.isCharged);
 			Assert.True(data.redTeamCreatures.Sum(c => c.hp) < enemyHp, "Thorn Charge hit the enemies around");
+			Assert.All(PlayerLoop.Errors, e => Assert.Contains("GetAttachUI", e.StackTrace));
+		}
+
+		[Fact]
+		public void ARaidGivenUpFromTheMenuShowsTheRaidResultAndGoesBackToTheRaid()
+		{
+			// The sample's raid/ answers over the copied ones: a guild member, its raids.
+			foreach (string file in Directory.GetFiles(System.IO.Path.Combine(LoginTests.SampleFolder(), "raid"), "*.json"))
+			{
+				File.Copy(file, System.IO.Path.Combine(_answers, System.IO.Path.GetFileName(file)), true);
+			}
+			LoginTests.OpenTitle();
+			LoginTests.GuestLogin();
+			LoginTests.WaitForLobby();
+			string raid = Views + "56_RaidView/";
+			PlayerLoop.Click(Views + "01_MainUIView/14_Guild");
+			PlayerLoop.Click(LoginTests.Lobby + "07_ContentsFrame/03_TopTab/02_Tab");
+			LoginTests.RunUntil(() => LoginTests.Active(raid + "05_ReadyLayout/03_Key/00_ActiveKey"));
+			PlayerLoop.Click(raid + "12_Next");
+			LoginTests.RunUntil(() => LoginTests.Active(raid + "06_BattleLayout/03_Battle"));
+			PlayerLoop.Click(raid + "06_BattleLayout/03_Battle");
+			LoginTests.RunUntil(() => PlayerLoop.SceneName == "05_InGame" && GameHandler.gameData != null && GameHandler.gameData.combatState == CombatState.SelectTile);
+			Assert.Equal(RegionType.Raid, GameHandler.gameData.regionType);
+			CreatureActivation boss = GameHandler.gameData.redTeamCreatures[0];
+
+			// Give-up sends END_TRYING_RAID: the total damage from its answer, this fight's, the grade.
+			PlayerLoop.Click(Main + "04_Menu");
+			PlayerLoop.Click(Main + "110_Popup_Menu/05_GiveUp");
+			PlayerLoop.Click(LoginTests.Popup + "/03_DoneButton");
+			string result = Main + "113_Popup_RaidResult/";
+			LoginTests.RunUntil(() => LoginTests.Active(result + "11_Exit"));
+			Assert.Equal("100", LoginTests.Text(result + "04_TotalDamage"));
+			// This fight's: what the boss lost of the 300 it had left (the dungeon's skill on arrival).
+			Assert.Equal((300 - (int)boss.hp).ToString(), LoginTests.Text(result + "05_CurrentDamage"));
+			Assert.False(LoginTests.Active(result + "01_Eliminate"));
+			PlayerLoop.Run(1.1f);
+			// 100 of the boss's 300 reaches grade A (30 %), not S (50 %).
+			Assert.True(LoginTests.Active(result + "03_Rank/03_A"));
+			Assert.False(LoginTests.Active(result + "03_Rank/04_S"));
+
+			PlayerLoop.Click(result + "11_Exit");
+			// Back to the raid that was fought.
+			LoginTests.RunUntil(() => PlayerLoop.SceneName == "04_ContentUI" && LoginTests.Active(raid + "06_BattleLayout"));
+			Assert.Equal(ViewNo.None, StorageDungeon.instance.lastViewNo);
 			Assert.All(PlayerLoop.Errors, e => Assert.Contains("GetAttachUI", e.StackTrace));
 		}
 	}
