@@ -221,5 +221,28 @@ namespace Creatures.Tests
 			Assert.Equal(ViewNo.None, StorageDungeon.instance.lastViewNo);
 			Assert.All(PlayerLoop.Errors, e => Assert.Contains("GetAttachUI", e.StackTrace));
 		}
+
+		[Fact]
+		public void TheAdventAndRuinsRegionListsShowTheirRegionsBanners()
+		{
+			// Rank 5 opens the Advent regions (Ruins open at rank 2).
+			string myInfo = System.IO.Path.Combine(_answers, "GET_MY_INFO.json");
+			File.WriteAllText(myInfo, File.ReadAllText(myInfo).Replace("\"rank\": 4,", "\"rank\": 5,"));
+			LoginTests.OpenTitle();
+			LoginTests.GuestLogin();
+			LoginTests.WaitForLobby();
+			string row = Views + "11_RegionListViewer/999_List/RegionSimpleInfo(Clone)";
+
+			// The Advent regions come from GET_EVENT_DUNGEON_LIST, the Ruins from the region table.
+			PlayerLoop.Click(Views + "01_MainUIView/04_EnterAdvent");
+			LoginTests.RunUntil(() => LoginTests.Active(row));
+			Assert.True(LoginTests.Active(row + "/02_Banner/banner_07(Clone)"));
+			PlayerLoop.Click(LoginTests.Lobby + "99_BackButton");
+
+			PlayerLoop.Click(Views + "01_MainUIView/05_EnterEvent");
+			LoginTests.RunUntil(() => LoginTests.Active(row));
+			Assert.Contains(PlayerLoop.FindPath(Views + "11_RegionListViewer/999_List").GetComponentsInChildren<UISprite>(), sprite => sprite.name == "banner_03(Clone)" && sprite.gameObject.activeInHierarchy);
+			Assert.Empty(PlayerLoop.Errors);
+		}
 	}
 }
