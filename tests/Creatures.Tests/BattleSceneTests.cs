@@ -16,15 +16,17 @@ namespace Creatures.Tests
 	{
 		const string Views = LoginTests.Lobby + "03_ContentView/";
 		const string Main = "UI Root/InGameMain/";
+		const string Raid = Views + "56_RaidView/";
 		const string Tiles = "Logic_Game/GameHandler/DungeonHandler/TileColliderRoot/";
 
 		public BattleSceneTests()
 		{
 			// What the logo scene leaves behind: the language that effect paths follow.
 			CreaturesConfig._language = LocalizingNations.USA;
-			// A new start: no battle that another test left to return to.
+			// A new start: no battle, raid or supporter that another test left behind.
 			StorageDungeon.instance.lastViewNo = ViewNo.None;
 			StorageDungeon.instance.lastRaidNum = -1;
+			StorageDungeon.instance.friendCreature = null;
 		}
 
 		/// <summary>Story dungeon 1 with the friend's supporter, up to the player's first turn.</summary>
@@ -125,7 +127,7 @@ namespace Creatures.Tests
 			{
 				PlayerLoop.RunFrame();
 			}
-			Assert.True(done(), "not reached in ten minutes of game time\n" + PlayerLoop.Show());
+			Assert.True(done(), "not reached in ten minutes of game time: " + GameHandler.gameData.isPlayerAIMode + " " + GameHandler.gameData.combatState + " " + GameHandler.gameData.currentTeam + " " + string.Join(",", GameHandler.gameData.blueTeamCreatures.Select(c => c.hp)) + "\n" + PlayerLoop.Show());
 		}
 
 		/// <summary>On auto, the player's side wins dungeon 1's three areas, up to the result popup's buttons.</summary>
@@ -178,25 +180,37 @@ namespace Creatures.Tests
 			Assert.All(PlayerLoop.Errors, e => Assert.Contains("GetAttachUI", e.StackTrace));
 		}
 
-		[Fact]
-		public void ARaidGivenUpFromTheMenuShowsTheRaidResultAndGoesBackToTheRaid()
+		void OverlayRaid()
 		{
-			// The sample's raid/ answers over the copied ones: a guild member, its raids.
 			foreach (string file in Directory.GetFiles(System.IO.Path.Combine(LoginTests.SampleFolder(), "raid"), "*.json"))
 			{
 				File.Copy(file, System.IO.Path.Combine(_answers, System.IO.Path.GetFileName(file)), true);
 			}
+		}
+
+		/// <summary>
+		/// With the sample's raid/ answers (a guild member, its raids) over the copied ones: the
+		/// guild's raid tab, the limited raid under way, its battle.
+		/// </summary>
+		void EnterRaid()
+		{
 			LoginTests.OpenTitle();
 			LoginTests.GuestLogin();
 			LoginTests.WaitForLobby();
-			string raid = Views + "56_RaidView/";
 			PlayerLoop.Click(Views + "01_MainUIView/14_Guild");
 			PlayerLoop.Click(LoginTests.Lobby + "07_ContentsFrame/03_TopTab/02_Tab");
-			LoginTests.RunUntil(() => LoginTests.Active(raid + "05_ReadyLayout/03_Key/00_ActiveKey"));
-			PlayerLoop.Click(raid + "12_Next");
-			LoginTests.RunUntil(() => LoginTests.Active(raid + "06_BattleLayout/03_Battle"));
-			PlayerLoop.Click(raid + "06_BattleLayout/03_Battle");
+			LoginTests.RunUntil(() => LoginTests.Active(Raid + "05_ReadyLayout/03_Key/00_ActiveKey"));
+			PlayerLoop.Click(Raid + "12_Next");
+			LoginTests.RunUntil(() => LoginTests.Active(Raid + "06_BattleLayout/03_Battle"));
+			PlayerLoop.Click(Raid + "06_BattleLayout/03_Battle");
 			LoginTests.RunUntil(() => PlayerLoop.SceneName == "05_InGame" && GameHandler.gameData != null && GameHandler.gameData.combatState == CombatState.SelectTile);
+		}
+
+		[Fact]
+		public void ARaidGivenUpFromTheMenuShowsTheRaidResultAndGoesBackToTheRaid()
+		{
+			OverlayRaid();
+			EnterRaid();
 			Assert.Equal(RegionType.Raid, GameHandler.gameData.regionType);
 			CreatureActivation boss = GameHandler.gameData.redTeamCreatures[0];
 
@@ -217,7 +231,7 @@ namespace Creatures.Tests
 
 			PlayerLoop.Click(result + "11_Exit");
 			// Back to the raid that was fought.
-			LoginTests.RunUntil(() => PlayerLoop.SceneName == "04_ContentUI" && LoginTests.Active(raid + "06_BattleLayout"));
+			LoginTests.RunUntil(() => PlayerLoop.SceneName == "04_ContentUI" && LoginTests.Active(Raid + "06_BattleLayout"));
 			Assert.Equal(ViewNo.None, StorageDungeon.instance.lastViewNo);
 			Assert.All(PlayerLoop.Errors, e => Assert.Contains("GetAttachUI", e.StackTrace));
 		}
@@ -243,6 +257,39 @@ namespace Creatures.Tests
 			LoginTests.RunUntil(() => LoginTests.Active(row));
 			Assert.Contains(PlayerLoop.FindPath(Views + "11_RegionListViewer/999_List").GetComponentsInChildren<UISprite>(), sprite => sprite.name == "banner_03(Clone)" && sprite.gameObject.activeInHierarchy);
 			Assert.Empty(PlayerLoop.Errors);
+		}
+
+		[Fact]
+		public void ARaidLostOffersTheLastAttackForGemsThenTheResult()
+		{
+			// A deck of the level-1 Tide Pup alone against the limited raid's boss with 9000 HP left:
+			// the player's side loses.
+			string tryRaid = System.IO.Path.Combine(_answers, "TRY_RAID.json");
+			File.WriteAllText(tryRaid, File.ReadAllText(tryRaid).Replace("\"remain_boss_hp\": 300,", "\"remain_boss_hp\": 9000,"));
+			OverlayRaid();
+			string myInfo = System.IO.Path.Combine(_answers, "GET_MY_INFO.json");
+			File.WriteAllText(myInfo, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(myInfo),
+				"\"creature1_id\": 4,(\\s*)\"creature2_id\": 1,(\\s*)\"creature3_id\": 2,(\\s*)\"creature4_id\": 3",
+				"\"creature1_id\": 5,$1\"creature2_id\": 0,$2\"creature3_id\": 0,$3\"creature4_id\": 0"));
+			EnterRaid();
+			// A raid does not switch auto on by itself, so the toggle's first change (its start-up)
+			// is still to be swallowed: the second tap turns it on.
+			PlayerLoop.Click(Main + "21_Auto");
+			PlayerLoop.Click(Main + "21_Auto");
+			Assert.True(GameHandler.gameData.isPlayerAIMode);
+			string lastAttack = Main + "114_Popup_LastAttack/";
+			Play(() => LoginTests.Active(lastAttack + "05_DoneButton"));
+			Assert.Equal(ResultState.Defeat, GameHandler.gameData.resultState);
+			Assert.Equal(Localization.Get("Title_LastAttack"), LoginTests.Text(lastAttack + "01_Title"));
+			Assert.Equal(TableShop.GetBuyCostAmount(TableInitCost.GetRaidLastAttackGem(1)).ToString(), LoginTests.Text(lastAttack + "05_DoneButton/CostValue"));
+
+			// Bought with gems (BUY_SHOP_ITEM): the attack, then END_TRYING_RAID and the result.
+			PlayerLoop.Click(lastAttack + "05_DoneButton");
+			LoginTests.RunUntil(() => LoginTests.Active(Main + "113_Popup_RaidResult/11_Exit"));
+			Assert.False(LoginTests.Active(lastAttack + "05_DoneButton"));
+			Assert.Equal(335, StorageUser.instance.gem);
+			Assert.Equal("100", LoginTests.Text(Main + "113_Popup_RaidResult/04_TotalDamage"));
+			Assert.All(PlayerLoop.Errors, e => Assert.Contains("GetAttachUI", e.StackTrace));
 		}
 	}
 }
