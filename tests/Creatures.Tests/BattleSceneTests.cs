@@ -291,5 +291,32 @@ namespace Creatures.Tests
 			Assert.Equal("100", LoginTests.Text(Main + "113_Popup_RaidResult/04_TotalDamage"));
 			Assert.All(PlayerLoop.Errors, e => Assert.Contains("GetAttachUI", e.StackTrace));
 		}
+
+		[Fact]
+		public void ALostDungeonOffersTheContinueForGemsAndTheTeamFightsOnRevived()
+		{
+			// A deck of the level-3 Leaf Pup alone: dungeon 1's enemies beat it.
+			string myInfo = System.IO.Path.Combine(_answers, "GET_MY_INFO.json");
+			File.WriteAllText(myInfo, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(myInfo),
+				"\"creature1_id\": 4,(\\s*)\"creature2_id\": 1,(\\s*)\"creature3_id\": 2,(\\s*)\"creature4_id\": 3",
+				"\"creature1_id\": 3,$1\"creature2_id\": 0,$2\"creature3_id\": 0,$3\"creature4_id\": 0"));
+			EnterStoryDungeon();
+			PlayerLoop.Click(Main + "21_Auto");
+			string popup = Main + "116_Popup_Continue/";
+			Play(() => LoginTests.Active(popup + "05_DoneButton"));
+			Assert.Equal(ResultState.Defeat, GameHandler.gameData.resultState);
+			Assert.Equal(Localization.Get("Title_ContinueGame"), LoginTests.Text(popup + "01_Title"));
+			Assert.Equal(Localization.Get("Cont_ContinueGame_02"), LoginTests.Text(popup + "02_DescTitle"));
+			Assert.Equal(Localization.Get("Cont_ContinueGame_01"), LoginTests.Text(popup + "04_IconDesc"));
+			Assert.Equal(TableShop.GetBuyCostAmount(TableInitCost.GetContinuePlayGem(1)).ToString(), LoginTests.Text(popup + "05_DoneButton/CostValue"));
+
+			// Bought with gems (BUY_SHOP_ITEM): every creature is back and the battle goes on.
+			PlayerLoop.Click(popup + "05_DoneButton");
+			LoginTests.RunUntil(() => StorageUser.instance.gem == 335);
+			Assert.False(LoginTests.Active(popup + "05_DoneButton"));
+			Play(() => GameHandler.gameData.combatState == CombatState.SelectTile || GameHandler.gameData.combatState == CombatState.AIMove);
+			Assert.All(GameHandler.gameData.blueTeamCreatures, c => Assert.True(c.hp > 0));
+			Assert.All(PlayerLoop.Errors, e => Assert.Contains("GetAttachUI", e.StackTrace));
+		}
 	}
 }
