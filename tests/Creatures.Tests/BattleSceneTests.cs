@@ -8,8 +8,10 @@ using Xunit;
 namespace Creatures.Tests
 {
 	/// <summary>
-	/// The battle scene's own layouts from the start (title, guest login, story, region, dungeon,
-	/// supporter, Start): the pause menu and its give-up, a skill from the portrait's tooltip.
+	/// The battle scene's own layouts from the start (title, guest login, then a story dungeon or
+	/// the guild's raid): the pause menu and its give-up, a skill from a portrait's tooltip and its
+	/// buff, a charged skill, a won dungeon's result and its ways back, a lost one continued, the
+	/// raid's result after a give-up or a loss and its last attack; and the region lists' banners.
 	/// </summary>
 	[Collection("Engine")]
 	public class BattleSceneTests : ServerTest
@@ -127,7 +129,7 @@ namespace Creatures.Tests
 			{
 				PlayerLoop.RunFrame();
 			}
-			Assert.True(done(), "not reached in ten minutes of game time: " + GameHandler.gameData.isPlayerAIMode + " " + GameHandler.gameData.combatState + " " + GameHandler.gameData.currentTeam + " " + string.Join(",", GameHandler.gameData.blueTeamCreatures.Select(c => c.hp)) + "\n" + PlayerLoop.Show());
+			Assert.True(done(), "not reached in ten minutes of game time: " + GameHandler.gameData.combatState + "\n" + PlayerLoop.Show());
 		}
 
 		/// <summary>On auto, the player's side wins dungeon 1's three areas, up to the result popup's buttons.</summary>
