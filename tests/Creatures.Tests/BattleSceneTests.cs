@@ -182,14 +182,6 @@ namespace Creatures.Tests
 			Assert.All(PlayerLoop.Errors, e => Assert.Contains("GetAttachUI", e.StackTrace));
 		}
 
-		void OverlayRaid()
-		{
-			foreach (string file in Directory.GetFiles(System.IO.Path.Combine(LoginTests.SampleFolder(), "raid"), "*.json"))
-			{
-				File.Copy(file, System.IO.Path.Combine(_answers, System.IO.Path.GetFileName(file)), true);
-			}
-		}
-
 		/// <summary>
 		/// With the sample's raid/ answers (a guild member, its raids) over the copied ones: the
 		/// guild's raid tab, the limited raid under way, its battle.
@@ -211,7 +203,7 @@ namespace Creatures.Tests
 		[Fact]
 		public void ARaidGivenUpFromTheMenuShowsTheRaidResultAndGoesBackToTheRaid()
 		{
-			OverlayRaid();
+			Overlay("raid");
 			EnterRaid();
 			Assert.Equal(RegionType.Raid, GameHandler.gameData.regionType);
 			CreatureActivation boss = GameHandler.gameData.redTeamCreatures[0];
@@ -268,7 +260,7 @@ namespace Creatures.Tests
 			// the player's side loses.
 			string tryRaid = System.IO.Path.Combine(_answers, "TRY_RAID.json");
 			File.WriteAllText(tryRaid, File.ReadAllText(tryRaid).Replace("\"remain_boss_hp\": 300,", "\"remain_boss_hp\": 9000,"));
-			OverlayRaid();
+			Overlay("raid");
 			string myInfo = System.IO.Path.Combine(_answers, "GET_MY_INFO.json");
 			File.WriteAllText(myInfo, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(myInfo),
 				"\"creature1_id\": 4,(\\s*)\"creature2_id\": 1,(\\s*)\"creature3_id\": 2,(\\s*)\"creature4_id\": 3",

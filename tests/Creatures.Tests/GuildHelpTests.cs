@@ -33,15 +33,6 @@ namespace Creatures.Tests
 			LoginTests.RunUntil(done);
 		}
 
-		/// <summary>Lays the answers of a sample folder over the copy of the sample answers.</summary>
-		void LayOver(string folder)
-		{
-			foreach (string file in Directory.GetFiles(System.IO.Path.Combine(LoginTests.SampleFolder(), folder), "*.json"))
-			{
-				File.Copy(file, System.IO.Path.Combine(_answers, System.IO.Path.GetFileName(file)), true);
-			}
-		}
-
 		/// <summary>The guild chat row of the chat id.</summary>
 		static Transform ChatRow(long chatId)
 		{
@@ -82,7 +73,7 @@ namespace Creatures.Tests
 		[Fact]
 		public void AskingTheGuildForHelpPostsTheRequestAndTheReceivedCreaturesLevelItUp()
 		{
-			LayOver("guild-help");
+			Overlay("guild-help");
 			EnterLobby();
 			AskForHelp();
 			// REQUEST_CREATURE_UPGRADE, then the creatures received so far: the mate's two.
@@ -110,7 +101,7 @@ namespace Creatures.Tests
 		[Fact]
 		public void ARequestIsCancelledOnlyWhileNothingHasBeenReceived()
 		{
-			LayOver("guild-help");
+			Overlay("guild-help");
 			string received = System.IO.Path.Combine(_answers, "GET_RECEIVED_SUPPORT_CREATURES.json");
 			string helped = File.ReadAllText(received);
 			File.WriteAllText(received, "{}");
@@ -138,7 +129,7 @@ namespace Creatures.Tests
 		[Fact]
 		public void AMatesRequestInGuildChatIsFedAndABattleMessageShowsAToast()
 		{
-			LayOver("guild-help");
+			Overlay("guild-help");
 			EnterLobby();
 			PlayerLoop.Click(Lobby + "04_ChatView/OpenChat");
 			Transform row = ChatRow(5);
@@ -167,7 +158,7 @@ namespace Creatures.Tests
 		[Fact]
 		public void RankExpFromAMailRaisesTheRankAndTheRankUpPopupShowsTheNewLimits()
 		{
-			LayOver("rank-up");
+			Overlay("rank-up");
 			EnterLobby();
 			PlayerLoop.Click(View + "01_MainUIView/11_EnterMail");
 			LoginTests.RunUntil(() => PlayerLoop.FindPath(View + "81_MailListViewer/999_List/MailSimpleInfo(Clone)") != null);

@@ -31,15 +31,6 @@ namespace Creatures.Tests
 			base.Dispose();
 		}
 
-		/// <summary>The answers of the sample's overlay folder over the copied ones.</summary>
-		void Overlay(string folder)
-		{
-			foreach (string file in Directory.GetFiles(System.IO.Path.Combine(SampleFolder(), folder), "*.json"))
-			{
-				File.Copy(file, System.IO.Path.Combine(_answers, System.IO.Path.GetFileName(file)), true);
-			}
-		}
-
 		/// <summary>
 		/// Frames at the phone's pace (30 a second of real time): the search gives the arena's
 		/// connection 20 s of game time, which RunUntil's pace would spend before the connection's

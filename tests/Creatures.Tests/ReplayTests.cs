@@ -30,13 +30,8 @@ namespace Creatures.Tests
 		{
 			// What the logo scene leaves behind: the language that effect paths follow.
 			CreaturesConfig._language = LocalizingNations.USA;
-			foreach (string folder in new[] { "match", "replay" })
-			{
-				foreach (string file in Directory.GetFiles(System.IO.Path.Combine(SampleFolder(), folder), "*.json"))
-				{
-					File.Copy(file, System.IO.Path.Combine(_answers, System.IO.Path.GetFileName(file)), true);
-				}
-			}
+			Overlay("match");
+			Overlay("replay");
 			// The requests that the server stand-in prints.
 			Console.SetOut(TextWriter.Synchronized(_serverLog));
 		}

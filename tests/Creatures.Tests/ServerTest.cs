@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using Xunit;
 
 namespace Creatures.Tests
@@ -16,6 +17,15 @@ namespace Creatures.Tests
 		protected ServerTest()
 		{
 			_server = LoginTests.StartServer(_answers, _dataFolder);
+		}
+
+		/// <summary>The answers of the sample's overlay folder over the copied ones.</summary>
+		protected void Overlay(string folder)
+		{
+			foreach (string file in Directory.GetFiles(System.IO.Path.Combine(LoginTests.SampleFolder(), folder), "*.json"))
+			{
+				File.Copy(file, System.IO.Path.Combine(_answers, System.IO.Path.GetFileName(file)), true);
+			}
 		}
 
 		public virtual void Dispose()

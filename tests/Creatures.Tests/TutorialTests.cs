@@ -27,10 +27,7 @@ namespace Creatures.Tests
 			PlayerPrefs.SetString("Language", "USA");
 			// No tutorial flags left from another test's account.
 			StorageScenario.instance.ClearCompleteList();
-			foreach (string file in Directory.GetFiles(System.IO.Path.Combine(LoginTests.SampleFolder(), "new-account"), "*.json"))
-			{
-				File.Copy(file, System.IO.Path.Combine(_answers, System.IO.Path.GetFileName(file)), true);
-			}
+			Overlay("new-account");
 		}
 
 		/// <summary>Title, guest login, terms, "Start tutorial", Prologue: the boss board on the player's turn.</summary>
@@ -158,10 +155,7 @@ namespace Creatures.Tests
 		public void TheNewTamersLobbyTutorialsRewardTheFirstDayAndLeadToTheShopsTutorialSummon()
 		{
 			// The new tamer's profile (new-account/created) on the usual login.
-			foreach (string file in Directory.GetFiles(System.IO.Path.Combine(LoginTests.SampleFolder(), "new-account", "created"), "*.json"))
-			{
-				File.Copy(file, System.IO.Path.Combine(_answers, System.IO.Path.GetFileName(file)), true);
-			}
+			Overlay(System.IO.Path.Combine("new-account", "created"));
 			File.Copy(System.IO.Path.Combine(LoginTests.SampleFolder(), "LOGIN.json"), System.IO.Path.Combine(_answers, "LOGIN.json"), true);
 			LoginTests.OpenTitle();
 			LoginTests.GuestLogin();
