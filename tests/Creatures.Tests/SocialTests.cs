@@ -181,13 +181,14 @@ namespace Creatures.Tests
 			Assert.Equal(Localization.Get("Title_MemberExile"), Text(Global + "01_Title"));
 			ClickUntil(Global + "03_DoneButton", () => LoginTests.Active(View + "51_GuildMainView"));
 
-			// In a guild the chat opens on the guild tab, where the join request that the server
-			// pushed waits for the master's answer.
+			// In a guild the chat opens on the guild tab, where the two join requests that the
+			// server pushed after the member list wait for the master's answer.
+			LoginTests.RunUntil(() => PlayerLoop.FindPath(Chat + "03_GuildChatList/ChatItem(Clone)#2") != null);
 			PlayerLoop.Click(Lobby + "04_ChatView/OpenChat");
 			Assert.True(LoginTests.Active(Chat + "05_GuildEnterChat"));
 			Assert.False(LoginTests.Active(Chat + "06_FreeEnterChat"));
 			string request = Chat + "03_GuildChatList/ChatItem(Clone)/";
-			Assert.Equal("Newbie", Text(request + "01_NickName"));
+			Assert.Contains(Text(request + "01_NickName"), new[] { "Newbie", "Rookie" });
 			ClickUntil(request + "06_JoinRequest/01_Accept", () => LoginTests.Active(request + "06_JoinRequest/03_Result"));
 			Assert.Equal(Util.GetLocalizeText("Chat_AcceptJoin", "Tamer"), Text(request + "06_JoinRequest/03_Result"));
 			Assert.False(LoginTests.Active(request + "06_JoinRequest/02_Denied"));
