@@ -51,7 +51,7 @@ namespace NorreNor
 			var connection = new Connection();
 			_connection = connection;
 			connection_state = ConnectionState.kConnecting;
-			Task.Run(() => Run(connection, ip, port, protocolVersion));
+			Task.Factory.StartNew(() => Run(connection, ip, port, protocolVersion), TaskCreationOptions.LongRunning);
 		}
 
 		/// <summary>

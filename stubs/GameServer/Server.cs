@@ -65,7 +65,7 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Accepts connections until Stop; each one is served on its own task.
+		/// Accepts connections until Stop; each one is served on its own thread.
 		/// </summary>
 		public void Run()
 		{
@@ -82,7 +82,7 @@ namespace GameServer
 				}
 				lock (_clients)
 					_clients.Add(client);
-				Task.Run(() => Serve(client));
+				Task.Factory.StartNew(() => Serve(client), TaskCreationOptions.LongRunning);
 			}
 		}
 

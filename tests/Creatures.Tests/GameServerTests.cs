@@ -36,7 +36,7 @@ namespace Creatures.Tests
 				File.Copy(file, System.IO.Path.Combine(folder, System.IO.Path.GetFileName(file)));
 			File.WriteAllText(System.IO.Path.Combine(folder, "LOGIN.then.SERVER_NOTICE.json"), "{\"server_notice\": [{\"notice_type\": \"POPUP\", \"title\": \"t\", \"content\": \"Hello\"}]}");
 			var server = new GameServer.Server(0, folder);
-			Task.Run(server.Run);
+			Task.Factory.StartNew(server.Run, TaskCreationOptions.LongRunning);
 			var client = new NetClient();
 			try
 			{

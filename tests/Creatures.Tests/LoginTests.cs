@@ -46,7 +46,7 @@ namespace Creatures.Tests
 				File.Copy(file, System.IO.Path.Combine(answers, System.IO.Path.GetFileName(file)));
 			}
 			GameServer.Server server = new GameServer.Server(0, answers);
-			Task.Run(server.Run);
+			Task.Factory.StartNew(server.Run, TaskCreationOptions.LongRunning);
 
 			PlayerLoop.Reset();
 			PlayerLoop.SetDataFolder(dataFolder);

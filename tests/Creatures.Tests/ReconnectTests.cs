@@ -33,7 +33,7 @@ namespace Creatures.Tests
 			PlayerLoop.Click(Lobby + "03_ContentView/01_MainUIView/11_EnterMail");
 			PlayerLoop.Run(3f);
 			var server = new GameServer.Server(port, _answers);
-			Task.Run(server.Run);
+			Task.Factory.StartNew(server.Run, TaskCreationOptions.LongRunning);
 			try
 			{
 				RunUntil(() => PlayerLoop.FindPath(Lobby + "03_ContentView/81_MailListViewer/999_List/MailSimpleInfo(Clone)") != null);
