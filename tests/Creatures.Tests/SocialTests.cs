@@ -172,6 +172,8 @@ namespace Creatures.Tests
 			string row = View + "53_GuildMemberListViewer/999_List/GuildMemberSimpleInfo(Clone)/";
 			Assert.Equal("Rival", Text(row + "03_UserName"));
 			Assert.Equal("Rank. 5", Text(row + "04_Rank"));
+			// The two join requests that the server pushes after the member list reach the chat.
+			LoginTests.RunUntil(() => PlayerLoop.FindPath(Chat + "03_GuildChatList/ChatItem(Clone)#2") != null);
 
 			// The master visiting a member gets the management buttons; expelling reloads the guild.
 			ClickUntil(View + "53_GuildMemberListViewer/999_List/GuildMemberSimpleInfo(Clone)", () => LoginTests.Active(View + "22_VisitUIView"));
@@ -181,9 +183,8 @@ namespace Creatures.Tests
 			Assert.Equal(Localization.Get("Title_MemberExile"), Text(Global + "01_Title"));
 			ClickUntil(Global + "03_DoneButton", () => LoginTests.Active(View + "51_GuildMainView"));
 
-			// In a guild the chat opens on the guild tab, where the two join requests that the
-			// server pushed after the member list wait for the master's answer.
-			LoginTests.RunUntil(() => PlayerLoop.FindPath(Chat + "03_GuildChatList/ChatItem(Clone)#2") != null);
+			// In a guild the chat opens on the guild tab, where the join requests wait for the
+			// master's answer.
 			PlayerLoop.Click(Lobby + "04_ChatView/OpenChat");
 			Assert.True(LoginTests.Active(Chat + "05_GuildEnterChat"));
 			Assert.False(LoginTests.Active(Chat + "06_FreeEnterChat"));
