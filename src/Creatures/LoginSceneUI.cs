@@ -340,8 +340,7 @@ namespace Creatures
 
 			Util.DebugUI("-------------------->>> OnSNSLogin() : snsType = " + _selectedSNSType );
 			
-			// Google keeps the screen visible; its branch in LoginBySoomlaProfile does nothing, so
-			// the buttons stay usable.
+			// Google keeps the screen visible until its login finishes (OnLoginFinished hides it).
 			if(_selectedSNSType != Request.SnsType.GOOGLE)
 				this.gameObject.SetActive(false);
 			
@@ -375,6 +374,7 @@ namespace Creatures
 			
 			else if(_selectedSNSType == Request.SnsType.GOOGLE)
 			{
+				SoomlaProfile.Login(Provider.GOOGLE);
 			}
 						
 			else if(_selectedSNSType == Request.SnsType.GUEST)

@@ -1,4 +1,4 @@
-// Stand-in for Soomla Profile (social sign-in): signs in on this machine. Login finishes with a profile whose id and email are made from the device id and the provider; it stays signed in (kept in PlayerPrefs) until Logout; contacts finish with an empty page.
+// Stand-in for Soomla Profile (social sign-in): signs in on this machine. Login finishes with a profile whose id and email are made from the device id and the provider; it stays signed in (kept in PlayerPrefs) until Logout; contacts finish with one page of the ids that the PlayerPrefs key soomla.profile.contacts.<PROVIDER> lists, comma-separated (none set, an empty page).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -74,11 +74,19 @@ namespace Soomla.Profile
 			return new UserProfile(id, id + "@" + provider.ToString().ToLowerInvariant() + ".invalid");
 		}
 
-		/// <summary>No contacts: one empty page.</summary>
+		/// <summary>
+		/// One page of the contacts that the player's settings list: the ids in the PlayerPrefs key
+		/// soomla.profile.contacts.PROVIDER, comma-separated; none set, an empty page.
+		/// </summary>
 		public static void GetContacts(Provider provider, bool fromStart, string payload = "")
 		{
 			ProfileEvents.OnGetContactsStarted(provider, fromStart, payload);
-			ProfileEvents.OnGetContactsFinished(provider, new SocialPageData<UserProfile> { PageData = new List<UserProfile>(), HasMore = false }, payload);
+			var contacts = new List<UserProfile>();
+			foreach (string id in PlayerPrefs.GetString("soomla.profile.contacts." + provider, "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+			{
+				contacts.Add(new UserProfile(id, ""));
+			}
+			ProfileEvents.OnGetContactsFinished(provider, new SocialPageData<UserProfile> { PageData = contacts, HasMore = false }, payload);
 		}
 
 		static string LoggedInKey(Provider provider)

@@ -1,6 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using creatures;
 using Creatures;
@@ -12,10 +12,10 @@ using static Creatures.Tests.LoginTests;
 namespace Creatures.Tests
 {
 	/// <summary>
-	/// The Facebook paths through the sign-in stand-in (it signs in with a profile made from the
-	/// device id) and the server stand-in on a copy of the sample answers: the title's Facebook
-	/// login, the account link from the options and from a guest's lobby button, and the friend
-	/// list with its battle button.
+	/// The Facebook and Google paths through the sign-in stand-in (it signs in with a profile made
+	/// from the device id, and lists the contacts that the player's settings name) and the server
+	/// stand-in on a copy of the sample answers: the title's sign-in buttons, the account link from
+	/// the options and from a guest's lobby button, and the friend list with its battle button.
 	/// </summary>
 	[Collection("Engine")]
 	public class FacebookTests : ServerTest
@@ -24,15 +24,21 @@ namespace Creatures.Tests
 		const string Popups = "UI Root/PopupRoot/";
 		const string Friends = View + "61_FriendsListViewer/";
 
+		readonly TextWriter _oldOut = Console.Out;
+		readonly StringWriter _serverLog = new StringWriter();
+
 		public FacebookTests()
 		{
 			ForgetSignInHandlers();
 			// Kept by the process from an earlier test's link; a new process reads it from its account.inf.
 			AccountInfo.instance.friendFacebookId = null;
+			// The requests that the server stand-in prints.
+			Console.SetOut(TextWriter.Synchronized(_serverLog));
 		}
 
 		public override void Dispose()
 		{
+			Console.SetOut(_oldOut);
 			ForgetSignInHandlers();
 			base.Dispose();
 		}
@@ -54,6 +60,11 @@ namespace Creatures.Tests
 			get { return SoomlaProfile.GetStoredUserProfile(Provider.FACEBOOK).ProfileId; }
 		}
 
+		static string ProfileId(Request.SnsType snsType)
+		{
+			return SoomlaProfile.GetStoredUserProfile(snsType == Request.SnsType.GOOGLE ? Provider.GOOGLE : Provider.FACEBOOK).ProfileId;
+		}
+
 		/// <summary>The game as a new process finds it: the saved account only.</summary>
 		static void StartAgain()
 		{
@@ -65,16 +76,22 @@ namespace Creatures.Tests
 			PlayerLoop.LoadScene("01_Title");
 		}
 
-		/// <summary>Job 3: the title's Facebook button; the next start logs in from the saved account.</summary>
-		[Fact]
-		public void TheFacebookButtonLogsInWithTheProfileAndTheNextStartLogsInByItself()
+		/// <summary>
+		/// Jobs 3 and 4: the title's Facebook and Google buttons; the next start logs in from the
+		/// saved account.
+		/// </summary>
+		[Theory]
+		[InlineData("01_FacebookLogin", Request.SnsType.FACEBOOK)]
+		[InlineData("02_GoogleLogin", Request.SnsType.GOOGLE)]
+		public void TheSignInButtonsLogInWithTheProfileAndTheNextStartLogsInByItself(string button, Request.SnsType snsType)
 		{
 			OpenTitle();
-			PlayerLoop.Click("UI Root/LoginBox/01_FacebookLogin");
+			PlayerLoop.Click("UI Root/LoginBox/" + button);
 			WaitForLobby();
 			Assert.Empty(PlayerLoop.Errors);
-			Assert.Equal(Request.SnsType.FACEBOOK, AccountInfo.instance.snsType);
-			Assert.Equal(FacebookId, AccountInfo.instance.mySnsID);
+			Assert.Contains("\"sns_type\":\"" + snsType + "\"", _serverLog.ToString().Split('\n').Single(l => l.Contains(": LOGIN ")));
+			Assert.Equal(snsType, AccountInfo.instance.snsType);
+			Assert.Equal(ProfileId(snsType), AccountInfo.instance.mySnsID);
 			Assert.Equal("Tamer", Text(View + "01_MainUIView/02_NickName"));
 			// Only a guest is offered the account button.
 			Assert.False(Active(View + "01_MainUIView/06_EnterAccount"));
@@ -82,16 +99,19 @@ namespace Creatures.Tests
 			StartAgain();
 			WaitForLobby();
 			Assert.Empty(PlayerLoop.Errors);
-			Assert.Equal(Request.SnsType.FACEBOOK, AccountInfo.instance.snsType);
-			Assert.Equal(FacebookId, AccountInfo.instance.mySnsID);
+			Assert.Equal(snsType, AccountInfo.instance.snsType);
+			Assert.Equal(ProfileId(snsType), AccountInfo.instance.mySnsID);
 		}
 
 		/// <summary>
-		/// Job 13: the guest links the account to Facebook from the options. An account in use
-		/// elsewhere keeps the guest; the link replaces the local data and restarts the game.
+		/// Job 13: the guest links the account to Facebook or Google from the options. An account in
+		/// use elsewhere keeps the guest; the link replaces the local data and restarts the game,
+		/// which then starts as the linked account.
 		/// </summary>
-		[Fact]
-		public void TheOptionsLinkTheGuestToFacebookAndRestartUnlessTheAccountIsInUse()
+		[Theory]
+		[InlineData("10_Facebook", Request.SnsType.FACEBOOK)]
+		[InlineData("11_Google", Request.SnsType.GOOGLE)]
+		public void TheOptionsLinkTheGuestToASignInAndRestartUnlessTheAccountIsInUse(string button, Request.SnsType snsType)
 		{
 			File.Copy(System.IO.Path.Combine(SampleFolder(), "exist-sns-account", "SNS_LOGIN.json"), System.IO.Path.Combine(_answers, "SNS_LOGIN.json"), true);
 			OpenTitle();
@@ -100,9 +120,9 @@ namespace Creatures.Tests
 			string guestId = AccountInfo.instance.mySnsID;
 			PlayerLoop.Click(View + "01_MainUIView/33_Option");
 			PlayerLoop.Click(View + "71_OptionSettingView/06_AccountLink");
-			PlayerLoop.Click(Popups + "70_AccountLinkPopup/10_Facebook");
+			PlayerLoop.Click(Popups + "70_AccountLinkPopup/" + button);
 			RunUntil(() => Active(Popup) && Text(Popup + "/02_Message") == Localization.Get("kExistSnsAccount"));
-			Assert.False(SoomlaProfile.IsLoggedIn(Provider.FACEBOOK));
+			Assert.False(SoomlaProfile.IsLoggedIn(snsType == Request.SnsType.GOOGLE ? Provider.GOOGLE : Provider.FACEBOOK));
 			AccountInfo.instance.ClearAccountInfo();
 			Assert.True(AccountInfo.instance.LoadUserAccount());
 			Assert.Equal(guestId, AccountInfo.instance.mySnsID);
@@ -111,13 +131,14 @@ namespace Creatures.Tests
 			File.Copy(System.IO.Path.Combine(SampleFolder(), "SNS_LOGIN.json"), System.IO.Path.Combine(_answers, "SNS_LOGIN.json"), true);
 			string replay = System.IO.Path.Combine(_dataFolder, "1.replay");
 			File.WriteAllText(replay, "");
-			PlayerLoop.Click(Popups + "70_AccountLinkPopup/10_Facebook");
+			PlayerLoop.Click(Popups + "70_AccountLinkPopup/" + button);
 			RunUntil(() => PlayerLoop.SceneName == "00_Logo");
 			Assert.False(File.Exists(replay));
-			AccountInfo.instance.ClearAccountInfo();
-			Assert.True(AccountInfo.instance.LoadUserAccount());
-			Assert.Equal(Request.SnsType.FACEBOOK, AccountInfo.instance.snsType);
-			Assert.Equal(FacebookId, AccountInfo.instance.mySnsID);
+			StartAgain();
+			WaitForLobby();
+			Assert.Empty(PlayerLoop.Errors);
+			Assert.Equal(snsType, AccountInfo.instance.snsType);
+			Assert.Equal(ProfileId(snsType), AccountInfo.instance.mySnsID);
 		}
 
 		/// <summary>
@@ -156,8 +177,7 @@ namespace Creatures.Tests
 
 		/// <summary>
 		/// Jobs 103 and 104 up to the rows: a Facebook player's friend list links the Facebook
-		/// friends. The sign-in stand-in's contacts page is empty; the two friends' page comes from
-		/// the test, as the player's Facebook would send it.
+		/// friends that the player's settings list as contacts; with none, the link stays to be made.
 		/// </summary>
 		void LinkFriends()
 		{
@@ -167,9 +187,13 @@ namespace Creatures.Tests
 			PlayerLoop.Click(View + "01_MainUIView/34_Friend");
 			Assert.Equal(Localization.Get("FBFriendConnect"), Text(Friends + "02_LogInOut/01_State"));
 			PlayerLoop.Click(Friends + "02_LogInOut");
-			var page = new SocialPageData<UserProfile> { PageData = new List<UserProfile> { new UserProfile("1001", ""), new UserProfile("1002", "") } };
-			ProfileEvents.OnGetContactsFinished(Provider.FACEBOOK, page, "");
+			Assert.True(Active(Friends + "02_LogInOut"));
+			Assert.DoesNotContain(": FACEBOOK_LOGIN ", _serverLog.ToString());
+
+			PlayerPrefs.SetString("soomla.profile.contacts.FACEBOOK", "1001,1002");
+			PlayerLoop.Click(Friends + "02_LogInOut");
 			RunUntil(() => PlayerLoop.FindPath(Friends + "999_List").transform.childCount == 2);
+			Assert.Contains(": FACEBOOK_LOGIN {\"facebook_id\":" + FacebookId + ",\"facebook_ids\":[1001,1002]", _serverLog.ToString());
 		}
 
 		/// <summary>Jobs 103, 104 and 106: the link, the friend rows and the refresh.</summary>
@@ -205,6 +229,7 @@ namespace Creatures.Tests
 			string search = Popups + "02_SearchPopup";
 			Assert.True(Active(search));
 			Assert.True(SearchPopup.isFriendMatch);
+			RunUntil(() => _serverLog.ToString().Contains(": REQUEST_MATCH "));
 			Assert.Equal(Localization.Get("Title_WiatFriendBattle"), Text(search + "/04_Title"));
 			Assert.Equal(Localization.Get("Cont_WiatFriendBattle01"), Text(search + "/02_Text"));
 			PlayerLoop.Click(search + "/99_Cancel");
