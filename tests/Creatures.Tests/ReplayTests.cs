@@ -22,6 +22,7 @@ namespace Creatures.Tests
 		const string Tiles = "Logic_Game/GameHandler/DungeonHandler/TileColliderRoot/";
 		const string Main = "UI Root/InGameMain/";
 		const string Result = Main + "112_Popup_PvPResult/";
+		const string Deck = View + "45_PvpSelectDeckView/";
 
 		readonly TextWriter _oldOut = Console.Out;
 		readonly StringWriter _serverLog = new StringWriter();
@@ -55,7 +56,19 @@ namespace Creatures.Tests
 			GuestLogin();
 			WaitForLobby();
 			PlayerLoop.Click(View + "01_MainUIView/15_PvP");
-			const string Deck = View + "45_PvpSelectDeckView/";
+			BattleToTheDeckSelect();
+			PlayerLoop.Click(Deck + "11_Ready");
+			RunUntil(() => PlayerLoop.SceneName == "06_InGamePvP" && GameHandler.gameData != null && GameHandler.gameData.combatState == CombatState.SelectTile);
+			PlayerLoop.Touch(Tiles + "7-3x1");
+			PlayerLoop.RunFrame();
+			PlayerLoop.RunFrame();
+			PlayerLoop.Release(Tiles + "5-1x1");
+			RunUntil(() => Active(Result));
+		}
+
+		/// <summary>From the PvP home to the found match's deck select.</summary>
+		static void BattleToTheDeckSelect()
+		{
 			PlayerLoop.Click(View + "41_PvPMainView/01_Battle");
 			// The arena's connection runs on its own thread: frames at the phone's pace.
 			System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
@@ -65,13 +78,6 @@ namespace Creatures.Tests
 				PlayerLoop.RunFrame();
 				System.Threading.Thread.Sleep(33);
 			}
-			PlayerLoop.Click(Deck + "11_Ready");
-			RunUntil(() => PlayerLoop.SceneName == "06_InGamePvP" && GameHandler.gameData != null && GameHandler.gameData.combatState == CombatState.SelectTile);
-			PlayerLoop.Touch(Tiles + "7-3x1");
-			PlayerLoop.RunFrame();
-			PlayerLoop.RunFrame();
-			PlayerLoop.Release(Tiles + "5-1x1");
-			RunUntil(() => Active(Result));
 		}
 
 		static Transform Row(int row)
@@ -131,6 +137,11 @@ namespace Creatures.Tests
 			PlayerLoop.Click(Main + "25_Leave");
 			RunUntil(() => PlayerLoop.SceneName == "04_ContentUI" && Active(View + "46_BattleRecordListViewer"));
 			Assert.Equal(1f, Time.timeScale);
+
+			// A second match after the duel and the replay: its deck select shows the opponent.
+			PlayerLoop.Click(Lobby + "07_ContentsFrame/03_TopTab/01_Tab");
+			BattleToTheDeckSelect();
+			Assert.Equal("Rival", Text(Deck + "12_EnemyLadder/04_UserName"));
 			Assert.Empty(PlayerLoop.Errors);
 		}
 
