@@ -11,8 +11,9 @@ namespace Creatures.Tests
 	/// <summary>
 	/// A duel's end and its replay, from the guest login against the server stand-in (LoginTests'
 	/// helpers) on the sample's match/ and replay/ answers: the game-over push opens the result
-	/// popup, whose exit returns to the lobby; the saved replay plays in the replay scene with its
-	/// controls; a guild member shares it, and the shared chat row downloads it and plays it.
+	/// popup, whose exit returns to the lobby (with the league's popup when the duel changed it); the
+	/// saved replay plays in the replay scene with its controls; a guild member shares it, and the
+	/// shared chat row downloads it and plays it.
 	/// </summary>
 	[Collection("Engine")]
 	public class ReplayTests : ServerTest
@@ -56,6 +57,12 @@ namespace Creatures.Tests
 			GuestLogin();
 			WaitForLobby();
 			PlayerLoop.Click(View + "01_MainUIView/15_PvP");
+			DuelToItsResult();
+		}
+
+		/// <summary>From the PvP home through the match and the duel's first move to its result.</summary>
+		static void DuelToItsResult()
+		{
 			BattleToTheDeckSelect();
 			PlayerLoop.Click(Deck + "11_Ready");
 			RunUntil(() => PlayerLoop.SceneName == "06_InGamePvP" && GameHandler.gameData != null && GameHandler.gameData.combatState == CombatState.SelectTile);
@@ -78,6 +85,25 @@ namespace Creatures.Tests
 				PlayerLoop.RunFrame();
 				System.Threading.Thread.Sleep(33);
 			}
+		}
+
+		/// <summary>
+		/// The result's exit back to the lobby, where the league's popup plays: the new league's icon
+		/// and its bonus gold and CP; a tap closes it once it has played.
+		/// </summary>
+		static void ExitToTheLeaguePopup(string popupName, int league)
+		{
+			RunUntil(() => Active(Result + "08_Exit"));
+			PlayerLoop.Click(Result + "08_Exit");
+			RunUntil(() => UnityEngine.Object.FindObjectOfType<CloseWithCheckNextDirection>() != null);
+			Transform popup = UnityEngine.Object.FindObjectOfType<CloseWithCheckNextDirection>().transform;
+			Assert.StartsWith(popupName, popup.name);
+			RunUntil(() => popup.GetComponent<UIButton>().isEnabled);
+			Assert.Equal(TableLeague.GetIconName(league), popup.Find("00_Ani/00_LeagueIcon").GetComponent<UISprite>().spriteName);
+			Assert.Equal("+" + TableLeague.GetBonusRewardGold(league), popup.Find("00_Ani/03_RewardBg/00_Gold").GetComponent<UILabel>().text);
+			Assert.Equal("+" + TableLeague.GetBonusRewardCp(league), popup.Find("00_Ani/03_RewardBg/01_Cp").GetComponent<UILabel>().text);
+			popup.gameObject.SendMessage("OnClick");
+			RunUntil(() => UnityEngine.Object.FindObjectOfType<CloseWithCheckNextDirection>() == null);
 		}
 
 		static Transform Row(int row)
@@ -142,6 +168,28 @@ namespace Creatures.Tests
 			PlayerLoop.Click(Lobby + "07_ContentsFrame/03_TopTab/01_Tab");
 			BattleToTheDeckSelect();
 			Assert.Equal("Rival", Text(Deck + "12_EnemyLadder/04_UserName"));
+			Assert.Empty(PlayerLoop.Errors);
+		}
+
+		[Fact]
+		public void AWinIntoTheNextLeagueShowsTheLeagueUpPopupAndALossOutOfItTheLeagueDownPopup()
+		{
+			// Silver before the duel, Gold after the win.
+			string myInfo = System.IO.Path.Combine(_answers, "GET_MY_INFO.json");
+			string info = File.ReadAllText(myInfo);
+			File.WriteAllText(myInfo, info.Replace("\"league\": 1,", "\"league\": 2,"));
+			string gameOver = System.IO.Path.Combine(_answers, "DUEL_COMMAND.then.NOTIFY_GAME_OVER.json");
+			string win = File.ReadAllText(gameOver);
+			File.WriteAllText(gameOver, win.Replace("\"league\": 1,", "\"league\": 3,"));
+			PlayDuelToItsResult();
+			// The profile that the lobby asks for after the duel.
+			File.WriteAllText(myInfo, info.Replace("\"league\": 1,", "\"league\": 3,"));
+			ExitToTheLeaguePopup("LeagueUpPopup", 3);
+
+			// The next duel is lost, back to Silver.
+			File.WriteAllText(gameOver, win.Replace("VICTORY", "DEFEAT").Replace("\"league\": 1,", "\"league\": 2,"));
+			DuelToItsResult();
+			ExitToTheLeaguePopup("LeagueDownPopup", 2);
 			Assert.Empty(PlayerLoop.Errors);
 		}
 
