@@ -78,6 +78,13 @@ namespace Creatures.Tests
 			// phone and the loader (GET_MY_INFO answers an empty profile) opens the Create scene.
 			CreatureActivation boss = data.redTeamCreatures[0];
 			boss.DecreaseHP(boss.hp - 1);
+			// A portrait's tap shows its skill's tooltip, a tap on it closes it, and the drag after it
+			// still moves.
+			PlayerLoop.Click("UI Root/InGameMain/07_UserFirst");
+			PlayerLoop.Run(0.3f);
+			Assert.Equal(TableCreatureSkill.GetName(data.blueTeamCreatures.Single(c => c.formation == Formation.First).GetCreatureskill().skillId), LoginTests.Text("UI Root/InGameMain/20_SkillToolTip/03_SkillName"));
+			PlayerLoop.Click("UI Root/InGameMain/20_SkillToolTip");
+			PlayerLoop.Run(0.3f);
 			MoveBesideTheBoss();
 			LoginTests.RunUntil(() => PlayerLoop.SceneName == "03_Create");
 			Assert.True(StorageScenario.instance.IsCompletedTutorial(TutorialNo.CombatBigboss));
