@@ -31,6 +31,7 @@ namespace Creatures
 		private UIButton _searchButton;
 		GuildInfoListViewer.RequestType _currentSortType;
 		bool _isPublic = false;
+		string _joinMent = string.Empty;
 		private GuildInfoListViewer.SortButtonType _infoViewType = GuildInfoListViewer.SortButtonType.Ranking;
 		
 		public GuildInfoListViewer()
@@ -285,7 +286,7 @@ namespace Creatures
 				_isPublic = GuildSimpleInfo.current._currentGuildData._isPublic;
 				var request = new creatures.Request();
 				request.guild_id = GuildSimpleInfo.current._currentGuildData._guildId;
-				request.chat_ment = string.Empty;
+				request.chat_ment = _isPublic ? string.Empty : _joinMent;
 				SendGameServer(C2S_Command.APPLY_TO_JOINING_GUILD, request, ResponseApplyJoiningGuild, false);
 			}
 		
@@ -309,6 +310,7 @@ namespace Creatures
 			}
 			else
 			{
+				_joinMent = text;
 				ConfirmJoinGuild();
 			}
 		}

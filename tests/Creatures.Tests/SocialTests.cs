@@ -21,9 +21,12 @@ namespace Creatures.Tests
 		const string Global = LoginTests.Popup + "/";
 
 		readonly LoginTests _login = new LoginTests();
+		readonly TextWriter _oldOut = Console.Out;
+		readonly StringWriter _serverLog = new StringWriter();
 
 		public void Dispose()
 		{
+			Console.SetOut(_oldOut);
 			_login.Dispose();
 		}
 
@@ -94,10 +97,13 @@ namespace Creatures.Tests
 			Assert.Equal("Iron Fangs", Text(row + "02_GuildName"));
 			Assert.Equal(Localization.Get("PRIVATE"), Text(row + "06_Public"));
 
-			// A private guild asks for a message, then the request is sent.
+			// A private guild asks for a message, then the request is sent with it (the requests
+			// that the server stand-in prints).
+			Console.SetOut(TextWriter.Synchronized(_serverLog));
 			PlayerLoop.Click(row + "07_Join");
 			PlayerLoop.TypeInto(Popups + "30_InputSmallPopup/02_InputGroup/01_Input", "Let me in");
 			ClickUntil(Popups + "30_InputSmallPopup/03_DoneButton", () => LoginTests.Active(LoginTests.Popup));
+			Assert.Contains("\"chat_ment\":\"Let me in\"", Array.Find(_serverLog.ToString().Split('\n'), l => l.Contains(": APPLY_TO_JOINING_GUILD ")));
 			Assert.Equal(Localization.Get("Title_JoinRequest"), Text(Global + "01_Title"));
 			PlayerLoop.Click(Global + "03_DoneButton");
 
