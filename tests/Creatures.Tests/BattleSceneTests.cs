@@ -31,6 +31,15 @@ namespace Creatures.Tests
 			StorageDungeon.instance.friendCreature = null;
 		}
 
+		/// <summary>The answers' deck: the one creature alone in place of the sample's four.</summary>
+		void DeckOfOne(int creatureId)
+		{
+			string myInfo = System.IO.Path.Combine(_answers, "GET_MY_INFO.json");
+			File.WriteAllText(myInfo, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(myInfo),
+				"\"creature1_id\": 4,(\\s*)\"creature2_id\": 1,(\\s*)\"creature3_id\": 2,(\\s*)\"creature4_id\": 3",
+				"\"creature1_id\": " + creatureId + ",$1\"creature2_id\": 0,$2\"creature3_id\": 0,$3\"creature4_id\": 0"));
+		}
+
 		/// <summary>Story dungeon 1 with the friend's supporter, up to the player's first turn.</summary>
 		static void EnterStoryDungeon()
 		{
@@ -261,10 +270,7 @@ namespace Creatures.Tests
 			string tryRaid = System.IO.Path.Combine(_answers, "TRY_RAID.json");
 			File.WriteAllText(tryRaid, File.ReadAllText(tryRaid).Replace("\"remain_boss_hp\": 300,", "\"remain_boss_hp\": 9000,"));
 			Overlay("raid");
-			string myInfo = System.IO.Path.Combine(_answers, "GET_MY_INFO.json");
-			File.WriteAllText(myInfo, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(myInfo),
-				"\"creature1_id\": 4,(\\s*)\"creature2_id\": 1,(\\s*)\"creature3_id\": 2,(\\s*)\"creature4_id\": 3",
-				"\"creature1_id\": 5,$1\"creature2_id\": 0,$2\"creature3_id\": 0,$3\"creature4_id\": 0"));
+			DeckOfOne(5);
 			EnterRaid();
 			// A raid does not switch auto on by itself, so the toggle's first change (its start-up)
 			// is still to be swallowed: the second tap turns it on.
@@ -290,10 +296,7 @@ namespace Creatures.Tests
 		public void ALostDungeonOffersTheContinueForGemsAndTheTeamFightsOnRevived()
 		{
 			// A deck of the level-3 Leaf Pup alone: dungeon 1's enemies beat it.
-			string myInfo = System.IO.Path.Combine(_answers, "GET_MY_INFO.json");
-			File.WriteAllText(myInfo, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(myInfo),
-				"\"creature1_id\": 4,(\\s*)\"creature2_id\": 1,(\\s*)\"creature3_id\": 2,(\\s*)\"creature4_id\": 3",
-				"\"creature1_id\": 3,$1\"creature2_id\": 0,$2\"creature3_id\": 0,$3\"creature4_id\": 0"));
+			DeckOfOne(3);
 			EnterStoryDungeon();
 			PlayerLoop.Click(Main + "21_Auto");
 			string popup = Main + "116_Popup_Continue/";
