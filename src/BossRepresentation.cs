@@ -74,7 +74,8 @@ public class BossRepresentation : MonoBehaviour
 
         Initialize();
 
-        _instance = null;
+        if (_instance == this)
+            _instance = null;
     }
 
     /// <summary>
