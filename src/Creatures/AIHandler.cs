@@ -856,7 +856,7 @@ namespace Creatures
 			// 힐러 스킬일경우 다 채워져 있으면 사용하지 말라
 			SkillPrimaryType primaryType = TableCreatureSkill.GetPrimaryType(creatureSkill.skillId);
 			SkillSecondaryType secondaryType = TableCreatureSkill.GetSecondaryType(creatureSkill.skillId);
-			// Counts the living allies at full HP. If that count equals the number of targets, no
+			// Counts the living skill targets at full HP. If that count equals the number of targets, no
 			// heal is cast.
 			int skipIndexWhenFullHp = 0;
 			if (secondaryType == SkillSecondaryType.HealRatio ||
@@ -864,7 +864,7 @@ namespace Creatures
 				secondaryType == SkillSecondaryType.HotRatio ||
 				secondaryType == SkillSecondaryType.HotValue)
 			{
-				List<CreatureActivation> targetTeam = GameHandler.gameData.GetTeamList(selectCreature.teamSide);
+				List<CreatureActivation> targetTeam = skillTargets;
 				for(int i = 0; i < targetTeam.Count; i++)
 				{
 					if(targetTeam[i].isDie == true)
