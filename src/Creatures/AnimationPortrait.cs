@@ -90,7 +90,7 @@ namespace Creatures
 
 			// The same table number means the loaded prefab can be reused; only a different
 			// creature triggers a reload.
-			if ( this._prevCreatureTableNo == data.tableIndex ) 
+			if ( this._prevCreatureTableNo == data.tableIndex && null != this._creatureAniObject ) 
 				return this;
 			this._prevCreatureTableNo = data.tableIndex;
 
