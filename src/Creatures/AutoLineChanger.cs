@@ -8,6 +8,7 @@ public class AutoLineChanger : MonoBehaviour
 	public UILabel _label;
 	
 	private int _limitLengthPlus = 0;
+	private string _wrappedText = null;
 	// Use this for initialization
 	void Start ()
 	{
@@ -22,6 +23,9 @@ public class AutoLineChanger : MonoBehaviour
 	public void ChangeTextLine()
 	{
 		if(0 >= _limitLength)
+			return;
+		
+		if(_label.text == _wrappedText)
 			return;
 		
 		if(_label.text.Length > _limitLength)
@@ -41,6 +45,7 @@ public class AutoLineChanger : MonoBehaviour
 			}
 
 			_label.text = resultText;
+			_wrappedText = resultText;
 		}
 	
 	}
