@@ -293,8 +293,7 @@ namespace Creatures
 
 		/// <summary>
 		/// Adds at most one world message per frame, walking order numbers one by one from 1 up to
-		/// allChatLastOrder. Every order number in that range is expected to exist in the stored
-		/// allChatList.
+		/// allChatLastOrder. Order numbers no longer present in the stored allChatList are skipped.
 		/// </summary>
 		public IEnumerator UpdateAllChat()
 		{
@@ -309,10 +308,13 @@ namespace Creatures
 						lastAllChatID++;
 					}
 					
-					ChatData lastData = GSingleton<StorageUser>.instance.allChatList[ lastAllChatID ];
-					AddLine( lastData, ChatType.AllChat );
-					
-					UpdateChatInfoPosition( ChatType.AllChat );
+					if( GSingleton<StorageUser>.instance.allChatList.ContainsKey( lastAllChatID ) )
+					{
+						ChatData lastData = GSingleton<StorageUser>.instance.allChatList[ lastAllChatID ];
+						AddLine( lastData, ChatType.AllChat );
+						
+						UpdateChatInfoPosition( ChatType.AllChat );
+					}
 				}
 				
 				yield return 0;
