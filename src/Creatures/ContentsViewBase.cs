@@ -122,8 +122,8 @@ public abstract class ContentsViewBase : NetBehaviour
 		if (null != _currentView) {
 			_currentView.CloseView();
 			_previousView = _currentView;
-			_currentView = this;
 		}
+		_currentView = this;
 		if (null != _tabView && ViewNo.None != viewNo)
 			_tabView.SetSelectIcon(_viewNo);
 		// A view counts as a main view when its number ends in the same digit as MainUIView (for
@@ -200,9 +200,9 @@ public abstract class ContentsViewBase : NetBehaviour
 
 	public void OnDestroy()
 	{
-		// This removes the entry for the current view's number, not this view's own number.
+		// This removes the entry for this view's own number.
 		if( null!=_contentsViewList)
-			_contentsViewList.Remove( (int)_currentView.viewNo );
+			_contentsViewList.Remove( (int)viewNo );
 	}
 
 	public static void InitializeAttachUI(GameObject attachUIParent) {
