@@ -1106,8 +1106,8 @@ namespace Creatures
 			}
 
 			// Energy is charged for both sides using the hit count. A critical gives the attacker
-			// extra charge when this target has a critical entry.
-			attacker.GetCreatureskill().ChargingEnergyByAttack( damageCount, _comboPoint, IsHaveCriticalDamage(this));
+			// extra charge when the attacker's damage list has a critical entry.
+			attacker.GetCreatureskill().ChargingEnergyByAttack( damageCount, _comboPoint, attacker.IsHaveCriticalDamage());
 			GetCreatureskill().ChargingEnergyByUnderAttack(damageCount);
 		}
 
