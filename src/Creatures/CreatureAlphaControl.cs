@@ -264,12 +264,11 @@ namespace Creatures{
             else if (_tweenType == TweenType.PingPong) { StartCoroutine(AlphaCorutinePingPoing()); }
         }
         /// <summary>
-        /// This stops only coroutines started by name; AlphaCorutine is started from an
-        /// IEnumerator, so this call does not stop it.
+        /// Stops every fade this component has started, including both halves of a ping-pong.
         /// </summary>
         public void StopAlphaControl()
         {
-            StopCoroutine("AlphaCorutine");
+            StopAllCoroutines();
         }
 
         /// <summary>
@@ -297,6 +296,8 @@ namespace Creatures{
         {
             bool isContinue = true;
             float applyAlpha = _startAlpha;
+            float fromAlpha = _startAlpha;
+            float toAlpha = _endAlpha;
             float addAlpha = 0f;
             // The step is sized from the larger end of the fade, so a fade from or to zero takes
             // about alphaProcessTime. Example: start 1, end 0, time 0.5 s, frame 0.02 s gives a
@@ -328,7 +329,7 @@ namespace Creatures{
                         // On a fade to full, the shadow is scaled so it reaches its stored alpha
                         // as the creature reaches 1. Example: shadow 0.5 with creature at 0.6
                         // gives 0.3.
-                        if (_endAlpha == 1.0f) { fixcolor.a = applyAlpha * _shadowAlpha / _endAlpha; }
+                        if (toAlpha == 1.0f) { fixcolor.a = applyAlpha * _shadowAlpha / toAlpha; }
                         else {
                             fixcolor.a = applyAlpha;
                             if(fixcolor.a > _shadowAlpha) { fixcolor.a = _shadowAlpha; }
@@ -386,20 +387,20 @@ namespace Creatures{
                 // by up to one step; only the clamped value is used after the loop.
                 yield return new WaitForSeconds(Time.deltaTime);
 
-                if(_startAlpha > _endAlpha)
+                if(fromAlpha > toAlpha)
                 {
-                    if (applyAlpha <= _endAlpha)
+                    if (applyAlpha <= toAlpha)
                     {
                         isContinue = false;
-                        applyAlpha = _endAlpha;
+                        applyAlpha = toAlpha;
                     }
                 }
                 else
                 {
-                    if (applyAlpha >= _endAlpha)
+                    if (applyAlpha >= toAlpha)
                     {
                         isContinue = false;
-                        applyAlpha = _endAlpha;
+                        applyAlpha = toAlpha;
                     }
                 }
             }
@@ -475,7 +476,7 @@ namespace Creatures{
         }
         /// <summary>
         /// Puts the same material on every renderer. Skinned and mesh slots are written into the
-        /// array returned by .materials, so these assignments may not reach the renderer.
+        /// array returned by .materials, which is then assigned back to the renderer.
         /// </summary>
         public void SetMaterial(Material inputMaterial)
         {
@@ -489,18 +490,22 @@ namespace Creatures{
             {
                 for (iIndex_1 = 0; iIndex_1 < _skindedRenderers.Length; iIndex_1++)
                 {
-                    for (iIndex_2 = 0; iIndex_2 < _skindedRenderers[iIndex_1].materials.Length; iIndex_2++)
+                    Material[] materials = _skindedRenderers[iIndex_1].materials;
+                    for (iIndex_2 = 0; iIndex_2 < materials.Length; iIndex_2++)
                     {
-                        _skindedRenderers[iIndex_1].materials[iIndex_2] = inputMaterial;
+                        materials[iIndex_2] = inputMaterial;
                     }
+                    _skindedRenderers[iIndex_1].materials = materials;
                 }
             }
             for (iIndex_1 = 0; iIndex_1 < _meshRenderers.Length; iIndex_1++)
             {
-                for (iIndex_2 = 0; iIndex_2 < _meshRenderers[iIndex_1].materials.Length; iIndex_2++)
+                Material[] materials = _meshRenderers[iIndex_1].materials;
+                for (iIndex_2 = 0; iIndex_2 < materials.Length; iIndex_2++)
                 {
-                    _meshRenderers[iIndex_1].materials[iIndex_2] = inputMaterial;
+                    materials[iIndex_2] = inputMaterial;
                 }
+                _meshRenderers[iIndex_1].materials = materials;
             }
         }
     }
