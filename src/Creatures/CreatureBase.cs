@@ -356,9 +356,8 @@ namespace Creatures
 
         public void SetCurrentTile(int tileId)
         {
-            // Uses the cached field directly, so it throws unless GetCreatureActivation has
-            // already been called on this object.
-            _creatureActivation.SetTileIndex(tileId);
+            // Goes through the lazy getter, so the component is looked up on first use.
+            GetCreatureActivation().SetTileIndex(tileId);
         }
 
         /// <summary>
@@ -408,8 +407,7 @@ namespace Creatures
         // 후퇴 시점에서 저장할 정보를 group으로 분리(모드마다 다를 수 있지만 대부분 이대로 사용할 수 있을 것)
         public Creature SwapCreatureGameData()
         {
-            // Builds a fresh serializable Creature; skill_energy and skill_stack_count keep their
-            // field defaults of 0.
+            // Builds a fresh serializable Creature.
             Creature newCreature = new Creature();
             newCreature.creature_id = GetCreatureGameData().creatureData.creatureId;
             newCreature.creature_data_id = GetCreatureGameData().creatureData.tableIndex;
@@ -421,8 +419,8 @@ namespace Creatures
             newCreature.position = tileIndexArray[0];
             
             CreatureSkill skill = GetCreatureskill();
-            skill.skillEnergy = newCreature.skill_energy;
-            skill.skillStackCount = newCreature.skill_stack_count;
+            newCreature.skill_energy = (int)skill.skillEnergy;
+            newCreature.skill_stack_count = skill.skillStackCount;
             
             newCreature.skill_level = GetCreatureGameData().creatureData.skillLevel;
             newCreature.plus_level = GetCreatureGameData().reinforceLevel;
@@ -450,6 +448,7 @@ namespace Creatures
                         Creature.Buff newBuff = new Creature.Buff();
                         newBuff.skill_data_id = ability._abilityIndex;
                         newBuff.duration = 0;
+                        newCreature.buff_list.Add(newBuff);
                     }
                 }
                 else
@@ -457,6 +456,7 @@ namespace Creatures
                     Creature.Buff newBuff = new Creature.Buff();
                     newBuff.skill_data_id = ability._abilityIndex;
                     newBuff.duration = 0;
+                    newCreature.buff_list.Add(newBuff);
                 }
             }
 
