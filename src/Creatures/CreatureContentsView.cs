@@ -120,7 +120,8 @@ public class CreatureContentsView : ContentsViewBase
 				formation = _selectedFormationPortrait.portraitFormation;
 			}
 			// 두번째로 선택되었을 때
-			if (ConfirmFormation (PortraitBase.current.portraitFormation, formation)) {
+			Formation slot = Formation.None == PortraitBase.current.portraitFormation ? FormationDeck.current.GetCreatureFormationById( PortraitBase.current.creatureData.creatureId ) : PortraitBase.current.portraitFormation;
+			if (ConfirmFormation (slot, formation)) {
 				SendForamtionChangePacket(FormationDeck.current.creaturesInSortedDeck);
 			}
 		} else {
@@ -128,7 +129,8 @@ public class CreatureContentsView : ContentsViewBase
 			_selectedFormationPortrait = PortraitBase.current;
 			if (null != _selectedCreaturePortrait) {
 				// 슬롯 후보가 선택되어 있을 때
-				if( ConfirmFormation(_selectedFormationPortrait.portraitFormation, _selectedCreaturePortrait.creatureId) ) {
+				Formation slot = Formation.None == _selectedFormationPortrait.portraitFormation ? FormationDeck.current.GetCreatureFormationById( _selectedFormationPortrait.creatureData.creatureId ) : _selectedFormationPortrait.portraitFormation;
+				if( ConfirmFormation(slot, _selectedCreaturePortrait.creatureId) ) {
 					SendForamtionChangePacket(FormationDeck.current.creaturesInSortedDeck);
 				} else {
 					_deck.ResetSelected();
@@ -168,7 +170,8 @@ public class CreatureContentsView : ContentsViewBase
 		// 장착되지 않았을 때
 		if (null != _selectedFormationPortrait) {
 			// 슬롯이 후보가 되어 있을 때
-			if( ConfirmFormation(_selectedFormationPortrait.portraitFormation, creatureId) ) {
+			Formation slot = Formation.None == _selectedFormationPortrait.portraitFormation ? FormationDeck.current.GetCreatureFormationById( _selectedFormationPortrait.creatureData.creatureId ) : _selectedFormationPortrait.portraitFormation;
+			if( ConfirmFormation(slot, creatureId) ) {
 				SendForamtionChangePacket(FormationDeck.current.creaturesInSortedDeck);
 			} else {
 				_inventory.ResetSelected();
