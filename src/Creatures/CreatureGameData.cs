@@ -254,10 +254,10 @@ namespace Creatures
             
             // Stats are computed here from the resolved tableIndex and level properties, not from
             // the arguments passed in.
-            _hp = _maxHP = TableCreature.GetCreatureHP(tableIndex, level, reinforceLevel);
-            _baseAttack = (int)TableCreature.GetCreatureAttack(tableIndex, level, reinforceLevel);
-            _baseDefense = (int)TableCreature.GetCreatureDef(tableIndex, level, reinforceLevel);
-            _baseCritical = TableCreature.GetCreatureCritical(tableIndex, level, reinforceLevel);
+            _hp = _maxHP = TableCreature.GetCreatureHP(this.tableIndex, this.level, reinforceLevel);
+            _baseAttack = (int)TableCreature.GetCreatureAttack(this.tableIndex, this.level, reinforceLevel);
+            _baseDefense = (int)TableCreature.GetCreatureDef(this.tableIndex, this.level, reinforceLevel);
+            _baseCritical = TableCreature.GetCreatureCritical(this.tableIndex, this.level, reinforceLevel);
             
             _abilityDataList = new List<AbilityData>();
             TableCreature.SetAbilityList(tableIndex, _abilityDataList);
