@@ -282,9 +282,8 @@ public class CreatureHandler : MonoBehaviour {
 	/// </summary>
 	public void CreateSaveCreaturesInGame()
 	{
-		// index is shared across all enemies and never reset inside the loop. Each creature's
-		// ability state is therefore read at a running offset into its own _abilityStateList. For
-		// example, a creature with 3 abilities that comes second starts reading at offset 3.
+		// index is reset for each creature, so each creature's ability state is read from the
+		// start of its own _abilityStateList.
 		int index = 0;
 		CreatureActivation tempCreatureActivation = null;
 		for ( int i = 0; i < GameHandler.gameData.continueEnemyDataList.Count; ++i ) {
@@ -319,6 +318,7 @@ public class CreatureHandler : MonoBehaviour {
 				buffSkill.durationCount = creatureSaveData._buffSkillSaveDataList[j]._durationCount;
 			}
 			creatureSkill.RenewBuffUI();
+			index = 0;
 			//c. 능력 정보 셋팅
 			CreatureAbility creatureAbility = tempCreatureActivation.GetCreatureAbility();
 			for (int j = 0; j < creatureAbility.abilityDataList.Count; ++j) {
@@ -386,6 +386,7 @@ public class CreatureHandler : MonoBehaviour {
 				buffSkill.durationCount = creatureSaveData._buffSkillSaveDataList[j]._durationCount;
 			}
 			creatureSkill.RenewBuffUI();
+			index = 0;
 			//c. 능력 정보 셋팅
 			CreatureAbility creatureAbility = tempCreatureActivation.GetCreatureAbility();
 			for (int j = 0; j < creatureAbility.abilityDataList.Count; ++j) {
@@ -884,12 +885,9 @@ public class CreatureHandler : MonoBehaviour {
 		}
 		
 		for (int i = 0; i < currentPlayer.Count; ++i) {
-			// The result is true only when no creature is in a moveable situation and every
-			// creature has no moveable tiles.
-			if (currentPlayer[i].IsMoveableSituation()) {
-				return false;
-			}
-			if (currentPlayer[i].FindMoveableTiles() <= 0) {
+			// The result is true only when no creature is both in a moveable situation and has
+			// moveable tiles.
+			if (currentPlayer[i].IsMoveableSituation() && currentPlayer[i].FindMoveableTiles() > 0) {
 				return false;
 			}
 		}
