@@ -550,8 +550,8 @@ namespace Creatures
 
 			#endregion
 
-			// Refreshing treats the current lock state as the synced state. A toggle made before a
-			// refresh is therefore not sent on close.
+			// Refreshing treats the current lock state as the synced state. Callers that refresh
+			// while a toggle is still pending restore the flag afterwards.
 			_changeLock = false;
 			_lockToolTip.SetActive(false);
 		}
@@ -755,7 +755,9 @@ namespace Creatures
 			if (TableCreatureSkill.GetMaxSkillLevel(TableCreature.GetUnitSkill(_creatureData.tableIndex)) <= _creatureData.skillLevel)
 				_skillLevelUp.isEnabled = false;
 
+			bool changeLock = _changeLock;
 			RefreshLayout();
+			_changeLock = changeLock;
 		}
 
 		private void ConfirmSell()
