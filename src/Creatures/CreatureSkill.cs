@@ -382,9 +382,11 @@ namespace Creatures
             // Adds exactly one stack's worth of energy, which UseSkill takes away again. A forced
             // skill therefore leaves the gauge where it was: 150 becomes 250 here and 150 after
             // UseSkill.
+            float prevEnergy = this._skillEnergy;
             this._skillEnergy += _skillMaxEnergy;
             this._skillActiveType = TableCreatureSkill.GetActivePoint(_skillId);
             UpdateSkillEnergy(); 
+            this._skillEnergy = prevEnergy + _skillMaxEnergy;
 
             return UseSkill(userType);
         }
@@ -419,7 +421,11 @@ namespace Creatures
 			// UpdateSkillEnergy call that follows.
 			_skillEnergy -= _skillMaxEnergy;
 
-            if (GameHandler.gameRule._isEnableSkillChargingBlueTeam)
+            if (GameHandler.gameRule._isEnableSkillChargingBlueTeam && this.teamSide == TeamEnum.BlueTeam)
+            {
+                _skillEnergy = _skillMaxEnergy * _skillMaxStackCount;
+            }
+            if (GameHandler.gameRule._isEnableSkillChargingRedTeam && this.teamSide == TeamEnum.RedTeam)
             {
                 _skillEnergy = _skillMaxEnergy * _skillMaxStackCount;
             }
