@@ -145,9 +145,12 @@ namespace Creatures
                 if (GameHandler.tutorial.tutorialTargetPortrait == _curretPortrait)
                 {
                     var targetPos = _useSkillBtn.transform.position;
-                    // Uses the x the panel will reach (0) plus the button's local x, because the
+                    // Adds the panel's remaining slide, converted to world space, because the
                     // panel has not yet finished sliding.
-                    targetPos.x = _targetPos.x + _useSkillBtn.transform.localPosition.x;
+                    var slide = _targetPos - transform.localPosition;
+                    if (transform.parent != null)
+                        slide = transform.parent.TransformVector(slide);
+                    targetPos += slide;
 
                     GameHandler.tutorial.MoveTutorialArrow(targetPos, 20f);
                     _portraitShowPos = _curretPortrait.transform.position;

@@ -226,6 +226,11 @@ namespace UnityEngine
 			return position + rotation * scaled;
 		}
 
+		public Vector3 TransformVector(Vector3 v)
+		{
+			return rotation * Vector3.Scale(lossyScale, v);
+		}
+
 		internal Vector3 InverseTransformPoint(Vector3 p)
 		{
 			Quaternion r = rotation;
