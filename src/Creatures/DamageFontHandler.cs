@@ -285,6 +285,7 @@ namespace Creatures {
 				
 				prevColorKey = curColorKey;
 			}
+			font.localScale = prevScale;
 
 			damagefontcombo.SetComoCountData(comboCount, prevColorKey);
 			damagefontcombo.RunComboCount();
