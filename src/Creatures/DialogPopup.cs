@@ -321,7 +321,7 @@ namespace Creatures
                 leftBouncePos   = new Vector3(Vector3.left.x * _alignRightPosX * 0.8f, _dialogIllustYPos, 0f);
                 rightInPos      = new Vector3(Vector3.right.x * _alignRightPosX, _dialogIllustYPos, 0f);
                 leftInPos       = new Vector3(Vector3.left.x * _alignRightPosX, _dialogIllustYPos, 0f);
-                mainPos         = new Vector3(_illust.transform.localPosition.x, _dialogIllustYPos, 0f);
+                mainPos         = new Vector3(0f, _dialogIllustYPos, 0f);
             }   
             else
             {    
