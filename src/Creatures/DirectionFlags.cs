@@ -180,9 +180,8 @@ namespace Creatures {
 	        if (_achievementPvPReserveId == -1)
 	            return;
 
-	        // Adds the reserved id a second time, since AddAchievement already queued it before
-	        // reserving.
-	        _activateAchievementNoList.Add(_achievementPvPReserveId);
+	        // AddAchievement already queued the reserved id before reserving; only the deferred
+	        // check runs here.
 	        GSingleton<StorageUser>.instance.achievementCount = 1;
 
 	        MonoSingleton<UIPopupDirectionHandler>.instance.CheckWithDirection();
