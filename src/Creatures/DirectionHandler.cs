@@ -3455,13 +3455,15 @@ namespace Creatures
 				}
 
 				Transform effectTransform = skillCutIn.transform;
+				Vector3 cutInLocalPosition = effectTransform.localPosition;
+				Quaternion cutInLocalRotation = effectTransform.localRotation;
+				Vector3 cutInLocalScale = effectTransform.localScale;
 
-				// Local transform values are copied back after reparenting. Each comes from the
-				// same transform, so the values do not change.
+				// Local transform values are read before reparenting and copied back after it.
 				skillCutIn.transform.parent = _skillCutInRoot;
-				skillCutIn.transform.localPosition = effectTransform.localPosition;
-				skillCutIn.transform.localRotation = effectTransform.localRotation;
-				skillCutIn.transform.localScale = effectTransform.localScale;
+				skillCutIn.transform.localPosition = cutInLocalPosition;
+				skillCutIn.transform.localRotation = cutInLocalRotation;
+				skillCutIn.transform.localScale = cutInLocalScale;
 
 				// Change Atlas Image
 				UISprite uiSpriteSkillCutIn 
