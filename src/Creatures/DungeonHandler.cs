@@ -355,9 +355,12 @@ namespace Creatures
 			}
 			
 			for(int i = 0; i < randomObjIndexes.Count; i++){
-				// GetRandomEmptyTile returns -1 when the board is full. GetTileInfo(-1) is then
-				// used without a check.
+				// GetRandomEmptyTile returns -1 when the board is full, and then the remaining
+				// random objects are not placed.
 				tileId = GetRandomEmptyTile();
+				if(tileId == -1){
+					break;
+				}
 				tileInfo = GameHandler.gameData.GetTileInfo(tileId);
 				pos = tileInfo.transform.position;
 				TileObject tileObject = tileInfo._tileObjectInfo;
@@ -406,6 +409,9 @@ namespace Creatures
 			// Unlike construct objects, only exactly 16 counts as a random tile here.
 			if(objTileIndexes[selectedIndex] == 16){
 				tileId = GetRandomEmptyTile();
+				if(tileId == -1){
+					return false;
+				}
 			}else{
 				tileId = objTileIndexes[selectedIndex];
 			}
