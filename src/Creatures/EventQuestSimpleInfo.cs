@@ -93,7 +93,7 @@ namespace Creatures
 		public void SetRewardButtonFunc(EventDelegate del)
 		{
 			if (_rewardItemType == ItemType.Creature) {
-				_rewardButton.onClick.Clear ();
+				_portraitButton.onClick.Clear ();
 				EventDelegate.Add (_portraitButton.onClick, SetCurrent);
 				EventDelegate.Add (_portraitButton.onClick, del);
 			} else {
@@ -121,7 +121,7 @@ namespace Creatures
 				{
 					_remainTime.text = Util.GetLocalizeText("DaysLeft", span.Days);
 				}                
-				else if(span.Hours > 1)
+				else if(span.Hours >= 1)
 				{
 					_remainTime.text = Util.GetLocalizeText("HoursLeft", span.Hours);
 				}
@@ -179,6 +179,8 @@ namespace Creatures
 			} else if (_rewardItemType == ItemType.GachaTicket) {
 				_portrait.gameObject.SetActive(false);
 				_rewardIcon.spriteName = TableShop.GetProductImage(questInfo.rewardNo);
+				_rewardButton.gameObject.SetActive (true);
+				_completeLabel.gameObject.SetActive(false);
 			} else {
 				_portrait.gameObject.SetActive(false);
 				_rewardIcon.spriteName = Util.GetItemTypeSpriteName(_rewardItemType);
