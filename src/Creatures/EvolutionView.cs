@@ -119,8 +119,8 @@ namespace Creatures
 		
 		/// <summary>
 		/// Returns true when swapping the creature's cost for its evolved form's cost pushes a deck
-		/// over maxDeckCost. totalCost is reassigned per deck, so the last deck holding the
-		/// creature decides. A creature in no deck gives 0. Example: deck total 40, cost 8 -&gt; 12
+		/// over maxDeckCost. totalCost is reassigned per deck, and any deck holding the
+		/// creature that goes over decides. A creature in no deck gives 0. Example: deck total 40, cost 8 -&gt; 12
 		/// gives 44, which against a max of 42 returns true.
 		/// </summary>
 		public bool IsPostEvolutionCostOver( CreatureData creatureData )
@@ -140,6 +140,11 @@ namespace Creatures
 				
 				totalCost -= TableCreature.GetCost(creatureData.tableIndex);
 				totalCost += TableCreature.GetCost(evolutionTbIndex);
+
+				if( totalCost > StorageUser.instance.maxDeckCost )
+				{
+					result = true;
+				}
 			}
 			
 			if( totalCost > StorageUser.instance.maxDeckCost )
@@ -394,6 +399,10 @@ namespace Creatures
 		
 		private void OnClickEvolutionButton()
 		{
+			if( null == _baseCreatureData )
+			{
+				return;
+			}
 			int evolutionTableIndex = TableCreature.GetEvolution(_baseCreatureData.tableIndex);
 			// A negative evolution index means there is no evolved form, so no request is sent.
 			if( 0 > evolutionTableIndex )
