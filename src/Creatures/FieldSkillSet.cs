@@ -107,8 +107,8 @@ namespace Creatures
                 if (Util.IsProbabilityOK(skillRatio))
                 {
                     // On success, the two previous slots are checked; if both already hold this
-                    // skill, another is drawn, so no skill appears three times in a row. This
-                    // loops forever when the table has a single entry.
+                    // skill, another is drawn, so no skill appears three times in a row. When
+                    // the table holds no other skill, the slot is left empty instead.
                     int lastIndex = index - 2;
                     if (lastIndex >= 0)
                     {
@@ -122,11 +122,15 @@ namespace Creatures
                         if (applyLastSkillCount == 2)
                         {
                             noSkillID = targetTileId;
-                            do
+                            if (skillNoList.Exists(id => id != noSkillID))
                             {
-                                skillNoTableOrder = Util.GetRandomValue(0, skillNoList.Count);
-                                targetTileId = skillNoList[skillNoTableOrder];
-                            } while (targetTileId == noSkillID);
+                                do
+                                {
+                                    skillNoTableOrder = Util.GetRandomValue(0, skillNoList.Count);
+                                    targetTileId = skillNoList[skillNoTableOrder];
+                                } while (targetTileId == noSkillID);
+                            }
+                            else targetTileId = -1;
                         }
                     }
                     
