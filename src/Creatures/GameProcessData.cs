@@ -195,8 +195,11 @@ namespace Creatures
             _regionIdSave = GameHandler.gameData.regionId;
             _regionTypeSave = GameHandler.gameData.regionType;
             
+            if(_areaListSave == null)
+                _areaListSave = new int[GameHandler.gameData.areaList.Length];
+
             for (int i = 0; i < GameHandler.gameData.areaList.Length; i++)
-                GameHandler.gameData.areaList[i] = _areaListSave[i];
+                _areaListSave[i] = GameHandler.gameData.areaList[i];
 
             _currentAreaOrderSave = GameHandler.gameData.currentAreaOrder;
             _currentTeamSave = GameHandler.gameData.currentTeam;
