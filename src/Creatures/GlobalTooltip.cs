@@ -24,7 +24,7 @@ namespace Creatures
             RaycastHit hit;
             // If the ray hits nothing, the tooltip keeps its last position.
             if (Physics.Raycast(mousePoint, out hit))         
-                transform.localPosition = hit.point;  
+                transform.position = hit.point;  
 
             transform.localScale = Vector3.one;    
             // Layer 15 is applied to the whole tree so every child renders with the same camera.
