@@ -241,10 +241,10 @@ namespace Creatures
             CancelInvoke("FirstGuildEmblemSetting");
 
             int dicOrder;
-            // Folds the emblem to its slot on a page, so emblem 11 becomes 3. The selection then
-            // counts from the current page.
+            // Finds the emblem's slot on its page, so emblem 11 becomes 3 on page 1, and shows
+            // that page before the selection is made.
             dicOrder = ((_settingData.guild_mark - 1) % _emblemCountOfPage) + 1;
-            _settingData.guild_mark = dicOrder;
+            SetEmblemPage((_settingData.guild_mark - 1) / _emblemCountOfPage);
 
             SelectGuildEmblem(dicOrder);
             _emblemSelector.gameObject.SetActive(true);
@@ -299,9 +299,9 @@ namespace Creatures
 
             int dicOrder;
             dicOrder = ((_settingData.guild_mark - 1) % _emblemCountOfPage) + 1;
-            // The emblem number is folded to a page slot here as well, before the selection is
+            // The page holding the emblem is shown here as well, before the selection is
             // rebuilt.
-            _settingData.guild_mark = dicOrder;
+            SetEmblemPage((_settingData.guild_mark - 1) / _emblemCountOfPage);
 
             RefreshSelectGuildEmblem(dicOrder);
 
