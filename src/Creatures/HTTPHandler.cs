@@ -49,13 +49,15 @@ namespace Creatures
 		}
 
 		/// <summary>
-		/// Failed requests never reach _responseDelegate, so callers get no reply at all on errors.
+		/// Failed requests also reach _responseDelegate; callers can check www.error.
 		/// </summary>
 		void OnHttpRequest(int id, WWW www)
 		{
 			//	Error
 			if (www.error != null)
 			{
+				if (_responseDelegate != null)
+					_responseDelegate(id, www);
 			}
 			else
 			{
