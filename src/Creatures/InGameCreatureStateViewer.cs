@@ -72,7 +72,7 @@ namespace Creatures
 				_buffList.Add(spriteList[i]);
 
 				// The label list stays index-aligned with the sprite list.
-				_buffDurationLabel.Add(_buffList[i].GetComponentInChildren<UILabel>());
+				_buffDurationLabel.Add(_buffList[i].GetComponentInChildren<UILabel>(true));
 			}
 
 			_buffStatck.gameObject.SetActive(false);

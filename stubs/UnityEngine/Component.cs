@@ -38,6 +38,12 @@ namespace UnityEngine
 			return _gameObject.GetComponentInChildren<T>();
 		}
 
+		public T GetComponentInChildren<T>(bool includeInactive)
+		{
+			T[] found = _gameObject.GetComponentsInChildren<T>(includeInactive);
+			return found.Length > 0 ? found[0] : default(T);
+		}
+
 		public T[] GetComponentsInChildren<T>()
 		{
 			return _gameObject.GetComponentsInChildren<T>(false);
