@@ -380,12 +380,12 @@ namespace Creatures{
 					if (tutorialNo != TutorialNo.CombatBigboss){
 						// Topボタン Configボタン
 						_menuButton = GetPart <UIButton> ((System.Enum)Parts.MenuButton);
-						_menuBtnShowPosY = _menuButton.transform.position.y;
+						_menuBtnShowPosY = _menuButton.transform.localPosition.y;
 					}
 				}else{
 					// Topボタン Configボタン
 					_menuButton = GetPart <UIButton> ((System.Enum)Parts.MenuButton);
-					_menuBtnShowPosY = _menuButton.transform.position.y;
+					_menuBtnShowPosY = _menuButton.transform.localPosition.y;
 				}
 				if (_menuButton != null)EventDelegate.Add(_menuButton.onClick, OpenMenuPopup);
 
@@ -396,12 +396,12 @@ namespace Creatures{
 				_autoToggleBgObject.SetActive(false);
 
 				_autoSpeedLabel = _autoToggle.transform.FindChild("value").GetComponent <UILabel>();
-				_autoBtnShowPosY = _autoToggle.transform.position.y;
+				_autoBtnShowPosY = _autoToggle.transform.localPosition.y;
 				EventDelegate.Add(_autoToggle.onChange, OnAutoToggle);
 
 				// バトル時のボスポートレイト
 				_bossPortrait = GetPart <InGamePortrait>((System.Enum)Parts.BossPortrait);
-				_bossPortraitShowPosY = _bossPortrait.transform.position.y;
+				_bossPortraitShowPosY = _bossPortrait.transform.localPosition.y;
 
 				// PvP has no area, bag or gold counters, so those fields stay null there and
 				// ShowTopUI skips them.
@@ -412,7 +412,7 @@ namespace Creatures{
 					// 子オブジェクトをリスト化する。
 					Dictionary <int, GameObject> list = UI.GetUIChildList<GameObject>(_tileInfoObject);
 					// アワード表示座標を確定するため一度表示しておく。
-					_topUiShowPosY = _tileInfoObject.transform.position.y;
+					_topUiShowPosY = _tileInfoObject.transform.localPosition.y;
 
 					// エリア数の表示
 					_areaCurrentLabel = list[(int)TileInfoParts.areaCurrent].GetComponent <UILabel>();
@@ -446,7 +446,7 @@ namespace Creatures{
 			if (GameHandler.gameData.processorType == ProcessorType.InGamePvP){
 				_battleTimer = GetPart<UILabel>((System.Enum)Parts.BattleTimer);
 				_battleTimer.gameObject.SetActive(true);
-				_battleTimerShowPosY = _battleTimer.transform.position.y;
+				_battleTimerShowPosY = _battleTimer.transform.localPosition.y;
 			}
 
 			// 敵ポートレイト
@@ -456,7 +456,7 @@ namespace Creatures{
 				_enemyPortraits.Add(GetPart <InGamePortrait>((System.Enum)Parts.EnemySecond));
 				_enemyPortraits.Add(GetPart <InGamePortrait>((System.Enum)Parts.EnemyThird));
 
-				_enemyPortraitShowPosY = GetPart <InGamePortrait>((System.Enum)Parts.EnemyLeader).transform.position.y;
+				_enemyPortraitShowPosY = GetPart <InGamePortrait>((System.Enum)Parts.EnemyLeader).transform.localPosition.y;
 			}
 			
 			// 自分ポートレイト
@@ -465,7 +465,7 @@ namespace Creatures{
 			_userPortraits.Add(GetPart <InGamePortrait>((System.Enum)Parts.UserSecond));
 			_userPortraits.Add(GetPart <InGamePortrait>((System.Enum)Parts.UserThird));
 			
-			_userPortraitShowPosY = GetPart <InGamePortrait>((System.Enum)Parts.UserLeader).transform.position.y;
+			_userPortraitShowPosY = GetPart <InGamePortrait>((System.Enum)Parts.UserLeader).transform.localPosition.y;
 
 			// The friend mark appears only when a friend creature exists and the area type is
 			// Normal. Children 3 and 4 of the mark are taken by index from the child list.
@@ -473,7 +473,7 @@ namespace Creatures{
 				// 助っ人配置
 				_friendMarkObject = GetPart <GameObject>((System.Enum)Parts.FriendMark);
 				_friendMarkObject.SetActive(true);
-				_friendMarkShowPosY = _friendMarkObject.transform.position.y;
+				_friendMarkShowPosY = _friendMarkObject.transform.localPosition.y;
 				Dictionary <int, GameObject>friendMarkList = UI.GetUIChildList<GameObject>(_friendMarkObject);
 				GameObject circle = friendMarkList[3];
 				IconPortrait friend = ResourceLoader.CreatePrefab("UI/", "Portrait", circle.transform).GetComponent <IconPortrait>();
