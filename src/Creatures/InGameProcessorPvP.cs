@@ -62,12 +62,11 @@ namespace Creatures
 				// Whole seconds only. For example, 4.9 s away counts as 4.
 				int unFocusTime = (int)_stopWatch.Elapsed.TotalSeconds;
 				_unFocusTime += unFocusTime;
-				// unFocusTime has already been added to _unFocusTime above, so this sum counts it
-				// twice. With _processTime 10, an earlier total of 0 and 6 s away, the sum is 10 +
-				// 6 + 6 = 22.
+				// _processTime already holds the earlier time away, so only this absence is added.
+				// With _processTime 10 and 6 s away, the sum is 10 + 6 = 16.
 				if (GameHandler.gameData.currentTeam == GameHandler.gameData.playerTeam &&
 					GameHandler.gameData.combatState != CombatState.Result &&
-					(_processTime + _unFocusTime + unFocusTime) >= _limitBattleTime)
+					(_processTime + unFocusTime) >= _limitBattleTime)
 				{
 					// Set before the popup opens, so any state change that arrives before the
 					// player confirms is blocked.
