@@ -106,8 +106,8 @@ namespace Creatures
             GameHandler.direction.HideDungeonTextRoot();
 
             // The first red-team creature is read as the raid boss.
-            CreatureActivation raidSkill = GameHandler.gameData.redTeamCreatures[0];
-            if (raidSkill.hp > 0.0f)
+            CreatureActivation raidSkill = GameHandler.gameData.redTeamCreatures.Count > 0 ? GameHandler.gameData.redTeamCreatures[0] : null;
+            if (raidSkill != null && raidSkill.hp > 0.0f)
             {
                 _eliminateSprite.gameObject.SetActive(false);
             }
@@ -117,11 +117,14 @@ namespace Creatures
             }
             _raidBossPortrait.isBoss = true;
             _raidBossPortrait.InitPortrait();
-            _raidBossPortrait.SetPortrait(raidSkill.GetCreatureskill());
+            if (raidSkill != null)
+            {
+                _raidBossPortrait.SetPortrait(raidSkill.GetCreatureskill());
+            }
 
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
             // The "#,###0" format adds group separators, e.g. 12345 becomes "12,345".
-            sb.Append(string.Format("{0:#,###0}", (int)raidSkill.hp));
+            sb.Append(string.Format("{0:#,###0}", raidSkill != null ? (int)raidSkill.hp : 0));
             sb.Append(Util.StringFormat(" [cccccc]", Localization.Get("Remain")));
             _raidBossPortrait.SetBossHpLabel(sb.ToString());
 
