@@ -383,9 +383,9 @@ public class InGameResultPopup : PopupBase {
 
 		// 획득한 경험치로 얼마나 랭크 업이 일어나는지 계산.
 		while(true) {
-			// Reads the next exp of _currentRank on every pass, not of tempCurrentRank.
-			long nextExp = TableUserRank.GetNextExp(_currentRank);
-			if(totalRankExp >= nextExp) {
+			// Reads the next exp of tempCurrentRank on every pass; 0 means no higher rank.
+			long nextExp = TableUserRank.GetNextExp(tempCurrentRank);
+			if(nextExp > 0 && totalRankExp >= nextExp) {
 				tempCurrentRank++;
 				totalRankExp = totalRankExp - nextExp;
 			}
@@ -700,9 +700,8 @@ public class InGameResultPopup : PopupBase {
 	/// 연출 과정 완료 체크.
 	/// </summary>
 	IEnumerator CheckDirectionComplete() {
-		// The loop runs only while exp and level-up are done and stones are not, so when exp or
-		// level-up is still running it ends at once.
-		while(_isCompleteExpDirection & _isCompleteCreatureLevelup & !_isCompleteRewardStone) {
+		// The loop runs until exp, level-up and stones are all done.
+		while(!(_isCompleteExpDirection & _isCompleteCreatureLevelup & _isCompleteRewardStone)) {
 			yield return null;
 		}
 
