@@ -12,7 +12,9 @@ namespace Creatures
 	
 	
 		private State _state;
+		[SerializeField]
 		private UISprite _growEffect;
+		[SerializeField]
 		private UISprite _levelupText;
 		private float _initAnimationTime = 0.1f;
 		private float _outAnimationTime = 0.3f;
