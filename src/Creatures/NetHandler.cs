@@ -222,7 +222,9 @@ namespace Creatures
             WaitCollider.Close();
 
             // The stub is attached only after the join succeeds, so replies are routed to this
-            // handler only while the session is up. The error code is not checked here.
+            // handler only while the session is up. A failed join leaves the handler disconnected.
+            if (_netClient.connection_state != ConnectionState.kConnected) return;
+
             _isConnecting = true;       
             _netClient.AttachStub(this);
 
@@ -236,6 +238,9 @@ namespace Creatures
             // ★★ LoginDelay를 초과했을 경우, LoginHandler에서 계속 로그인을 try하기 때문에 LoginEnd이후에 위 경우로 Reconnect과정으로 넘어갈 수 있습니다.
             if (_isServerLogin == false)
             {
+                _netClient.DetachStubAll();
+                _isConnecting = false;
+
                 if (_isProcessReconnecting == false)
                 {
                     OnReconnectServer();
