@@ -91,6 +91,7 @@ namespace Creatures
 		{
 			Create(attacker, target);
 			_pierceParent = pierceParent;
+			_isCritical = false;
 			
 			BakeDamage(direction, pierceParent, isCounter, false, false, false);
 		}
