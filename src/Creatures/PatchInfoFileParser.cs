@@ -146,7 +146,7 @@ namespace Creatures
             strbuilder.Append(assetBundleInfoDataName);
             filePath = strbuilder.ToString();
         
-			using(FileStream fileStream = File.OpenWrite(filePath))
+			using(FileStream fileStream = File.Create(filePath))
 			{
                 string appVersion = string.Format("{0}<>{1}\n", _appVersionKey, appBundleVersion);
                 AddText(fileStream, appVersion);
