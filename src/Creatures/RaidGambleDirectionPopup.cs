@@ -149,7 +149,7 @@ namespace Creatures
 			_item_04 = _reinobj.transform.GetChild(4).gameObject;
 			_box_01 = _reinobj.transform.GetChild(5).gameObject;
 			
-			_effLower = _illust_01.transform.GetChild(1).gameObject;
+			_effLower = _illust_01;
 			
 			_done.gameObject.SetActive(true);
 
@@ -253,7 +253,7 @@ namespace Creatures
 			_item_04 = _reinobj.transform.GetChild(4).gameObject;
 			_box_01 = _reinobj.transform.GetChild(5).gameObject;
 			
-			_effLower = _illust_01.transform.GetChild(1).gameObject;
+			_effLower = _illust_01;
 
 			_creatureRarity = TableCreature.GetRarity (creatureData.tableIndex);
 
