@@ -328,6 +328,7 @@ public class RaidView : ContentsViewBase {
 
     public void SetRaidView(int raidOrder) {
         _raidOrder = raidOrder;
+        if (_currentRaid == null) { return; }
 
         if(_currentRaid.historySize <= 0) {
             _historyButton.gameObject.SetActive(false);
@@ -691,7 +692,7 @@ public class RaidView : ContentsViewBase {
 
     public void SetEnableFightButton(bool isEnable)
     {
-        GameObject fightButton = GetPart<GameObject>(BattleParts.BattleButton);
+        GameObject fightButton = _battleButton.gameObject;
         fightButton.SetActive(isEnable);
     }
 
