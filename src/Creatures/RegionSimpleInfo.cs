@@ -205,9 +205,8 @@ namespace Creatures {
             {
                 _clearReward.SetActive(false);
 
-                // Normal cannot reach here, so only Advent turns the timer on; Ruins regions keep
-                // whatever active state the timer already had.
-                if (TableRegion.GetType(regionNo) == RegionType.Normal
+                // Normal cannot reach here; Ruins and Advent regions both turn the timer on.
+                if (TableRegion.GetType(regionNo) == RegionType.Ruins
                     || TableRegion.GetType(regionNo) == RegionType.Advent)
                 {
                     _remainTime.SetActive(true);
@@ -445,6 +444,10 @@ namespace Creatures {
             _price.text = tableData.buyCostAmount.ToString();
             _exchangeIcon.gameObject.SetActive(true);
             _questionButton.gameObject.SetActive(false);
+            if (null != _portrait)
+            {
+                _portrait.gameObject.SetActive(false);
+            }
             
             if(ItemType.Gem == tableData.buyCostType)
             {
@@ -547,7 +550,7 @@ namespace Creatures {
                 
                 if(info._isSoldOut)
                 {
-                    _questionButton.onClick = null;
+                    _questionButton.onClick.Clear();
                     _questionButton.gameObject.SetActive(false);
                     if (null != _portrait)
                     {
@@ -566,6 +569,7 @@ namespace Creatures {
                         _portrait = ResourceLoader.CreatePrefab("UI/","Portrait",itemIconParent).GetComponent<IconPortrait>();
                         _portrait.collider.enabled = false;
                     }
+                    _portrait.gameObject.SetActive(true);
                     _portrait.SetPortraitFromTableIndex(tableData.itemIndex);
                 }
             }
