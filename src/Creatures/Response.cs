@@ -769,8 +769,10 @@ namespace creatures
                                 // fields 1 to 15 that reach this switch through the outer default,
                                 // since this switch has no cases for them.
                                 SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);
-                                break;
+                                continue;
                         }
+                        // A known field with an unexpected wire type is skipped by that wire type.
+                        SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);
                         // Leaves the outer switch; the loop then reads the next key.
                         break;
                 }
