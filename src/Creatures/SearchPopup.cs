@@ -241,6 +241,7 @@ namespace Creatures
 					break;
 				
 				case (int)S2C_Command.REQUEST_MATCH:
+					_isReceiveNotifyOpponentInfo = false;
 					NetSingleton<ArenaNetHandler_Clone>.instance.SetServerInfo( msg.arena_server_info );
 					NetSingleton<ArenaNetHandler_Clone>.instance.ConnectServer(null);
 					_popupText.text = Localization.Get( "SucceedMatching" );
