@@ -690,6 +690,8 @@ namespace Creatures
         public static void ReleaseBuffSkillValue(CreatureActivation target, int skillId, bool isLeaderSkill)
         {
             float attackData = 0f;
+            float damageIncreaseData = 0f;
+            float damageReduceData = 0f;
             float criticalData = 0f;
             float defenseData = 0f;
             float hpData = 0f;
@@ -732,18 +734,26 @@ namespace Creatures
                     target.ReleaseSituation();
                     break;
                 case SkillSecondaryType.DamageIncrease:
-                    // DamageIncrease and DamageReduce are undone only for leader skills. For other
-                    // skills this branch changes nothing.
+                    // DamageIncrease and DamageReduce are undone here for leader skills. For other
+                    // skills the amount is undone from buffData below.
                     if (isLeaderSkill)
                     {
                         target.leaderBuffData._damageIncrease -= TableCreatureSkill.GetMulti(skillId);
                         target.GetCreatureskill().activeCombo -= TableCreatureSkill.GetActiveCombo(skillId);
+                    }
+                    else
+                    {
+                        damageIncreaseData += TableCreatureSkill.GetMulti(skillId);
                     }
                     break;
                 case SkillSecondaryType.DamageReduce:
                     if(isLeaderSkill)
                     {
                         target.leaderBuffData._damageReduce -= TableCreatureSkill.GetRatio(skillId);
+                    }
+                    else
+                    {
+                        damageReduceData += TableCreatureSkill.GetRatio(skillId);
                     }
                     break;
             }
@@ -763,6 +773,8 @@ namespace Creatures
                     gameData.buffData._attack -= attackData;
                     gameData.buffData._critical -= (int)criticalData;
                     gameData.buffData._defense -= defenseData;
+                    gameData.buffData._damageIncrease -= damageIncreaseData;
+                    gameData.buffData._damageReduce -= damageReduceData;
                     gameData.maxHP -= hpData;
                 }
                 target.UpdateHealthGaugeMaxHP();
@@ -770,12 +782,24 @@ namespace Creatures
             }
             else if (primaryType == SkillPrimaryType.Debuff)
             {
-                gameData.buffData._attack += attackData;
-                gameData.buffData._critical += (int)criticalData;
-                gameData.buffData._defense += defenseData;
-                gameData.maxHP += hpData;
+                if (isLeaderSkill)
+                {
+                    gameData.leaderBuffData._attack += attackData;
+                    gameData.leaderBuffData._critical += (int)criticalData;
+                    gameData.leaderBuffData._defense += defenseData;
+                    gameData.maxHP += hpData;
+                }
+                else
+                {
+                    gameData.buffData._attack += attackData;
+                    gameData.buffData._critical += (int)criticalData;
+                    gameData.buffData._defense += defenseData;
+                    gameData.buffData._damageIncrease += damageIncreaseData;
+                    gameData.buffData._damageReduce += damageReduceData;
+                    gameData.maxHP += hpData;
+                }
                 target.UpdateHealthGaugeMaxHP();
-                target.DecreaseHP(hotData);
+                target.IncreaseHP(hotData);
                 target.DecreaseHP(dotData);
             }
         }
@@ -1522,7 +1546,7 @@ namespace Creatures
                         for (int i = 1; i <= kv.Value; ++i)
                         {
                             targetTileId = objectTileId - (tileXCount * i);
-                            if (TileHandler.VerifySkillTargetTileId(AttackDir.TopLeft, objectTileId, targetTileId) && targetTileId == target.tileIndexArray[0])
+                            if (TileHandler.VerifySkillTargetTileId(kv.Key, objectTileId, targetTileId) && targetTileId == target.tileIndexArray[0])
                                 return kv.Key;
                         }
                         break;
@@ -1530,7 +1554,7 @@ namespace Creatures
                         for (int i = 1; i <= kv.Value; ++i)
                         {
                             targetTileId = objectTileId - ((tileXCount * i) - i);
-                            if (TileHandler.VerifySkillTargetTileId(AttackDir.TopLeft, objectTileId, targetTileId) && targetTileId == target.tileIndexArray[0])
+                            if (TileHandler.VerifySkillTargetTileId(kv.Key, objectTileId, targetTileId) && targetTileId == target.tileIndexArray[0])
                                 return kv.Key;
                         }
                         break;
@@ -1538,7 +1562,7 @@ namespace Creatures
                         for (int i = 1; i <= kv.Value; ++i)
                         {
                             targetTileId = objectTileId - i;
-                            if (TileHandler.VerifySkillTargetTileId(AttackDir.TopLeft, objectTileId, targetTileId) && targetTileId == target.tileIndexArray[0])
+                            if (TileHandler.VerifySkillTargetTileId(kv.Key, objectTileId, targetTileId) && targetTileId == target.tileIndexArray[0])
                                 return kv.Key;
                         }
                         break;
@@ -1546,7 +1570,7 @@ namespace Creatures
                         for (int i = 1; i <= kv.Value; ++i)
                         {
                             targetTileId = objectTileId + i;
-                            if (TileHandler.VerifySkillTargetTileId(AttackDir.TopLeft, objectTileId, targetTileId) && targetTileId == target.tileIndexArray[0])
+                            if (TileHandler.VerifySkillTargetTileId(kv.Key, objectTileId, targetTileId) && targetTileId == target.tileIndexArray[0])
                                 return kv.Key;
                         }
                         break;
@@ -1554,7 +1578,7 @@ namespace Creatures
                         for (int i = 1; i <= kv.Value; ++i)
                         {
                             targetTileId = objectTileId + ((tileXCount * i) - i);
-                            if (TileHandler.VerifySkillTargetTileId(AttackDir.TopLeft, objectTileId, targetTileId) && targetTileId == target.tileIndexArray[0])
+                            if (TileHandler.VerifySkillTargetTileId(kv.Key, objectTileId, targetTileId) && targetTileId == target.tileIndexArray[0])
                                 return kv.Key;
                         }
                         break;
@@ -1562,7 +1586,7 @@ namespace Creatures
                         for (int i = 1; i <= kv.Value; ++i)
                         {
                             targetTileId = objectTileId + (tileXCount * i);
-                            if (TileHandler.VerifySkillTargetTileId(AttackDir.TopLeft, objectTileId, targetTileId) && targetTileId == target.tileIndexArray[0])
+                            if (TileHandler.VerifySkillTargetTileId(kv.Key, objectTileId, targetTileId) && targetTileId == target.tileIndexArray[0])
                                 return kv.Key;
                         }
                         break;
@@ -1570,7 +1594,7 @@ namespace Creatures
                         for (int i = 1; i <= kv.Value; ++i)
                         {
                             targetTileId = objectTileId + ((tileXCount * i) + i);
-                            if (TileHandler.VerifySkillTargetTileId(AttackDir.TopLeft, objectTileId, targetTileId) && targetTileId == target.tileIndexArray[0])
+                            if (TileHandler.VerifySkillTargetTileId(kv.Key, objectTileId, targetTileId) && targetTileId == target.tileIndexArray[0])
                                 return kv.Key;
                         }
                         break;
