@@ -97,8 +97,8 @@ namespace Creatures
 			
 			// 게임옵션 세팅
 			StorageGameOption.instance.Load();
-			// Low-end ON gives 60 FPS and OFF gives 30; this follows the check as written.
-			FpsManager.instance.gameFPS = (StorageGameOption.instance.stateLowEnd == GameOptionState.ON? 60 : 30);
+			// Low-end ON gives 30 FPS and OFF gives 60; this follows the check as written.
+			FpsManager.instance.gameFPS = (StorageGameOption.instance.stateLowEnd == GameOptionState.ON? 30 : 60);
 		
 			// Saves the language chosen in the inspector for later reads through PlayerPrefs.
 			PlayerPrefs.SetString("Language", _language.ToString());
