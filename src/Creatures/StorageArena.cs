@@ -89,8 +89,8 @@ namespace Creatures
             if(null == _duelSnapshot.field_skill_position)
                 _duelSnapshot.field_skill_position = new List<int>();
 
-            // Unlike the other lists this one is not cleared, so repeated calls append positions
-            // onto the earlier ones.
+            // Cleared before copying so a reconnect does not keep the previous duel's positions.
+            _duelSnapshot.field_skill_position.Clear();
             _duelSnapshot.field_skill_position.AddRange(in_duelSnapShot.field_skill_position);
             
             _duelSnapshot.random_seed = in_duelSnapShot.random_seed;
