@@ -595,6 +595,7 @@ namespace Creatures {
 			_leaguePastTicks			= 0L;
 
 			_invenCreatures.Clear();
+			_creatureSort.Clear();
 			_formationDeckList.Clear();
 			_friendList.Clear();
 
