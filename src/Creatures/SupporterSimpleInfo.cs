@@ -69,20 +69,19 @@ namespace Creatures {
             if (true == _isCoolTime)
             {
                 string time = string.Empty;
-                // The cooldown seconds are turned into a clock time from the Unix epoch, then
-                // converted to local time, so the hour and minute read are shifted by the device's
-                // time zone.
+                // The hours and minutes left are taken straight from the cooldown seconds, so the
+                // device's time zone does not change them.
                 DateTime dt = new DateTime(1970, 1, 1, 0, 0, 0, 0);
 
 
                 // At an hour or more only hours are shown, otherwise only minutes.
                 if (3600 <= _coolTime)
                 {
-                    time = Util.GetLocalizeText("HoursLeft", dt.AddSeconds(_coolTime).ToLocalTime().Hour);
+                    time = Util.GetLocalizeText("HoursLeft", _coolTime / 3600);
                 }
                 else
                 {
-                    time = Util.GetLocalizeText("MinsLeft", dt.AddSeconds(_coolTime).ToLocalTime().Minute);
+                    time = Util.GetLocalizeText("MinsLeft", _coolTime / 60);
                 }
 
                 string contents = Util.StringFormat("Cont_ImmediatelyWithFriends"
@@ -191,7 +190,7 @@ namespace Creatures {
 
         /// <summary>
         /// Counts down once a second, keeping the seconds left in _coolTime for the reset popup;
-        /// _isCoolTime is not cleared when it reaches zero.
+        /// _isCoolTime is cleared when it reaches zero.
         /// </summary>
         IEnumerator FriendCoolTime(int coolTime)
         {
@@ -202,6 +201,9 @@ namespace Creatures {
                 yield return wfs;
                 --coolTime;
             }
+            _isCoolTime = false;
+            _costIcon.spriteName = "icon_gold";
+            _costLabel.text = Localization.Get("Free");
         }
 
         public IEnumerator UpdateHireLeftTime()
@@ -215,23 +217,22 @@ namespace Creatures {
             {
                 TimeSpan ts = _endTime.Subtract(DateTime.Now);
 
-                // Checks only the seconds part of the TimeSpan, not the total, so this ends
-                // whenever the seconds part is zero or less.
-                if (0 >= ts.Seconds)
+                // Checks the total seconds of the TimeSpan, so this ends only when no time remains.
+                if (0 >= ts.TotalSeconds)
                 {
                     _buttonLabel.text = Localization.Get("Ready");
                     break;
                 }
 
+                hoursAgo = 0;
                 if (0 < ts.Days)
                 {
-                    // Added on every half-second tick, so hoursAgo grows while the loop runs
-                    // instead of showing the current remainder.
-                    hoursAgo += ts.Days * 24;
+                    // Set on every half-second tick, so hoursAgo shows the current remainder.
+                    hoursAgo = ts.Days * 24 + ts.Hours;
                 }
                 else if (0 < ts.Hours)
                 {
-                    hoursAgo += ts.Hours;
+                    hoursAgo = ts.Hours;
                 }
                 else if (999 < hoursAgo)
                 {
