@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 using UnityEngine;
 
@@ -39,15 +40,15 @@ namespace Creatures
 			// unlisted number becomes an unnamed ElementalType value.
 			_elemental				= (ElementalType)Convert.ToInt32(splitData[1]);
 			_elementalIcon			= splitData[2];
-			// Convert.ToSingle parses with the current culture, so a decimal point in the data
-			// depends on the device's number format.
-			_vsFire					= Convert.ToSingle(splitData[3]);
-			_vsWater				= Convert.ToSingle(splitData[4]);
-			_vsForest				= Convert.ToSingle(splitData[5]);
-			_vsLight				= Convert.ToSingle(splitData[6]);
-			_vsDark					= Convert.ToSingle(splitData[7]);
-			_vsNeutral				= Convert.ToSingle(splitData[8]);
-			_comboRate				= Convert.ToSingle(splitData[9]);
+			// Convert.ToSingle parses with the invariant culture, so a decimal point in the data
+			// reads the same on every device.
+			_vsFire					= Convert.ToSingle(splitData[3], CultureInfo.InvariantCulture);
+			_vsWater				= Convert.ToSingle(splitData[4], CultureInfo.InvariantCulture);
+			_vsForest				= Convert.ToSingle(splitData[5], CultureInfo.InvariantCulture);
+			_vsLight				= Convert.ToSingle(splitData[6], CultureInfo.InvariantCulture);
+			_vsDark					= Convert.ToSingle(splitData[7], CultureInfo.InvariantCulture);
+			_vsNeutral				= Convert.ToSingle(splitData[8], CultureInfo.InvariantCulture);
+			_comboRate				= Convert.ToSingle(splitData[9], CultureInfo.InvariantCulture);
 			_comboEnergyCharge		= Convert.ToInt32(splitData[10]);
 			_attackEffect			= splitData[11];
 			_criticalEffect			= splitData[12];
