@@ -37,8 +37,8 @@ namespace Creatures
 			if ( !splitData[11].Equals("-1") )	{ _pattenRateList.Add(System.Convert.ToInt32(splitData[11]));	}
 			// The integer is cast to the enum without a range check.
 			_phaseChange			= (PatternChange)System.Convert.ToInt32(splitData[12]);
-			// Parsed with the current culture's decimal separator.
-			_phaseChangeValue		= System.Convert.ToSingle(splitData[13]);
+			// Parsed with the invariant culture's decimal separator.
+			_phaseChangeValue		= System.Convert.ToSingle(splitData[13], System.Globalization.CultureInfo.InvariantCulture);
 			_phaseChangeNo			= System.Convert.ToInt32(splitData[14]);
 		}
 		public int		no			{ get { return _no; } }
