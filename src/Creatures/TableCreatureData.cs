@@ -90,19 +90,19 @@ namespace Creatures
 			_levelUpCostGold = System.Convert.ToInt32(splitData[13]);
 			_exp = System.Convert.ToInt32(splitData[14]);
 			_attackDirection = System.Convert.ToInt32(splitData[15]);
-			// Convert.ToSingle parses with the current culture, so a decimal point in the sheet
-			// depends on the device's number format.
-			_baseHp = System.Convert.ToSingle(splitData[16]);
-			_baseAtk = System.Convert.ToSingle(splitData[17]);
-			_baseDef = System.Convert.ToSingle(splitData[18]);
+			// Convert.ToSingle parses with the invariant culture, so a decimal point in the sheet
+			// reads the same whatever the device's number format.
+			_baseHp = System.Convert.ToSingle(splitData[16], System.Globalization.CultureInfo.InvariantCulture);
+			_baseAtk = System.Convert.ToSingle(splitData[17], System.Globalization.CultureInfo.InvariantCulture);
+			_baseDef = System.Convert.ToSingle(splitData[18], System.Globalization.CultureInfo.InvariantCulture);
 			_baseCrt = System.Convert.ToInt32(splitData[19]);
-			_increaseHp = System.Convert.ToSingle(splitData[20]);
-			_increaseAtk = System.Convert.ToSingle(splitData[21]);
-			_increaseDef = System.Convert.ToSingle(splitData[22]);
+			_increaseHp = System.Convert.ToSingle(splitData[20], System.Globalization.CultureInfo.InvariantCulture);
+			_increaseAtk = System.Convert.ToSingle(splitData[21], System.Globalization.CultureInfo.InvariantCulture);
+			_increaseDef = System.Convert.ToSingle(splitData[22], System.Globalization.CultureInfo.InvariantCulture);
 			_increaseCrt = System.Convert.ToInt32(splitData[23]);
-			_upgradeHp = System.Convert.ToSingle(splitData[24]);
-			_upgradeAtk = System.Convert.ToSingle(splitData[25]);
-			_upgradeDef = System.Convert.ToSingle(splitData[26]);
+			_upgradeHp = System.Convert.ToSingle(splitData[24], System.Globalization.CultureInfo.InvariantCulture);
+			_upgradeAtk = System.Convert.ToSingle(splitData[25], System.Globalization.CultureInfo.InvariantCulture);
+			_upgradeDef = System.Convert.ToSingle(splitData[26], System.Globalization.CultureInfo.InvariantCulture);
 			_upgradeCrt = System.Convert.ToInt32(splitData[27]);
 			_skillLevelupCostGold = System.Convert.ToInt32(splitData[28]);
 			_unitSkill = System.Convert.ToInt32(splitData[29]);
