@@ -24,11 +24,11 @@ namespace Creatures
 			_no = System.Convert.ToInt32(splitData[0]);
 			_type = splitData[1];
 			_loopable = System.Convert.ToInt32(splitData[2]);
-			// Convert.ToSingle uses the current culture, so decimal text like "0.5" depends on the
-			// device locale's decimal separator.
-			_startDelay = System.Convert.ToSingle(splitData[3]);
-			_loopDelay = System.Convert.ToSingle(splitData[4]);
-			_volume = System.Convert.ToSingle(splitData[5]);
+			// Decimal text like "0.5" is read with the invariant culture, so it does not depend on
+			// the device locale's decimal separator.
+			_startDelay = System.Convert.ToSingle(splitData[3], System.Globalization.CultureInfo.InvariantCulture);
+			_loopDelay = System.Convert.ToSingle(splitData[4], System.Globalization.CultureInfo.InvariantCulture);
+			_volume = System.Convert.ToSingle(splitData[5], System.Globalization.CultureInfo.InvariantCulture);
 			_resourceName = splitData[6];
 		}
 
