@@ -247,22 +247,22 @@ namespace Creatures {
 
             // check creature info
             targetTile = GameHandler.gameData.GetTileInfo(targetTileId);
-            if (TileAttr.KnockBackTarget == targetTile._attribute) {
-                isMoveableTile = false;
+            if (TileAttr.KnockBackTarget == targetTile._attribute || !targetTile._tileObjectInfo.IsMoveableObject()) {
+                return false;
             } else {
                 isMoveableTile = true;
             }
 
             targetTile = GameHandler.gameData.GetTileInfo(targetTileId + 1);
-            if (TileAttr.KnockBackTarget == targetTile._attribute) {
-                isMoveableTile = false;
+            if (TileAttr.KnockBackTarget == targetTile._attribute || !targetTile._tileObjectInfo.IsMoveableObject()) {
+                return false;
             } else {
                 isMoveableTile = true;
             }
 
             targetTile = GameHandler.gameData.GetTileInfo(targetTileId + GameHandler.gameData.tileXCount);
-            if (TileAttr.KnockBackTarget == targetTile._attribute) {
-                isMoveableTile = false;
+            if (TileAttr.KnockBackTarget == targetTile._attribute || !targetTile._tileObjectInfo.IsMoveableObject()) {
+                return false;
             } else {
                 isMoveableTile = true;
             }
