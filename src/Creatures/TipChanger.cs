@@ -50,6 +50,9 @@ namespace Creatures
 			// Tip numbers run from 1 to the table count inclusive, because the upper bound of the
 			// int Range is exclusive.
 			_tipLabel.text = TableGamePlayTip.GetGameTipDescription(num);
+
+			// Tip切り替え開始
+			StartCoroutine(TipChange());
 		}
 
 		/// <summary>
