@@ -322,10 +322,12 @@ namespace Creatures
 			long nextActionPointSeconds = _storageUser.UpdateActionPoint();
 
 			// A return value of -1 means the points are full: the label shows the localized MAX
-			// text and the count is not redrawn here.
+			// text and the count is redrawn only if it changed.
 			if (nextActionPointSeconds == -1)
 			{
 				_apTime.text = Localization.Get("MAX ");
+				if (_oldActionPoint != _storageUser.actionPoint)
+					UpdateActionPoint();
 				return;
 			}
 
@@ -355,6 +357,8 @@ namespace Creatures
 			if (nextBattlePointSeconds == -1)
 			{
 				_bpTime.text = Localization.Get("MAX ");
+				if (_oldBattlePoint != _storageUser.battlePoint)
+					UpdateBattlePoint();
 				return;
 			}
 
