@@ -362,12 +362,12 @@ namespace Creatures
                     continue;
 
                 // The next-scene command is checked before the lowercase copy is made so the file
-                // name keeps its case. When it succeeds, this loop breaks and the new file runs in
+                // name keeps its case. When it succeeds, this coroutine ends and the new file runs in
                 // a coroutine that RunTutorial has just started.
                 if (upperLine.Contains(_nextSceneNameTag))
                 {
                     if (ParseNextSceneName(upperLine))
-                        break;
+                        yield break;
                 }
                 else if (upperLine.Contains(_openDialogTag))
                 {
@@ -528,7 +528,8 @@ namespace Creatures
                 }
             }
 
-            // Cleared only when the loop exits. A coroutine stopped from outside leaves the
+            // Cleared only when the loop exits, but not after a next-scene command, whose new
+            // coroutine owns the flag. A coroutine stopped from outside leaves the
             // tutorial marked as running.
             _isRunTutorial = false;
         }
@@ -663,9 +664,8 @@ namespace Creatures
             if (!String.IsNullOrEmpty(splitStr[1]))
             {
                 // This restarts the line counter and replaces the loaded lines before the current
-                // coroutine breaks out of its loop. The old coroutine's final write of the running
-                // flag then happens after the new one has set it.
-                RunTutorial(splitStr[1], false);
+                // coroutine ends. The old coroutine then leaves the running flag to the new one.
+                RunTutorial(splitStr[1].Trim(), false);
 
                 return true;
             }
