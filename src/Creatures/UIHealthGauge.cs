@@ -159,6 +159,7 @@ namespace Creatures
             }
             if (flag)
             {
+                iTween.Stop(this._damageBar);
                 this._damageBar.transform.localScale = new Vector3(this._damagePercent, this._healthBarScale.y, this._healthBarScale.z);
                 Hashtable args = new Hashtable();
                 args.Add("scale", new Vector3(this._damagePercent, this._healthBarScale.y, this._healthBarScale.z));
@@ -170,6 +171,7 @@ namespace Creatures
             }
             else
             {
+                iTween.Stop(this._healthBar);
                 this._healthBar.transform.localScale = new Vector3(this._damagePercent, this._healthBarScale.y, this._healthBarScale.z);
                 Hashtable hashtable2 = new Hashtable();
                 hashtable2.Add("scale", new Vector3(this._damagePercent, this._healthBarScale.y, this._healthBarScale.z));
