@@ -508,9 +508,12 @@ namespace Creatures
         
         void SNSLoginLeadPopupDirection()
         {
-            // Non-guest accounts return without clearing the flag.
+            // Non-guest accounts clear the flag and return.
             if (AccountInfo.instance.snsType != creatures.Request.SnsType.GUEST)
+            {
+                _flagInstance.isSNSLoginPopup = false;
                 return;
+            }
 
             bool isDay = false;
             
