@@ -26,16 +26,23 @@ namespace Creatures
 			// Increments before returning, so the first ID issued from a fresh counter is 10001.
 			_uniqueIDCounter++;
 			
-			// One pass over the inventory. Each ID already owned by a creature pushes the counter
-			// up by one more.
-			foreach(KeyValuePair<int, CreatureData> creatureData in GSingleton<StorageUser>.instance.invenCreatures)
+			// Passes over the inventory until no creature owns the counter. Each ID already owned
+			// by a creature pushes the counter up by one more.
+			bool inUse = true;
+			while(inUse)
 			{
-				if(creatureData.Value.creatureId == _uniqueIDCounter)
+				inUse = false;
+				foreach(KeyValuePair<int, CreatureData> creatureData in GSingleton<StorageUser>.instance.invenCreatures)
 				{
-					_uniqueIDCounter++; // ID를 이미사용하고 있다면 다시 1올리기
+					if(creatureData.Value.creatureId == _uniqueIDCounter)
+					{
+						_uniqueIDCounter++; // ID를 이미사용하고 있다면 다시 1올리기
+						inUse = true;
+					}
 				}
 			}
 
+			Save();
 			return _uniqueIDCounter;
 		}
 	
