@@ -265,7 +265,7 @@ namespace Creatures
 				}
 				
 				//지급 경험치 소모
-				if (curGatherExp < 0f)
+				if (curGatherExp <= 0f)
 					break;
 
 				//경험치 증가
