@@ -53,7 +53,7 @@ namespace Creatures
             _guildManageParent.gameObject.SetActive(isManageGuild);
             _userData = user;
             _loseLabel.text = user._lose.ToString();
-            _winLabel.text = user._lose.ToString();
+            _winLabel.text = user._win.ToString();
         }
         public void RequestRemoveMember()
         {
