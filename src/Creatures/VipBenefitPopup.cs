@@ -212,6 +212,10 @@ public class VipBenefitPopup : PopupBase
         _selectedVIP.text = string.Format("VIP {0}", benefitNum.ToString());
 
         List<string> benefitList = TableVipBenefit.GetVipGradeBonusScriptList(benefitNum);
+        foreach (UILabel label in _benefitList.Values)
+        {
+            label.text = string.Empty;
+        }
         for (int i = 0; i < benefitList.Count; ++i)
         {
             // Label keys start at 1, so line i goes to key i+1; lines without a matching label are
