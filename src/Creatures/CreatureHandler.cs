@@ -961,6 +961,9 @@ public class CreatureHandler : MonoBehaviour {
 		//생성할 인덱스 자리를 체크 차넨있다면 새로운 자리를 뽑아서 넣어준다.
 		if ( GameHandler.dungon.IsEmptyTile(spwanIndex) == false ) {
 			spwanIndex = GameHandler.dungon.GetRandomEmptyTile();
+			if ( spwanIndex == -1 ) {
+				return null;
+			}
 		}
 
 		CreatureData creatureData = GSingleton<StorageDungeon>.instance.friendCreature;
