@@ -213,7 +213,7 @@ namespace creatures
           // fields still be read.
           default:
             ProtocolParser.SkipKey(stream, key);
-          break;
+          continue;
           case 16:
             if(key.WireType != Wire.LengthDelimited)
               break;
@@ -546,6 +546,8 @@ namespace creatures
             instance.event_quest_progress.Add(global::creatures.Response.EventQuest.DeserializeLengthDelimited(stream));
           continue;
         }
+        // A known field with an unexpected wire type is skipped by that wire type.
+        ProtocolParser.SkipKey(stream, key);
       }
 
       // The loop stops once Position reaches or passes limit. Ending beyond limit means a field or

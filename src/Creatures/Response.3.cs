@@ -682,8 +682,10 @@ namespace creatures
 						continue;
 					default:
 						ProtocolParser.SkipKey(stream, key);
-						break;
+						continue;
 					}
+					// A known field with an unexpected wire type is skipped by that wire type.
+					ProtocolParser.SkipKey(stream, key);
 				}
 				else
 				{
