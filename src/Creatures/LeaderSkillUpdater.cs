@@ -27,7 +27,7 @@ namespace Creatures
             {
                 if ((TableCreatureSkill.GetPrimaryType(this._skillId) == SkillPrimaryType.Buff) || (TableCreatureSkill.GetPrimaryType(this._skillId) == SkillPrimaryType.Debuff))
                 {
-                    SkillHandler.ReleaseBuffSkillValue(this._target, this._skillId, false);
+                    SkillHandler.ReleaseBuffSkillValue(this._target, this._skillId, true);
                 }
                 // Resetting to -1 makes a second Release do nothing, so the value is never undone
                 // twice.
