@@ -636,24 +636,24 @@ namespace Creatures
 			_maxSkillLevel = System.Convert.ToInt32(splitData[10]);
 			_duration = System.Convert.ToInt32(splitData[11]);
 			_value = System.Convert.ToInt32(splitData[12]);
-			// Convert.ToSingle follows the current culture, so decimal separators in the table
-			// must match it.
-			_multi = System.Convert.ToSingle(splitData[13]);
-			_ratio = System.Convert.ToSingle(splitData[14]);
+			// Decimals are read with the invariant culture, so the table's decimal points do not
+			// depend on the device locale.
+			_multi = System.Convert.ToSingle(splitData[13], System.Globalization.CultureInfo.InvariantCulture);
+			_ratio = System.Convert.ToSingle(splitData[14], System.Globalization.CultureInfo.InvariantCulture);
 			_increaseValue = System.Convert.ToInt32(splitData[15]);
-			_increaseMulti = System.Convert.ToSingle(splitData[16]);
-			_increaseRatio = System.Convert.ToSingle(splitData[17]);
+			_increaseMulti = System.Convert.ToSingle(splitData[16], System.Globalization.CultureInfo.InvariantCulture);
+			_increaseRatio = System.Convert.ToSingle(splitData[17], System.Globalization.CultureInfo.InvariantCulture);
 			_description = splitData[18];
 			_castingEffect = splitData[19];
 			_activeEffectTarget = (EffectTargetType)System.Convert.ToInt32(splitData[20]);
 			_activeEffectAction = (EffectActionType)System.Convert.ToInt32(splitData[21]);
-			_activeEffectTime = System.Convert.ToSingle(splitData[22]);
-			_activeEffectDestroyTime = System.Convert.ToSingle(splitData[23]);
+			_activeEffectTime = System.Convert.ToSingle(splitData[22], System.Globalization.CultureInfo.InvariantCulture);
+			_activeEffectDestroyTime = System.Convert.ToSingle(splitData[23], System.Globalization.CultureInfo.InvariantCulture);
 			_activeEffectSpray = (EffectSprayType)System.Convert.ToInt32(splitData[24]);
 			_activeEffect = splitData[25];
 			_afterEffectTarget = (EffectTargetType)System.Convert.ToInt32(splitData[26]);
-			_afterEffectTime = System.Convert.ToSingle(splitData[27]);
-			_afterEffectDestroyTime = System.Convert.ToSingle(splitData[28]);
+			_afterEffectTime = System.Convert.ToSingle(splitData[27], System.Globalization.CultureInfo.InvariantCulture);
+			_afterEffectDestroyTime = System.Convert.ToSingle(splitData[28], System.Globalization.CultureInfo.InvariantCulture);
 			_afterEffect = splitData[29];
 			_durationEffect = splitData[30];
 			_preturnEffect = splitData[31];

@@ -125,11 +125,11 @@ namespace Creatures
 			_battleReadyTime = Convert.ToInt32(splitData[17]);
 			_turnLimitTime = Convert.ToInt32(splitData[18]);
 			_battleMaxListCount = Convert.ToInt32(splitData[19]);
-			// Convert.ToSingle parses with the current thread culture, so the decimal separator in
-			// the table text has to match that culture.
-			_matchRangeDefaultRatio = Convert.ToSingle(splitData[20]);
-			_matchRangeAddRatio = Convert.ToSingle(splitData[21]);
-			_matchRangeMaximumRatio = Convert.ToSingle(splitData[22]);
+			// Convert.ToSingle parses with the invariant culture, so the table's decimal points do
+			// not depend on the device locale.
+			_matchRangeDefaultRatio = Convert.ToSingle(splitData[20], System.Globalization.CultureInfo.InvariantCulture);
+			_matchRangeAddRatio = Convert.ToSingle(splitData[21], System.Globalization.CultureInfo.InvariantCulture);
+			_matchRangeMaximumRatio = Convert.ToSingle(splitData[22], System.Globalization.CultureInfo.InvariantCulture);
 			_matchWaitingTime = Convert.ToInt32(splitData[23]);
 			_matchBotStandbyTime = Convert.ToInt32(splitData[24]);
 			_pvpDefaultRegionNo = Convert.ToInt32(splitData[25]);
@@ -195,10 +195,10 @@ namespace Creatures
 			_upgradeCreatureMaxCount = Convert.ToInt32(splitData[64]);
 			_defaultEnergyChargeAmount = Convert.ToInt32(splitData[65]);
 			_requestEnforceRateTableNo = Convert.ToInt32(splitData[66]);
-			_sameElementalBonusExpMulti = Convert.ToSingle(splitData[67]);
-			_requestUpgradeBonusExpMulti = Convert.ToSingle(splitData[68]);
+			_sameElementalBonusExpMulti = Convert.ToSingle(splitData[67], System.Globalization.CultureInfo.InvariantCulture);
+			_requestUpgradeBonusExpMulti = Convert.ToSingle(splitData[68], System.Globalization.CultureInfo.InvariantCulture);
 			_startVipGrade = Convert.ToInt32(splitData[69]);
-			_defaultCriticalRate = Convert.ToSingle(splitData[70]);
+			_defaultCriticalRate = Convert.ToSingle(splitData[70], System.Globalization.CultureInfo.InvariantCulture);
 			_wholeChattingDefaultCount = Convert.ToInt32(splitData[71]);
 			_inventoryIncreaseSize = Convert.ToInt32(splitData[72]);
 			_monthlyRewardNo = Convert.ToInt32(splitData[73]);

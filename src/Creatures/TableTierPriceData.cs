@@ -22,10 +22,10 @@ namespace Creatures
 			int dataIndex = 0;
 
 			_no = Convert.ToInt32(splitData[dataIndex++]);
-			_currencyKRW = Convert.ToSingle(splitData[dataIndex++]);
-			_currencyUSD = Convert.ToSingle(splitData[dataIndex++]);
-			_currencyHKD = Convert.ToSingle(splitData[dataIndex++]);
-			_currencyTWD = Convert.ToSingle(splitData[dataIndex++]);
+			_currencyKRW = Convert.ToSingle(splitData[dataIndex++], System.Globalization.CultureInfo.InvariantCulture);
+			_currencyUSD = Convert.ToSingle(splitData[dataIndex++], System.Globalization.CultureInfo.InvariantCulture);
+			_currencyHKD = Convert.ToSingle(splitData[dataIndex++], System.Globalization.CultureInfo.InvariantCulture);
+			_currencyTWD = Convert.ToSingle(splitData[dataIndex++], System.Globalization.CultureInfo.InvariantCulture);
 		}
 
 		public int no { get { return _no; } }

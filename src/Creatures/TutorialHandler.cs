@@ -552,7 +552,7 @@ namespace Creatures
 
             if (splitStr.Length > 1)
             {
-                float.TryParse(splitStr[1], out retValue);
+                float.TryParse(splitStr[1], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out retValue);
             }
 
             return retValue;
@@ -714,7 +714,7 @@ namespace Creatures
             else if (strValues[0].Contains("float"))
             {
                 float convertValue = 0f;
-                float.TryParse(strValues[1], out convertValue);
+                float.TryParse(strValues[1], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out convertValue);
                 retValue = convertValue;
             }
             else if (strValues[0].Contains("string"))
