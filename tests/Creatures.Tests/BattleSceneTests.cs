@@ -165,6 +165,8 @@ namespace Creatures.Tests
 			int gold = data.acquireGold + (int)(data.acquireGold * TableVipBenefit.GetVipDungeonGoldBonus(StorageUser.instance.vipLevel));
 			Assert.Equal(gold.ToString(), LoginTests.Text(Main + "111_Popup_Result/05_AcquireGold"));
 			Assert.Equal(data.acquireExp.ToString(), LoginTests.Text(Main + "111_Popup_Result/04_AcquireExp"));
+			// The buttons wait for the leader's exp count, which ends on all it gained.
+			Assert.Equal("+11 [79ceff]EXP", LoginTests.Text(Main + "111_Popup_Result/11_Portrait/AcquireExp"));
 
 			PlayerLoop.Click(Main + "111_Popup_Result/" + button);
 			// Exit stays in the lobby, Retry picks a supporter again, Next the region's dungeons.
