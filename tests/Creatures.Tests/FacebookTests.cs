@@ -170,6 +170,34 @@ namespace Creatures.Tests
 			Assert.Equal(FacebookId, AccountInfo.instance.mySnsID);
 		}
 
+		/// <summary>
+		/// A Facebook player's first login of the day: after the daily reward, a rank-up from a mail
+		/// still plays its popup back on the main view.
+		/// </summary>
+		[Fact]
+		public void AFacebookPlayersFirstLoginOfTheDayStillShowsTheRankUpPopup()
+		{
+			Overlay("rank-up");
+			string myInfo = System.IO.Path.Combine(_answers, "GET_MY_INFO.json");
+			File.WriteAllText(myInfo, File.ReadAllText(myInfo).Replace("\"today_first_login\": false", "\"today_first_login\": true"));
+			OpenTitle();
+			PlayerLoop.Click("UI Root/LoginBox/01_FacebookLogin");
+			WaitForLobby();
+			RunUntil(() => Active(Popups + "60_DailyRewardPopup"));
+			PlayerLoop.Click(Popups + "60_DailyRewardPopup/02_Done");
+
+			PlayerLoop.Click(View + "01_MainUIView/11_EnterMail");
+			RunUntil(() => PlayerLoop.FindPath(View + "81_MailListViewer/999_List/MailSimpleInfo(Clone)") != null);
+			PlayerLoop.Click(View + "81_MailListViewer/999_List/MailSimpleInfo(Clone)");
+			PlayerLoop.Click(Popups + "22_PortraitMailPopup/03_Done");
+			RunUntil(() => Active(Popup));
+			PlayerLoop.Click(Popup + "/03_DoneButton");
+			PlayerLoop.Click(Lobby + "99_BackButton");
+			RunUntil(() => UnityEngine.Object.FindObjectOfType<CloseWithCheckNextDirection>() != null);
+			Assert.Equal(5, StorageUser.instance.rank);
+			Assert.Empty(PlayerLoop.Errors);
+		}
+
 		static string Row(int row, string part)
 		{
 			return PlayerLoop.FindPath(Friends + "999_List").transform.GetChild(row).Find(part).GetComponent<UILabel>().text;
