@@ -190,5 +190,22 @@ namespace Creatures.Tests
 			Assert.Equal(ViewNo.RaidView, StorageDungeon.instance.lastViewNo);
 			Assert.Empty(PlayerLoop.Errors);
 		}
+
+		[Fact]
+		public void TheRaidTabWithNoRaidUnderWayOpensWithNoBoss()
+		{
+			// No raid under way: GET_RAIDS answers an empty list, and the tab opens naming no boss.
+			Overlay("raid");
+			File.WriteAllText(System.IO.Path.Combine(_answers, "GET_RAIDS.json"), "{\"raid_list\": []}");
+			OpenTitle();
+			GuestLogin();
+			WaitForLobby();
+			PlayerLoop.Click(View + "01_MainUIView/14_Guild");
+			PlayerLoop.Click(Tabs + "02_Tab");
+			RunUntil(() => !WaitCollider.instance.gameObject.activeSelf);
+			Assert.True(Active(Raid));
+			Assert.Equal("", Text(Raid + "03_CreatureName"));
+			Assert.Empty(PlayerLoop.Errors);
+		}
 	}
 }
