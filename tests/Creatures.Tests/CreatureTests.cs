@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using Creatures;
 using UnityEngine;
 using Xunit;
@@ -21,9 +22,18 @@ namespace Creatures.Tests
 		const string CreaturePopup = "UI Root/PopupRoot/100_CreaturePopup/";
 
 		readonly LoginTests _login = new LoginTests();
+		readonly TextWriter _oldOut = Console.Out;
+		readonly StringWriter _serverLog = new StringWriter();
+
+		public CreatureTests()
+		{
+			// The requests that the server stand-in prints.
+			Console.SetOut(TextWriter.Synchronized(_serverLog));
+		}
 
 		public void Dispose()
 		{
+			Console.SetOut(_oldOut);
 			_login.Dispose();
 		}
 
@@ -87,6 +97,10 @@ namespace Creatures.Tests
 			Assert.Equal("Flame Hound", LoginTests.Text(CreaturePopup + "02_Name"));
 			Assert.Equal("8/20", LoginTests.Text(CreaturePopup + "06_CreatureInfo/03_Level"));
 
+			// Lock: sent when the popup closes (the back button), even after a skill level-up between.
+			PlayerLoop.Click(CreaturePopup + "51_DefaultLayout/09_Lock");
+			Assert.Equal("icon_lock", PlayerLoop.FindPath(CreaturePopup + "51_DefaultLayout/09_Lock/01_Icon").GetComponent<UISprite>().spriteName);
+
 			// Skill level-up: its popup, then SKILL_LEVEL_UP and the gold of the answer.
 			PlayerLoop.Click(CreaturePopup + "51_DefaultLayout/08_SkillLevelUp");
 			PlayerLoop.RunFrame();
@@ -95,12 +109,10 @@ namespace Creatures.Tests
 			Assert.EndsWith("Fire Bite Lv3", LoginTests.Text(CreaturePopup + "06_CreatureInfo/09_SkillInfo/05_ActiveSkillTitle"));
 			PlayerLoop.Click(Popup + "/03_DoneButton");
 
-			// Lock: sent when the popup closes (the back button).
-			PlayerLoop.Click(CreaturePopup + "51_DefaultLayout/09_Lock");
-			Assert.Equal("icon_lock", PlayerLoop.FindPath(CreaturePopup + "51_DefaultLayout/09_Lock/01_Icon").GetComponent<UISprite>().spriteName);
 			PlayerLoop.Click(LoginTests.Lobby + "99_BackButton");
 			Assert.False(LoginTests.Active(CreaturePopup));
 			Assert.True(StorageUser.instance.GetCreatureDataAsNo(4).isLock);
+			LoginTests.RunUntil(() => _serverLog.ToString().Contains(": SET_CREATURE_LOCK {\"creature_id\":4,"));
 
 			// Unequip the last member (creature 3) with CHANGE_FORMATION, then sell it.
 			PlayerLoop.Click(Deck + "04_Member");
@@ -114,6 +126,18 @@ namespace Creatures.Tests
 			ClickUntil("UI Root/PopupRoot/20_PortraitSmallPopup/03_Done", () => Gold() == "12,650");
 			Assert.Equal("3/[ffed00]30", LoginTests.Text(Inventory + "01_InvenStack"));
 			Assert.Null(StorageUser.instance.GetCreatureDataAsNo(3));
+			Assert.Empty(PlayerLoop.Errors);
+		}
+
+		[Fact]
+		public void TheDeckModeSwapsTwoDeckCreaturesTappedInTheInventory()
+		{
+			ToLobby();
+			PlayerLoop.Click(LoginTests.Lobby + "02_TabView/21_Creature");
+			PlayerLoop.Click(View + "05_DeckMode");
+			// The leader (4) and creature 1 swap; their inventory portraits have no slot, so theirs are found by id.
+			PlayerLoop.Click(Inventory + "03_BagGrid/Portrait(Clone)");
+			ClickUntil(Inventory + "03_BagGrid/Portrait(Clone)#2", () => _serverLog.ToString().Contains(": CHANGE_FORMATION {\"formation\":[1,4,2,3]}"));
 			Assert.Empty(PlayerLoop.Errors);
 		}
 
