@@ -256,10 +256,10 @@ namespace Creatures
                     return true;
                 //	Guild Support Notify
                 case (int)S2C_Command.NOTICE_RECEIVED_GUILD_SUPPORT:
-                    string str1 = TableMessageParser.GetContents(msg.parsing_type);
+                    string message = TableMessageParser.GetContents(msg.parsing_type);
                     // The message format uses {0} for the nickname and {1} for the support count.
-                    str1 = string.Format(str1, msg.nickname, msg.support_count);
-                    InstancePopup.OpenAndSetPopup(str1, 3.0f);
+                    message = string.Format(message, msg.nickname, msg.support_count);
+                    InstancePopup.OpenAndSetPopup(message, 3.0f);
                     return true;
             }
 

@@ -27,8 +27,8 @@ namespace Creatures
         {
             if (null == popupMenu)
             {
-                GameObject obj2 = ResourceLoader.CreatePrefab("UI/", "PopupMenu", base.transform);
-                popupMenu = obj2.GetComponent<UIButton>();
+                GameObject menuObject = ResourceLoader.CreatePrefab("UI/", "PopupMenu", base.transform);
+                popupMenu = menuObject.GetComponent<UIButton>();
             }
         }
 

@@ -334,25 +334,25 @@ namespace Creatures{
 			_inGameRaidResultPopup = transform.FindChild("113_Popup_RaidResult").GetComponent <InGameRaidResultPopup> ();
 			_inGameRaidResultPopup.gameObject.SetActive(false);
 			
-			_inGameReplayResultPopup = GetPart <InGameReplayResultPopup> ((System.Enum)Parts.ReplayResultPopup);
+			_inGameReplayResultPopup = GetPart <InGameReplayResultPopup> (Parts.ReplayResultPopup);
 			if (null != _inGameReplayResultPopup){
 				_inGameReplayResultPopup.gameObject.SetActive(false);
 			}
 			
-			_continuePopup = GetPart <ImageIconPopup> ((System.Enum)Parts.ContinuePopup);
+			_continuePopup = GetPart <ImageIconPopup> (Parts.ContinuePopup);
 			// The continue popup is recentred here so it opens in the middle of the screen
 			// regardless of its authored position.
 			_continuePopup.transform.localPosition = Vector3.zero;
 			_continuePopup.gameObject.SetActive(false);
 
 			// スキルツールチップ初期化
-			_skillToolTip = GetPart <CreatureSkillTooltip> ((System.Enum)Parts.SkillToolTip);
+			_skillToolTip = GetPart <CreatureSkillTooltip> (Parts.SkillToolTip);
 			_skillToolTip.gameObject.SetActive(true);
 			
 			//リプレイ用UI初期化
 			if (GameHandler.gameData.processorType == ProcessorType.InGameReplay){
 				//倍速ボタン
-				_speedButton = GetPart <UIButton> ((System.Enum)Parts.SpeedButton);
+				_speedButton = GetPart <UIButton> (Parts.SpeedButton);
 				// Each show position is captured from the authored layout before anything is
 				// tweened away, so showing later returns to that position. These reads must run
 				// before the ShowTopUI(false) at the end.
@@ -362,7 +362,7 @@ namespace Creatures{
 				_speedLabel.gameObject.SetActive(true);
 				_speedLabel.text = string.Format("[eed4b2]x[ffffff]{0}", (int)GameHandler.gameData.speed);
 				//一時停止ボタン
-				_pauseToggle = GetPart <UIToggle> ((System.Enum)Parts.PauseToggle);
+				_pauseToggle = GetPart <UIToggle> (Parts.PauseToggle);
 				if (null != _pauseToggle){
 					// A null pause toggle would still be dereferenced by the onChange registration
 					// below.
@@ -370,7 +370,7 @@ namespace Creatures{
 				}
 				EventDelegate.Add(_pauseToggle.onChange, OnPauseToggle);
 				//終了ボタン
-				_leaveButton = GetPart <UIButton> ((System.Enum)Parts.LeaveButton);
+				_leaveButton = GetPart <UIButton> (Parts.LeaveButton);
 				EventDelegate.Add(_leaveButton.onClick, ExitReplay);
 			}else{
 				// In the CombatBigboss tutorial no menu button is looked up, so _menuButton stays
@@ -379,18 +379,18 @@ namespace Creatures{
 					TutorialNo tutorialNo = TableDungeon.GetGameTutorialNo(GameHandler.gameData._currentDungeonNo);
 					if (tutorialNo != TutorialNo.CombatBigboss){
 						// Topボタン Configボタン
-						_menuButton = GetPart <UIButton> ((System.Enum)Parts.MenuButton);
+						_menuButton = GetPart <UIButton> (Parts.MenuButton);
 						_menuBtnShowPosY = _menuButton.transform.localPosition.y;
 					}
 				}else{
 					// Topボタン Configボタン
-					_menuButton = GetPart <UIButton> ((System.Enum)Parts.MenuButton);
+					_menuButton = GetPart <UIButton> (Parts.MenuButton);
 					_menuBtnShowPosY = _menuButton.transform.localPosition.y;
 				}
 				if (_menuButton != null)EventDelegate.Add(_menuButton.onClick, OpenMenuPopup);
 
 				// オートボタン
-				_autoToggle = GetPart <UIToggle>((System.Enum)Parts.AutoToggle);
+				_autoToggle = GetPart <UIToggle>(Parts.AutoToggle);
 				_autoToggleBgObject = _autoToggle.transform.FindChild("Background").gameObject;
 				_checkMarkSprite = _autoToggle.transform.FindChild("Checkmark").GetComponent <UISprite>();
 				_autoToggleBgObject.SetActive(false);
@@ -400,14 +400,14 @@ namespace Creatures{
 				EventDelegate.Add(_autoToggle.onChange, OnAutoToggle);
 
 				// バトル時のボスポートレイト
-				_bossPortrait = GetPart <InGamePortrait>((System.Enum)Parts.BossPortrait);
+				_bossPortrait = GetPart <InGamePortrait>(Parts.BossPortrait);
 				_bossPortraitShowPosY = _bossPortrait.transform.localPosition.y;
 
 				// PvP has no area, bag or gold counters, so those fields stay null there and
 				// ShowTopUI skips them.
 				if (GameHandler.gameData.processorType != ProcessorType.InGamePvP){
 					// タイルの先頭部分の表示。（常時表示しておく部分）
-					_tileInfoObject = GetPart <GameObject>((System.Enum)Parts.TileInfo);
+					_tileInfoObject = GetPart <GameObject>(Parts.TileInfo);
 					_tileInfoObject.SetActive(true);
 					// 子オブジェクトをリスト化する。
 					Dictionary <int, GameObject> list = UI.GetUIChildList<GameObject>(_tileInfoObject);
@@ -420,14 +420,14 @@ namespace Creatures{
 					_areaIcon = list[(int)TileInfoParts.areaIcon].GetComponent <UISprite>();
 
 					// アエテムの表示
-					GameObject bagInfoObj = GetPart <GameObject>((System.Enum)Parts.BagInfo);
+					GameObject bagInfoObj = GetPart <GameObject>(Parts.BagInfo);
 					bagInfoObj.SetActive(true);
 					Dictionary <int, GameObject>bagInfoList = UI.GetUIChildList<GameObject>(bagInfoObj);
 					_bagInfo = bagInfoList[(int)BagInfoParts.bagLabel].GetComponent <UILabel>();
 					_bagIcon = bagInfoList[(int)BagInfoParts.bagIcon].GetComponent <UISprite>();
 
 					// ゴールドの表示
-					GameObject goldInfoObj = GetPart <GameObject>((System.Enum)Parts.GoldInfo);
+					GameObject goldInfoObj = GetPart <GameObject>(Parts.GoldInfo);
 					goldInfoObj.SetActive(true);
 					Dictionary <int, GameObject>goldInfoList = UI.GetUIChildList<GameObject>(goldInfoObj);
 					_goldInfo = goldInfoList[(int)GoldInfoParts.goldLabel].GetComponent <UILabel>();
@@ -444,34 +444,34 @@ namespace Creatures{
 				}
 			}
 			if (GameHandler.gameData.processorType == ProcessorType.InGamePvP){
-				_battleTimer = GetPart<UILabel>((System.Enum)Parts.BattleTimer);
+				_battleTimer = GetPart<UILabel>(Parts.BattleTimer);
 				_battleTimer.gameObject.SetActive(true);
 				_battleTimerShowPosY = _battleTimer.transform.localPosition.y;
 			}
 
 			// 敵ポートレイト
 			if (GameHandler.gameData.processorType == ProcessorType.InGamePvP || GameHandler.gameData.processorType == ProcessorType.InGameReplay){
-				_enemyPortraits.Add(GetPart <InGamePortrait>((System.Enum)Parts.EnemyLeader));
-				_enemyPortraits.Add(GetPart <InGamePortrait>((System.Enum)Parts.EnemyFirst));
-				_enemyPortraits.Add(GetPart <InGamePortrait>((System.Enum)Parts.EnemySecond));
-				_enemyPortraits.Add(GetPart <InGamePortrait>((System.Enum)Parts.EnemyThird));
+				_enemyPortraits.Add(GetPart <InGamePortrait>(Parts.EnemyLeader));
+				_enemyPortraits.Add(GetPart <InGamePortrait>(Parts.EnemyFirst));
+				_enemyPortraits.Add(GetPart <InGamePortrait>(Parts.EnemySecond));
+				_enemyPortraits.Add(GetPart <InGamePortrait>(Parts.EnemyThird));
 
-				_enemyPortraitShowPosY = GetPart <InGamePortrait>((System.Enum)Parts.EnemyLeader).transform.localPosition.y;
+				_enemyPortraitShowPosY = GetPart <InGamePortrait>(Parts.EnemyLeader).transform.localPosition.y;
 			}
 			
 			// 自分ポートレイト
-			_userPortraits.Add(GetPart <InGamePortrait>((System.Enum)Parts.UserLeader));
-			_userPortraits.Add(GetPart <InGamePortrait>((System.Enum)Parts.UserFirst));
-			_userPortraits.Add(GetPart <InGamePortrait>((System.Enum)Parts.UserSecond));
-			_userPortraits.Add(GetPart <InGamePortrait>((System.Enum)Parts.UserThird));
+			_userPortraits.Add(GetPart <InGamePortrait>(Parts.UserLeader));
+			_userPortraits.Add(GetPart <InGamePortrait>(Parts.UserFirst));
+			_userPortraits.Add(GetPart <InGamePortrait>(Parts.UserSecond));
+			_userPortraits.Add(GetPart <InGamePortrait>(Parts.UserThird));
 			
-			_userPortraitShowPosY = GetPart <InGamePortrait>((System.Enum)Parts.UserLeader).transform.localPosition.y;
+			_userPortraitShowPosY = GetPart <InGamePortrait>(Parts.UserLeader).transform.localPosition.y;
 
 			// The friend mark appears only when a friend creature exists and the area type is
 			// Normal. Children 3 and 4 of the mark are taken by index from the child list.
 			if (GSingleton<StorageDungeon>.instance.friendCreature != null && GameHandler.gameData.GetAreaType() == AreaType.Normal){
 				// 助っ人配置
-				_friendMarkObject = GetPart <GameObject>((System.Enum)Parts.FriendMark);
+				_friendMarkObject = GetPart <GameObject>(Parts.FriendMark);
 				_friendMarkObject.SetActive(true);
 				_friendMarkShowPosY = _friendMarkObject.transform.localPosition.y;
 				Dictionary <int, GameObject>friendMarkList = UI.GetUIChildList<GameObject>(_friendMarkObject);
@@ -921,7 +921,7 @@ namespace Creatures{
 
 			if (isLastAttackActive){
 				if (null == _lastAttackPopup){
-					_lastAttackPopup = GetPart <ImageIconPopup> ((System.Enum)Parts.LastAttackPopup);
+					_lastAttackPopup = GetPart <ImageIconPopup> (Parts.LastAttackPopup);
 				}
 				// ストアから値段を取る。
 				int shopItemNo = TableInitCost.GetRaidLastAttackGem(1);

@@ -64,7 +64,7 @@ namespace Creatures
 		/// Fills the row from the cached data without a null check, then shows or hides the name,
 		/// rank and ladder labels. The guild name and the icons stay visible.
 		/// </summary>
-		public void EnablePvPEnemySimpleInfo(bool flag)
+		public void EnablePvPEnemySimpleInfo(bool isEnable)
 		{
 			_userNameLabel.text = _currentLadderData._nickName;
 			_rankingValueLabel.text = _currentLadderData._rank.ToString();
@@ -73,9 +73,9 @@ namespace Creatures
 			_rankIcon.spriteName = TableLeague.GetIconName(_currentLadderData._league);
 			_guildEmblem.spriteName = string.Format("icon_guildicon_{0:D2}", _currentLadderData._guildIcon);
 
-			_userNameLabel.enabled = flag;
-			_rankingValueLabel.enabled = flag;
-			_ladderValueLabel.enabled = flag;
+			_userNameLabel.enabled = isEnable;
+			_rankingValueLabel.enabled = isEnable;
+			_ladderValueLabel.enabled = isEnable;
 		}
 
 		public void ResetSimpleInfo()

@@ -141,14 +141,14 @@ namespace Creatures
         /// </summary>
         public void SetGauge(float curHp)
         {
-            bool flag = false;
+            bool isHeal = false;
             if (this._currentHP < curHp)
             {
-                flag = true;
+                isHeal = true;
             }
             else
             {
-                flag = false;
+                isHeal = false;
             }
             this._currentHP = curHp;
             this._damagePercent = this._currentHP / this._healthMax;
@@ -157,7 +157,7 @@ namespace Creatures
             {
                 return;
             }
-            if (flag)
+            if (isHeal)
             {
                 iTween.Stop(this._damageBar);
                 this._damageBar.transform.localScale = new Vector3(this._damagePercent, this._healthBarScale.y, this._healthBarScale.z);
@@ -173,13 +173,13 @@ namespace Creatures
             {
                 iTween.Stop(this._healthBar);
                 this._healthBar.transform.localScale = new Vector3(this._damagePercent, this._healthBarScale.y, this._healthBarScale.z);
-                Hashtable hashtable2 = new Hashtable();
-                hashtable2.Add("scale", new Vector3(this._damagePercent, this._healthBarScale.y, this._healthBarScale.z));
-                hashtable2.Add("time", GameHandler.direction.hpGaugeTime);
-                hashtable2.Add("delay", GameHandler.direction.hpGaugeDelay);
-                hashtable2.Add("OnComplete", "OnCompleteSetGauge");
-                hashtable2.Add("OnCompleteTarget", base.gameObject);
-                iTween.ScaleTo(this._damageBar, hashtable2);
+                Hashtable args = new Hashtable();
+                args.Add("scale", new Vector3(this._damagePercent, this._healthBarScale.y, this._healthBarScale.z));
+                args.Add("time", GameHandler.direction.hpGaugeTime);
+                args.Add("delay", GameHandler.direction.hpGaugeDelay);
+                args.Add("OnComplete", "OnCompleteSetGauge");
+                args.Add("OnCompleteTarget", base.gameObject);
+                iTween.ScaleTo(this._damageBar, args);
             }
         }
 
