@@ -90,7 +90,7 @@ namespace Creatures
             // Progress is a percentage that caps at full width. For example, a value of 30 against
             // a goal of 120 gives 25%, so a 200-pixel bar becomes 50 pixels wide. A goal of 0
             // would divide by zero in float, and the result goes to the 100% branch or NaN.
-            float progress = ((float)_simpleData.value / (float)data.value) * 100f;
+            float progress = (_simpleData.value / (float)data.value) * 100f;
             if (100f <= progress)
             {
                 _progressBar.width = _progressSizeX;

@@ -384,7 +384,7 @@ namespace Creatures
             _chargeLabel.text = string.Format("{0}/{1}",_chatData.receivedCount, maxChargeCount);
 
             // With 3 received out of 12 the gauge fills to 0.25.
-            _chargeGage.fillAmount = (float)_chatData.receivedCount / (float)maxChargeCount;
+            _chargeGage.fillAmount = _chatData.receivedCount / (float)maxChargeCount;
 
             _creatureName.text = Util.StringFormat(new string[] {
                 "[ffd776]Lv.",
@@ -475,7 +475,7 @@ namespace Creatures
                 case MessageParsingType.SupportRequest:
                     int maxChargeCount = 12;
                     _chargeLabel.text = string.Format("{0}/{1}", _chatData.receivedCount, maxChargeCount);
-                    _chargeGage.fillAmount = (float)_chatData.receivedCount / (float)maxChargeCount;
+                    _chargeGage.fillAmount = _chatData.receivedCount / (float)maxChargeCount;
                     _creatureName.text = Util.StringFormat(new string[] {
                         "[ffd776]Lv.",
                         _chatData.upgradingCreatureLevel.ToString(),

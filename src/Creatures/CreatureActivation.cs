@@ -1557,7 +1557,7 @@ namespace Creatures
 			
 			// The amount actually healed after the max-HP clamp. Example: hp 90, max 100, heal 30
 			// gives 10.
-			float healingValue = (float)(hpValue - (int)hp);
+			float healingValue = hpValue - (int)hp;
 			
 			hp = hpValue;
 			GetCreatureHealthGauge().UpdateHPGauge();

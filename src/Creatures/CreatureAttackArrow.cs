@@ -253,7 +253,7 @@ namespace Creatures {
                     Transform childTran = GetJumpTransform().GetChild(iIndex);
                     if (childTran.name.Contains("Global_CTRL"))
                     {
-                        _globalCtrl = childTran as Transform;
+                        _globalCtrl = childTran;
                         break;
                     }
                 }

@@ -63,14 +63,14 @@ public class CreatureBookView : ContentsViewBase
 	public override void OnInitialize()
 	{
 		// set instance
-		_creatureStack = this.GetPart<UILabel>((Enum)Parts.LabelInvenStack);
-		_portraitParent = this.GetPart<GameObject>((Enum)Parts.PortraitsParent);
-		_selectTab = this.GetPart<GameObject>((Enum)Parts.SelectTab);
+		_creatureStack = this.GetPart<UILabel>(Parts.LabelInvenStack);
+		_portraitParent = this.GetPart<GameObject>(Parts.PortraitsParent);
+		_selectTab = this.GetPart<GameObject>(Parts.SelectTab);
 		
 		float hScale = _portraitParent.GetComponent<UIPanel>().height / 2.0f - 50f;
 		// 1 + |72 - 82| / 72 gives about 1.139, which scales a 72-pixel portrait up to about 82
 		// pixels.
-		_portraitScaling = 1f + Mathf.Abs ((float)_portraitBasicSize - (float)_portraitWantSize) / _portraitBasicSize;
+		_portraitScaling = 1f + Mathf.Abs (_portraitBasicSize - (float)_portraitWantSize) / _portraitBasicSize;
 		
 		// creat instance
 		for( int pos=0; pos<_pageViewerLimit; pos++ )
@@ -90,7 +90,7 @@ public class CreatureBookView : ContentsViewBase
 			_portraitList.Add( iconPortrait );
 		}
 
-		GameObject tabParent = this.GetPart<GameObject>((Enum)Parts.TabParent);
+		GameObject tabParent = this.GetPart<GameObject>(Parts.TabParent);
 		_tabList = UI.GetUIChildList<UIButton>(tabParent);
 		foreach( var keyValuePair in _tabList ) {
 			UIButton tab = keyValuePair.Value;

@@ -32,12 +32,12 @@ public class CreatureContentsView : ContentsViewBase
 	public override void OnInitialize()
 	{
 		// set instance
-		_openCreatureInfoInDeck = this.GetPart<UIButton>((Enum)Parts.OpenCreatureInfoInDeck);
+		_openCreatureInfoInDeck = this.GetPart<UIButton>(Parts.OpenCreatureInfoInDeck);
 		EventDelegate.Add(_openCreatureInfoInDeck.onClick, new EventDelegate.Callback(OpenCreatureInfoIndeck));
 		
-		_chageSettingMode = this.GetPart<UIButton>((Enum)Parts.DeckSettingMode);
+		_chageSettingMode = this.GetPart<UIButton>(Parts.DeckSettingMode);
 		EventDelegate.Add(_chageSettingMode.onClick, new EventDelegate.Callback(OnDeckSettingMode));
-		_changeSettingButtonLabel = this.GetPart<UILabel>((Enum)Parts.SettingModeLabel);
+		_changeSettingButtonLabel = this.GetPart<UILabel>(Parts.SettingModeLabel);
 	}
 	
 	public void OpenCreatureInfoIndeck()
@@ -54,8 +54,8 @@ public class CreatureContentsView : ContentsViewBase
 		_selectedCreaturePortrait = null;
 		// Shared inventory and deck panels are reattached each time the view opens. CloseView in
 		// the base class detaches them.
-		_inventory = (CreatureInventory)AddAttachUI (AttachUINo.CreatureInventory, this.GetPart<Transform>((Enum)Parts.InventoryPos));
-		_deck = (CreatureDeck)AddAttachUI (AttachUINo.CreatureDeck, this.GetPart<Transform>((Enum)Parts.DeckPos));
+		_inventory = (CreatureInventory)AddAttachUI (AttachUINo.CreatureInventory, this.GetPart<Transform>(Parts.InventoryPos));
+		_deck = (CreatureDeck)AddAttachUI (AttachUINo.CreatureDeck, this.GetPart<Transform>(Parts.DeckPos));
 		// SetDeckSettingMode needs _inventory and _deck, so it must run after they are attached.
 		SetDeckSettingMode (false);
 		MonoSingleton<TutorialHandler>.instance.CheckRunTutorial( TutorialUINo.CreatureContentsView );

@@ -211,7 +211,7 @@ public class CreatureInventory : AttachUIBase
 			{
 				// Lines scrolled past the top. The cast comes before the division, so the count
 				// truncates toward zero: clipOffset.y = -300 gives -389 / 92 = -4, so 4 lines.
-				float panelOffsetHeight = panel.clipOffset.y - ((float)_portraitWantSize + _gridSpacing * 0.7f);
+				float panelOffsetHeight = panel.clipOffset.y - (_portraitWantSize + _gridSpacing * 0.7f);
 	            int offsetLineCount = (-1) * ((int)panelOffsetHeight / (_portraitWantSize + _gridSpacing));
 				
 				// calculated by vertical move when moved current scrollview
@@ -665,7 +665,7 @@ public class CreatureInventory : AttachUIBase
 				continue;
 			
 			CreatureData creatureData = this._storageUser.GetCreatureDataAsNo(this._creatureIds[i]);
-			IconPortrait icon = (IconPortrait)_portraits[i];
+			IconPortrait icon = _portraits[i];
 			icon.SetPortrait( creatureData );
 			
 			if( this._selectedCreatureIds.Contains( creatureData.creatureId ) == true )
@@ -809,7 +809,7 @@ public class CreatureInventory : AttachUIBase
 	{	
 		// Sort types cycle, and any value of 4 or more wraps to Rarity. The choice is kept on
 		// StorageUser and in PlayerPrefs under "SortType".
-		_curSortType = (InvenSortType)(_curSortType + 1);
+		_curSortType = _curSortType + 1;
 		
 		if((int)(_curSortType) >= 4)
 		{

@@ -223,7 +223,7 @@ namespace Creatures
                     string resourceName = string.Empty;
                     // This assumes currentAreaList holds at least one area; an empty list throws
                     // here.
-                    int nAreaNo = ((List<int>)GSingleton<StorageDungeon>.instance.currentAreaList).ToArray()[0];
+                    int nAreaNo = GSingleton<StorageDungeon>.instance.currentAreaList.ToArray()[0];
 
                     List<int> creatureList = TableArea.GetEnemyCreatureListInArea(nAreaNo);
                     for (int i = 0; i < creatureList.Count; i++)

@@ -249,7 +249,7 @@ namespace Creatures {
 				// Passing null attacker and defender always selects the neutral "DamageFont_NR"
 				// layout.
 				string strFontObjName = GeFontObjectName(damageFontObject, damageFontType, null, null);
-				damagefontanim.SetFontData(elemental, (float)(int)damageValue, (float)(int)damageValue, strFontObjName, false);
+				damagefontanim.SetFontData(elemental, (int)damageValue, (int)damageValue, strFontObjName, false);
 				damagefontanim.RunFontAnimation(1.0f);
 
 				yield return new WaitForSeconds(GameHandler.direction.skillDamageMultiHitDelay);

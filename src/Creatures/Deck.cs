@@ -51,7 +51,7 @@ namespace creatures {
         public static Response.Deck Deserialize(byte[] buffer, creatures.Response.Deck instance)
         {
             using (global::System.IO.MemoryStream memoryStream = new global::System.IO.MemoryStream(buffer))
-                creatures.Response.Deck.Deserialize((Stream) memoryStream, instance);
+                creatures.Response.Deck.Deserialize(memoryStream, instance);
             return instance;
         }
 
@@ -192,20 +192,20 @@ namespace creatures {
         {
           using (var memStream = new MemoryStream(0))
           {
-        stream.WriteByte((byte)8);
+        stream.WriteByte(8);
           // Negative ids sign-extend to ulong and take ten bytes on the wire.
           global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.deck_id);
 
-          stream.WriteByte((byte)raid_listFieldID);
+          stream.WriteByte(raid_listFieldID);
           global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.creature1_id);
 
-          stream.WriteByte((byte)friends_infoFieldID);
+          stream.WriteByte(friends_infoFieldID);
           global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.creature2_id);
 
-          stream.WriteByte((byte)changed_deck_infoFieldID);
+          stream.WriteByte(changed_deck_infoFieldID);
           global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.creature3_id);
 
-          stream.WriteByte((byte)40);
+          stream.WriteByte(40);
           global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.creature4_id);
           }
         }

@@ -162,7 +162,7 @@ namespace creatures
 				 		instance.troop = new global::System.Collections.Generic.List<Creature>();
 					// The length prefix counts only the message body. For example, a prefix of 12
 					// with Position 100 stops reading at 112.
-					long len = (long)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+					long len = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
 					var limit = stream.Position + len;
 					while (true) {
 						// Landing exactly on the limit ends the message. Going past it means a
@@ -472,7 +472,7 @@ namespace creatures
 			 		instance.commands = new global::System.Collections.Generic.List<Command>();
 				// After the defaults are set, the body is read up to len bytes past the prefix.
 				// Overrunning the limit throws.
-				long len = (long)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+				long len = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
 				var limit = stream.Position + len;
 				while (true) {
 					if (stream.Position >= limit) {
@@ -694,7 +694,7 @@ namespace creatures
 					stream.WriteByte(24);
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.area_data_id);
 					stream.WriteByte(32);
-					global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.random_seed);
+					global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, instance.random_seed);
 					if(instance.skill_table != null)
 						foreach (var elem in instance.skill_table)
 						{

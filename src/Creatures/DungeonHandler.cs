@@ -153,7 +153,7 @@ namespace Creatures
 			
 			// The fade callbacks below use this renderer, so CreateTileGrid must run before either
 			// fade is started.
-			_tileGridRenderer = prefab1.GetComponentInChildren<SpriteRenderer>() as SpriteRenderer;
+			_tileGridRenderer = prefab1.GetComponentInChildren<SpriteRenderer>();
 			Color curColor = _tileGridRenderer.color;
 			curColor.a = 0f;
 			_tileGridRenderer.color = curColor;

@@ -8,6 +8,6 @@ namespace creatures
 		/// <summary>
 		/// The client is too old: the reply's url_info is the store page to update from.
 		/// </summary>
-		ERROR_CODE_UPDATE_VERSION = (int)ErrorCode.kNeedUpdate,
+		ERROR_CODE_UPDATE_VERSION = ErrorCode.kNeedUpdate,
 	}
 }

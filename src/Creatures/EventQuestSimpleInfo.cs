@@ -192,7 +192,7 @@ namespace Creatures
 			_progressBar.gameObject.SetActive(true);
 			// Progress as a percentage of the goal, capped at the full width, e.g. 30 of 120 gives
 			// 25% of _progressSizeX.
-			float percentage = ((float)eventQuestData.value / (float)questInfo.functionValue) * 100;
+			float percentage = (eventQuestData.value / (float)questInfo.functionValue) * 100;
 			if (percentage >= 100) {
 				_progressBar.width = _progressSizeX;
 			} else {

@@ -288,7 +288,7 @@ namespace Creatures
                 binaryWriter.Write((int)_currentTeamSave);
 
                 // 현재 이동한 지역
-                binaryWriter.Write((int)_currentAreaOrderSave);
+                binaryWriter.Write(_currentAreaOrderSave);
 
                 // 지금까지 획득한 골드
                 binaryWriter.Write(_acquireGoldSave);

@@ -169,7 +169,7 @@ namespace Creatures
 				stringHP.Append( _bossMaxHp );
 				_bossHpValue.text = stringHP.ToString();
 				// Example: hp 250 of max 1000 gives a bar value of 0.25.
-				_bossProgress.value = (float)creatureData.hp / (float)_bossMaxHp;
+				_bossProgress.value = (float)creatureData.hp / _bossMaxHp;
 				if( GameHandler.gameData.regionType == RegionType.Raid )
 				{
 					_teamTypeSprite.spriteName = "img_ingame_portrait_boss_bg_02";

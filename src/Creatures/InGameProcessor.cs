@@ -1274,7 +1274,7 @@ namespace Creatures {
 			yield return new WaitForSeconds(_pickedCreature.UpdateConsumableObjectSkill(_selectedTile, false));
 			yield return new WaitForSeconds(_pickedCreature.UpdateConsumableObjectSkill(_selectedTile, true));
 			
-			GameHandler.direction.ShowSelectedTileMark((Tile)null, false);
+			GameHandler.direction.ShowSelectedTileMark(null, false);
 			yield return new WaitForSeconds(GameHandler.direction.fingerDelay);
 
 			ChangeCombatState(CombatState.RunChargedSkill);
@@ -1312,7 +1312,7 @@ namespace Creatures {
 			yield return new WaitForSeconds(_pickedCreature.UpdateConsumableObjectSkill(_selectedTile, false));
 			yield return new WaitForSeconds(_pickedCreature.UpdateConsumableObjectSkill(_selectedTile, true));
 
-			GameHandler.direction.ShowSelectedTileMark((Tile)null, false);
+			GameHandler.direction.ShowSelectedTileMark(null, false);
 			yield return new WaitForSeconds(GameHandler.direction.fingerDelay);
 
 			ChangeCombatState(CombatState.RunChargedSkill);

@@ -166,7 +166,7 @@ namespace Creatures
     
             for (int i = 0; i < dealList.Count; i++)
             {
-                float rate = ((float)dealList[i] / 10000.0f);
+                float rate = (dealList[i] / 10000.0f);
                 int value = (int)(bossHp * rate);
                 damageGrades.Add(value);
             }
@@ -203,7 +203,7 @@ namespace Creatures
             }
 
             // 게이지 로직
-            _gaugeRank.fillAmount = ((float)totalDamage / (float)damageGrades[0]);
+            _gaugeRank.fillAmount = (totalDamage / (float)damageGrades[0]);
         }
 
         private void NextContentsUIScene()

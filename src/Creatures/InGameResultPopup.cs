@@ -362,7 +362,7 @@ public class InGameResultPopup : PopupBase {
 			_rankGague.fillAmount = 0f;
 		}
 		else {
-			_rankGague.fillAmount = (float)_currentRankExp / (float)nextExp;
+			_rankGague.fillAmount = _currentRankExp / (float)nextExp;
 		}
 
 		_acquireRankExp = GameHandler.gameData.acquireExp;

@@ -409,7 +409,7 @@ namespace Creatures
 			VisitUIView view = (VisitUIView) GetView(ViewNo.VisitUIView);
 			view.OpenView();
 
-			if((int)_listViewType == (int)ResponsePacketType.GuildMemberSimpleInfo)
+			if(_listViewType == (int)ResponsePacketType.GuildMemberSimpleInfo)
 			{
 				bool isAdmin = _isAdmin;
 

@@ -717,7 +717,7 @@ namespace Creatures
 					// last_purchased_time is read as .NET ticks; 0 means never bought, and such
 					// items are always offered.
 					System.DateTime lastPurchasedTime = new System.DateTime(msg.popup_item_list[n].last_purchased_time);
-					switch ( (int)msg.popup_item_list[n].second_period )
+					switch (msg.popup_item_list[n].second_period)
 					{
 					// 매일
 					case (int)CyviVikAPI.Models.popup_period.EVERYDAY:

@@ -109,7 +109,7 @@ namespace creatures
         public static Response.MyInfo Deserialize(byte[] buffer, creatures.Response.MyInfo instance)
         {
           using (global::System.IO.MemoryStream memoryStream = new global::System.IO.MemoryStream(buffer))
-            creatures.Response.MyInfo.Deserialize((Stream) memoryStream, instance);
+            creatures.Response.MyInfo.Deserialize(memoryStream, instance);
           return instance;
         }
         }

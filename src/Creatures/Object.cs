@@ -114,7 +114,7 @@ namespace creatures
         {
             // The varint prefix is turned into an absolute end position. For example, prefix 4
             // read at position 10 gives an end of 14. The stream has to support Position.
-            long length = (long)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+            long length = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
             length += stream.Position;
             while (stream.Position < length)
             {
@@ -211,9 +211,9 @@ namespace creatures
         {
             using (var ms = new global::System.IO.MemoryStream(0))
             {
-                stream.WriteByte((byte)(8));
+                stream.WriteByte(8);
                 global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.data_id);
-                stream.WriteByte((byte)(16));
+                stream.WriteByte(16);
                 global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.position);
             }
         }

@@ -203,7 +203,7 @@ namespace Creatures
         {
             yield return new WaitForSeconds(1);
 
-            _limitTime = (float)TableInitData.GetBattleReadyTime(1);
+            _limitTime = TableInitData.GetBattleReadyTime(1);
             _limitTimeLabel.text = ((int)_limitTime).ToString();
 
             _startTime = Time.time;

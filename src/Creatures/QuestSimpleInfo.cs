@@ -122,7 +122,7 @@ namespace Creatures
             _progressBar.gameObject.SetActive(true);
             // The percent is not clamped. For example, 3 of 5 gives 60%, so the bar is 60% of the
             // full width; anything at or above 100% uses the full width.
-            float prograss = ((float)data.value / (float)tableData.functionValue) * 100f;
+            float prograss = (data.value / (float)tableData.functionValue) * 100f;
 
             if(prograss >= 100f)
             {

@@ -319,7 +319,7 @@ namespace Creatures {
 
             if (0 < leftTime)
             {
-                _time = DateTime.Now.AddSeconds((double)leftTime);
+                _time = DateTime.Now.AddSeconds(leftTime);
                 _isTimeLimitItem = true;
             }
         }

@@ -414,7 +414,7 @@ namespace Creatures
 			// preview of 0.8 and a label of 80/100.
 			int supportGainExp = CalculateSupportedGainExp();
 			float curMaxExp = TableCreature.GetExpFromExpTable(_creatureData.tableIndex, _creatureData.level);
-			float requestedExp = (float)_creatureData.curLevelExp;
+			float requestedExp = _creatureData.curLevelExp;
 			float supportExp = requestedExp + supportGainExp;
 			// A negative exp from the table means max level, so both bars are shown full.
 			if(0 > curMaxExp)

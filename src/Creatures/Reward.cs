@@ -46,7 +46,7 @@ namespace creatures {
         public static Response.Reward Deserialize(byte[] buffer, creatures.Response.Reward instance)
         {
           using (global::System.IO.MemoryStream memoryStream = new global::System.IO.MemoryStream(buffer))
-            creatures.Response.Reward.Deserialize((Stream) memoryStream, instance);
+            creatures.Response.Reward.Deserialize(memoryStream, instance);
           return instance;
         }
 
@@ -175,17 +175,17 @@ namespace creatures {
         {
           using (var memStream = new MemoryStream(0))
           {
-          stream.WriteByte((byte)8);
+          stream.WriteByte(8);
           global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.type);
 
-          stream.WriteByte((byte)raid_listFieldID);
+          stream.WriteByte(raid_listFieldID);
           global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.value);
 
           // A null creature is left out entirely, so a reader that sees no key 26 keeps creature
           // as null.
           if (instance.creature != null)
           {
-            stream.WriteByte((byte)event_dungeon_listFieldID);
+            stream.WriteByte(event_dungeon_listFieldID);
             // The scratch stream is cleared before the creature is written so it can hold that
             // creature's bytes alone. Its length then gives the prefix.
             memStream.SetLength(0);

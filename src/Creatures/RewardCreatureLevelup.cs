@@ -96,7 +96,7 @@ public class RewardCreatureLevelup : MonoBehaviour {
 			sb.Append(" [79ceff]MAX LEVEL");
 		}
 		else {
-			_levelGauge.fillAmount = (float)_creatureData.curLevelExp / (float)TableCreature.GetExpFromExpTable(_creatureData.tableIndex, _creatureData.level);
+			_levelGauge.fillAmount = _creatureData.curLevelExp / (float)TableCreature.GetExpFromExpTable(_creatureData.tableIndex, _creatureData.level);
 			sb.Append("+");
 			// _acquireExp is still 0 here, because PrepareLevelUp runs later when the server
 			// replies.
@@ -179,7 +179,7 @@ public class RewardCreatureLevelup : MonoBehaviour {
 		double totalTime = GameHandler.direction.resultPointAnimationTime;
 		// A per-step amount so the count takes about resultPointAnimationTime; zero gain falls
 		// back to 1 so the loop ends.
-		double calcValue = (double)_acquireExp * (double)Time.fixedDeltaTime / totalTime;
+		double calcValue = _acquireExp * (double)Time.fixedDeltaTime / totalTime;
 		if(calcValue == 0) calcValue = 1.0f;
 		bool isLoop = true;
 		bool isCompleteExpGauge = false;
@@ -239,7 +239,7 @@ public class RewardCreatureLevelup : MonoBehaviour {
 				sb.Append(" [79ceff]MAX LEVEL");
 			}
 			else {
-				_levelGauge.fillAmount = (float)expGauge / (float)TableCreature.GetExpFromExpTable(_creatureData.tableIndex, _creatureData.level);
+				_levelGauge.fillAmount = (float)expGauge / TableCreature.GetExpFromExpTable(_creatureData.tableIndex, _creatureData.level);
 				sb.Append("+");
 				sb.Append((int)calcExp);
 				sb.Append(" [79ceff]EXP");
@@ -282,7 +282,7 @@ public class RewardCreatureLevelup : MonoBehaviour {
 			
 		}
 		else {
-			_levelGauge.fillAmount = (float)((float)_resultCreature.exp / (float)TableCreature.GetExpFromExpTable(_resultCreature.creature_data_id, _resultCreature.level));
+			_levelGauge.fillAmount = (float)(_resultCreature.exp / (float)TableCreature.GetExpFromExpTable(_resultCreature.creature_data_id, _resultCreature.level));
 			sb.Append("+");
 			sb.Append((int)_acquireExp);
 			sb.Append(" [79ceff]EXP");

@@ -43,7 +43,7 @@ namespace creatures
 		/// Older names the handlers still use, each equal to the notification it handles. A reply
 		/// carries its request's id, so the login reply is LOGIN.
 		/// </summary>
-		SERVER_LOGIN = (int)C2S_Command.LOGIN,
+		SERVER_LOGIN = C2S_Command.LOGIN,
 		SERVER_KICK_OUT = NOTIFY_KICKOUT,
 		SERVER_NOTICE = NOTIFY_NOTICE,
 		SERVER_DUPLICATION_PC = NOTIFY_DUPLICATED_LOGIN,

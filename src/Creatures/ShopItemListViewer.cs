@@ -455,7 +455,7 @@ namespace Creatures
 
             // Responses for purchases whose item is not in the current list are ignored, for
             // example after the user has switched tabs.
-            if (!_currentItemNoList.Contains((int)GSingleton<PurchaseManager>.instance.lastPurchaseItemNo))
+            if (!_currentItemNoList.Contains(GSingleton<PurchaseManager>.instance.lastPurchaseItemNo))
             {
                 return;
             }

@@ -93,7 +93,7 @@ namespace Creatures
 			ServiceModule.LoadAppVersionInfo();
 						
 			// 스크린이 계속 켜져 있도록 설정
-			Screen.sleepTimeout	= (int)SleepTimeout.NeverSleep;
+			Screen.sleepTimeout	= SleepTimeout.NeverSleep;
 			
 			// 게임옵션 세팅
 			StorageGameOption.instance.Load();

@@ -805,7 +805,7 @@ namespace Creatures {
 
 			// The cooldown is stored as a local wall-clock time, the reply's seconds counted from
 			// the moment of receipt.
-			_requestUpgradeCoolTime = DateTime.Now.AddSeconds ((double)info.requested_creature_time);
+			_requestUpgradeCoolTime = DateTime.Now.AddSeconds (info.requested_creature_time);
 
 			_isInitialize = true;
 
@@ -1010,7 +1010,7 @@ namespace Creatures {
 		public bool AddCreature(Creature src)
 		{
 			var newCreatureData = new CreatureData(src.creature_id, src.creature_data_id,
-													src.level, src.skill_level, src.exp, (int)src.plus_level, (int)src.plus_bonus_rate, src.creature_lock);
+													src.level, src.skill_level, src.exp, src.plus_level, src.plus_bonus_rate, src.creature_lock);
 			
 			_invenCreatures.Add(newCreatureData.creatureId, newCreatureData);
 			_creatureSort.Add(newCreatureData);

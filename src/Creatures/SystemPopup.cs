@@ -86,7 +86,7 @@ namespace Creatures
 		{
 			_cancelFunc = func;
 			_cancelButton.onClick.Clear();
-			if( func != (EventDelegate.Callback)ClosePopup && func != null )
+			if( func != ClosePopup && func != null )
 				EventDelegate.Add( _cancelButton.onClick, func );
 			EventDelegate.Add( _cancelButton.onClick, ClosePopup );
 		}
@@ -94,7 +94,7 @@ namespace Creatures
 		public virtual void SetConfirmationFunc( EventDelegate.Callback func )
 		{
 			_doneButton.onClick.Clear();
-			if( func != (EventDelegate.Callback)ClosePopup && func != null )
+			if( func != ClosePopup && func != null )
 				EventDelegate.Add( _doneButton.onClick, func );
 			EventDelegate.Add( _doneButton.onClick, ClosePopup );
 		}

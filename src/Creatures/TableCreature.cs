@@ -394,7 +394,7 @@ namespace Creatures
 
 		public static int GetSellGoldWithLevel(int creatureTableNo, int level)
 		{
-			float basicSell = (float)TableCreature.GetSellGold(creatureTableNo);
+			float basicSell = TableCreature.GetSellGold(creatureTableNo);
 			// Sell price grows by 5% of the base per level above 1. For a base of 200 at level 11:
 			// 200 + 10 * 0.05 * 200 = 300. The cast to int drops any fraction.
 			float increaseSell = basicSell + ((level - 1) * 0.05f * (float)basicSell);

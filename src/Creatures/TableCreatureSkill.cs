@@ -1430,7 +1430,7 @@ namespace Creatures
         /// <param name="skillTableIndex">Skill index.</param>
         public static float GetResultByValue(int skillTableIndex)
         {
-            return (float)GetValue(skillTableIndex);
+            return GetValue(skillTableIndex);
         }
 
         /// <summary>
@@ -1486,7 +1486,7 @@ namespace Creatures
                 {
                     case SkillSecondaryType.DamageValue:
                     case SkillSecondaryType.HealValue:
-                        value = (float)GetValue(skillId);
+                        value = GetValue(skillId);
                         // The product is computed in int before it is added to the float, so a
                         // very large level or increase could overflow before the conversion.
                         value += (skillLevel - 1) * GetIncreaseValue(skillId);
@@ -1533,7 +1533,7 @@ namespace Creatures
                     case SkillSecondaryType.DefValue:
                     case SkillSecondaryType.DotValue:
                     case SkillSecondaryType.HotValue:
-                        value = value + (float)GetValue(skillId);
+                        value = value + GetValue(skillId);
                         value += (skillLevel-1) * GetIncreaseValue(skillId);
                         break;
 

@@ -391,7 +391,7 @@ namespace Creatures
 
 			// The fill is the ratio of current to maximum, for example 30/60 gives 0.5; a maximum
 			// of 0 divides by zero.
-			_actionPointGauge.fillAmount = (float)_storageUser.actionPoint / (float)maxAp;
+			_actionPointGauge.fillAmount = _storageUser.actionPoint / (float)maxAp;
 		}
 
 		/// <summary>
@@ -409,7 +409,7 @@ namespace Creatures
 			stringBuilder.Append(maxBp.ToString());
 			_battlePoint.text = stringBuilder.ToString();
 
-			_battlePointGauge.fillAmount = (float)_storageUser.battlePoint / (float)maxBp;
+			_battlePointGauge.fillAmount = _storageUser.battlePoint / (float)maxBp;
 		}
 	}
 }
