@@ -64,21 +64,21 @@ namespace Creatures
 
         private void OnLoginCancelled(Soomla.Profile.Provider provider, bool autoLogin, string payload)
         {
-            // 0x2712 is the ID of the input-blocking wait overlay shared by all the login and
-            // logout handlers.
-            WaitCollider.Close(0x2712);
+            // NetworkWaitNot is the key of the input-blocking wait overlay shared by all the login
+            // and logout handlers.
+            WaitCollider.Close((int)Colliders.NetworkWaitNot);
         }
 
         private void OnLoginFailed(Soomla.Profile.Provider provider, string message, bool autoLogin, string payload)
         {
-            WaitCollider.Close(0x2712);
+            WaitCollider.Close((int)Colliders.NetworkWaitNot);
             GlobalSystemPopup.OpenPopup();
             GlobalSystemPopup.SetPopup("!", message, false);
         }
 
         private void OnLoginFinished(UserProfile userProfile, bool autoLogin, string payload)
         {
-            WaitCollider.Close(0x2712);
+            WaitCollider.Close((int)Colliders.NetworkWaitNot);
             // Set before the request so the game handler can report an existing account through
             // ExistSnsAccount.
             NetSingleton<GameNetHandler_Clone>.instance._callExistSnsAccount = new EventDelegate.Callback(this.ExistSnsAccount);
@@ -95,14 +95,14 @@ namespace Creatures
         {
             if (Soomla.Profile.Provider.FACEBOOK == provider)
             {
-                WaitCollider.Open(0x2712);
+                WaitCollider.Open((int)Colliders.NetworkWaitNot);
             }
         }
 
         private void OnLogoutFailed(Soomla.Profile.Provider provider, string message)
         {
             this._isLogoutStarted = false;
-            WaitCollider.Close(0x2712);
+            WaitCollider.Close((int)Colliders.NetworkWaitNot);
             GlobalSystemPopup.OpenPopup();
             GlobalSystemPopup.SetPopup("!", message, false);
         }
@@ -113,7 +113,7 @@ namespace Creatures
         private void OnLogoutFinished(Soomla.Profile.Provider provider)
         {
             this._isLogoutStarted = false;
-            WaitCollider.Close(0x2712);
+            WaitCollider.Close((int)Colliders.NetworkWaitNot);
             if (this._facebookLogoutFinishedCallback != null)
             {
                 this._facebookLogoutFinishedCallback();
@@ -124,7 +124,7 @@ namespace Creatures
         private void OnLogoutStarted(Soomla.Profile.Provider provider)
         {
             this._isLogoutStarted = true;
-            WaitCollider.Open(0x2712);
+            WaitCollider.Open((int)Colliders.NetworkWaitNot);
         }
 
         private void OnSNSLogin(creatures.Request.SnsType snsType)

@@ -340,7 +340,7 @@ namespace Creatures
 			{
 				return;
 			}
-			WaitCollider.Open(10002);	
+			WaitCollider.Open((int)Colliders.NetworkWaitNot);	
 			_isLoginStarted = true;
 		}
 		void ONLoginCancelled(Provider provider, bool autoLogin, string payload)
@@ -349,7 +349,7 @@ namespace Creatures
 			{
 				return;
 			}
-			WaitCollider.Close(10002);	
+			WaitCollider.Close((int)Colliders.NetworkWaitNot);	
 		}
 		void OnLoginFinished(UserProfile userProfile, bool autoLogin, string payload)
 		{
@@ -357,7 +357,7 @@ namespace Creatures
 			{
 				return;
 			}
-			WaitCollider.Close(10002);	
+			WaitCollider.Close((int)Colliders.NetworkWaitNot);	
 			if(userProfile.ProfileId == SoomlaProfile.GetStoredUserProfile(Provider.FACEBOOK).ProfileId)
 			{
 			}
@@ -373,18 +373,18 @@ namespace Creatures
 			{
 				return;
 			}
-			WaitCollider.Close(10002);	
+			WaitCollider.Close((int)Colliders.NetworkWaitNot);	
 	        GlobalSystemPopup.OpenPopup();			
 			GlobalSystemPopup.SetPopup("!", message, false);
 		}
 		
 		void OnGetContactsStarted(Provider provider, bool fromStart, string payload)
 		{
-			WaitCollider.Open(10002);	
+			WaitCollider.Open((int)Colliders.NetworkWaitNot);	
 		}
 		void OnGetContactsFinished(Provider provider, SocialPageData<UserProfile> contactsData, string payload)
 		{
-			WaitCollider.Close(10002);	
+			WaitCollider.Close((int)Colliders.NetworkWaitNot);	
 			for(int i =0 ; i < contactsData.PageData.Count; ++i)
 			{				
 				ulong friendFacebookId = Convert.ToUInt64( contactsData.PageData[i].ProfileId );
@@ -401,7 +401,7 @@ namespace Creatures
 		}
 		void OnGetContactsFailed(Provider provider, string message, bool fromStart, string payload)
 		{
-			WaitCollider.Close(10002);	
+			WaitCollider.Close((int)Colliders.NetworkWaitNot);	
 	        GlobalSystemPopup.OpenPopup();	
 			GlobalSystemPopup.SetPopup("!", message, false);
 		}
