@@ -492,7 +492,7 @@ namespace Creatures
 				return false;
 			}
 
-			if( !Util.IsContainForbiddenWords( inputString ) )
+			if( !Util.IsFreeOfForbiddenWords( inputString ) )
 			{
 				_chattingInput.value = string.Empty;
 

@@ -160,7 +160,7 @@ namespace Creatures {
 				return;
 			}
 			
-			if(Util.IsContainForbiddenWords(_nickName)){
+			if(Util.IsFreeOfForbiddenWords(_nickName)){
 
 				Request msg = new Request ();
 				msg.init_user = new Request.InitUser ();

@@ -86,7 +86,7 @@ namespace Creatures
 			{
 				InstancePopup.OpenAndSetPopup("Cont_UnableTextInput", 3f);
 			}
-			else if( !Util.IsContainForbiddenWords(name) )
+			else if( !Util.IsFreeOfForbiddenWords(name) )
 			{
 				InstancePopup.OpenAndSetPopup("Cont_ForbiddenWord", 3f);
 			}
@@ -189,7 +189,7 @@ namespace Creatures
 			
 			// Unlike guild creation, the forbidden-word check comes first here and also clears the
 			// input.
-			if( !Util.IsContainForbiddenWords(this._searchInput.value) )
+			if( !Util.IsFreeOfForbiddenWords(this._searchInput.value) )
 			{
 				InstancePopup.OpenAndSetPopup("Cont_ForbiddenWord", 3f);
 				this._searchInput.value = string.Empty;
@@ -304,7 +304,7 @@ namespace Creatures
 			{
 				InstancePopup.OpenAndSetPopup("Cont_OverText", 3f);
 			}
-			else if( !Util.IsContainForbiddenWords(text) )
+			else if( !Util.IsFreeOfForbiddenWords(text) )
 			{
 				InstancePopup.OpenAndSetPopup("Cont_ForbiddenWord", 3f);
 			}

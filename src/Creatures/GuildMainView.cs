@@ -250,7 +250,7 @@ namespace Creatures
 
             // Despite the method's name, a false result here is the case that means forbidden
             // words were found.
-            if (!Util.IsContainForbiddenWords(result))
+            if (!Util.IsFreeOfForbiddenWords(result))
             {
                 InstancePopup.OpenAndSetPopup("Cont_ForbiddenWord", 3f);
                 return;

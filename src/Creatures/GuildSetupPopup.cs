@@ -384,7 +384,7 @@ namespace Creatures
             }
 
             // This check uses the raw input, before Trim.
-            if (Util.IsContainForbiddenWords(InputPopup.GetValue()) == false)
+            if (Util.IsFreeOfForbiddenWords(InputPopup.GetValue()) == false)
             {
                 InstancePopup.OpenAndSetPopup("Cont_ForbiddenWord", 3f);
                 return;

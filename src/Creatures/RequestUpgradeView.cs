@@ -319,7 +319,7 @@ namespace Creatures
 			}
 			
 			// The check is read as true when the text passes; false stops the send.
-			if(false == Util.IsContainForbiddenWords(chatMent))
+			if(false == Util.IsFreeOfForbiddenWords(chatMent))
 			{
 				InstancePopup.OpenAndSetPopup ("Cont_ForbiddenWord", 3.0f);
 				return;

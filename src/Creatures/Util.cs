@@ -186,7 +186,7 @@ namespace Creatures
 		/// True when str holds none of the words of TableForbiddenWords, false when it holds one
 		/// (every caller treats true as "the text may be used").
 		/// </summary>
-		public static bool IsContainForbiddenWords(string str)
+		public static bool IsFreeOfForbiddenWords(string str)
 		{
 			return TableForbiddenWords.IsContainForbiddenWords(str) == false;
 		}

@@ -97,8 +97,8 @@ namespace Creatures.Tests
 			Assert.Equal("용사용사", Util.CutStringInByte("용사용사용", 12));
 
 			// True means the text is free of forbidden words.
-			Assert.True(Util.IsContainForbiddenWords("good hero"));
-			Assert.False(Util.IsContainForbiddenWords("my badword here"));
+			Assert.True(Util.IsFreeOfForbiddenWords("good hero"));
+			Assert.False(Util.IsFreeOfForbiddenWords("my badword here"));
 		}
 	}
 }
