@@ -8,7 +8,7 @@ namespace creatures
 	public partial class Response
 	{
 		/// <summary>
-		/// The rest of UserInfo (Response.7.cs holds its field numbers and the unbounded reads).
+		/// The rest of UserInfo (Response_MyInfoAndUserInfo.cs holds its field numbers and the unbounded reads).
 		/// </summary>
 		public partial class UserInfo
 		{

@@ -9,7 +9,7 @@ namespace Creatures
 	/// <summary>
 	/// Shared helpers: text joining and localisation, logs, atlases and sorting layers, and
 	/// the checks on what players type (allowed characters, byte length, forbidden words).
-	/// Util.2.cs holds the helpers that reach into the game's state.
+	/// Util_GameState.cs holds the helpers that reach into the game's state.
 	/// </summary>
 	public static partial class Util
 	{
