@@ -99,13 +99,13 @@ namespace creatures
 			{
 				instance.event_quest_progress = new List<Response.EventQuest>();
 			}
-			long num = stream.Position + (long)length;
-			while (stream.Position < num)
+			long limit = stream.Position + (long)length;
+			while (stream.Position < limit)
 			{
-				int num2 = stream.ReadByte();
-				if (num2 != -1)
+				int keyByte = stream.ReadByte();
+				if (keyByte != -1)
 				{
-					switch (num2)
+					switch (keyByte)
 					{
 					case 8:
 						instance.serial = (int)ProtocolParser.ReadUInt64(stream);
@@ -182,7 +182,7 @@ namespace creatures
 						instance.donator_nickname.Add(ProtocolParser.ReadString(stream));
 						continue;
 					}
-					Key key = ProtocolParser.ReadKey((byte)num2, stream);
+					Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
 					int field = (int)key.Field;
 					if (field == 0)
 					{
@@ -692,7 +692,7 @@ namespace creatures
 					throw new EndOfStreamException();
 				}
 			}
-			if (stream.Position != num)
+			if (stream.Position != limit)
 			{
 				throw new InvalidOperationException("Read past max limit");
 			}
