@@ -118,9 +118,9 @@ public partial class Response {
 			/// </summary>
 			public static void SerializeLengthDelimited(Stream stream, creatures.Response.DuelSnapshot.DuelerInfo instance)
 			{
-				byte[] array = creatures.Response.DuelSnapshot.DuelerInfo.SerializeToBytes(instance);
-				ProtocolParser.WriteUInt32(stream, (uint)array.Length);
-				stream.Write(array, 0, array.Length);
+				byte[] buffer = creatures.Response.DuelSnapshot.DuelerInfo.SerializeToBytes(instance);
+				ProtocolParser.WriteUInt32(stream, (uint)buffer.Length);
+				stream.Write(buffer, 0, buffer.Length);
 			}
 
         }
@@ -456,17 +456,17 @@ public partial class Response {
 	            // Each element is written as its own field 7 entry. Widening to long first keeps
 	            // negative values sign-extended.
 	            if (instance.item_type != null) {
-		            foreach (int value in instance.item_type)
+		            foreach (int itemType in instance.item_type)
 		            {
 			            stream.WriteByte(56);
-			            ProtocolParser.WriteUInt64(stream, (ulong)((long)value));
+			            ProtocolParser.WriteUInt64(stream, (ulong)((long)itemType));
 		            }
 	            }
 	            if (instance.item_value != null) {
-		            foreach (int value2 in instance.item_value)
+		            foreach (int itemValue in instance.item_value)
 		            {
 			            stream.WriteByte(64);
-			            ProtocolParser.WriteUInt64(stream, (ulong)((long)value2));
+			            ProtocolParser.WriteUInt64(stream, (ulong)((long)itemValue));
 		            }
 	            }
             }
@@ -491,9 +491,9 @@ public partial class Response {
 		/// </summary>
 		public static void SerializeLengthDelimited(Stream stream, creatures.Response.Mail instance)
 		{
-			byte[] array = creatures.Response.Mail.SerializeToBytes(instance);
-			ProtocolParser.WriteUInt32(stream, (uint)array.Length);
-			stream.Write(array, 0, array.Length);
+			byte[] buffer = creatures.Response.Mail.SerializeToBytes(instance);
+			ProtocolParser.WriteUInt32(stream, (uint)buffer.Length);
+			stream.Write(buffer, 0, buffer.Length);
 		}
 
 	}
@@ -716,9 +716,9 @@ public partial class Response {
 
 		public static void SerializeLengthDelimited(Stream stream, creatures.Response.Achievement instance)
 		{
-			byte[] array = creatures.Response.Achievement.SerializeToBytes(instance);
-			ProtocolParser.WriteUInt32(stream, (uint)array.Length);
-			stream.Write(array, 0, array.Length);
+			byte[] buffer = creatures.Response.Achievement.SerializeToBytes(instance);
+			ProtocolParser.WriteUInt32(stream, (uint)buffer.Length);
+			stream.Write(buffer, 0, buffer.Length);
 		}
 
 	}
