@@ -29,26 +29,26 @@ namespace creatures
 			{
 				// The first varint is the body length; it is turned into an absolute end position
 				// so the loop can stop exactly at the message boundary.
-				long num = (long)ProtocolParser.ReadUInt32(stream);
-				num += stream.Position;
-				while (stream.Position < num)
+				long limit = (long)ProtocolParser.ReadUInt32(stream);
+				limit += stream.Position;
+				while (stream.Position < limit)
 				{
 					// Each tag byte is (field << 3) | wire type, so 10 is field 1
 					// length-delimited, 18 field 2, 26 field 3, and 32 is field 4 varint.
-					int num2 = stream.ReadByte();
-					if (num2 == -1)
+					int keyByte = stream.ReadByte();
+					if (keyByte == -1)
 					{
 						// Running out of data inside a declared length means the message was cut
 						// short, so this is an error, not a normal end.
 						throw new EndOfStreamException();
 					}
-					switch (num2)
+					switch (keyByte)
 					{
 					default:
 					{
 						// Unknown tags are skipped rather than rejected, so fields added by the
 						// server later do not break older clients.
-						Key key = ProtocolParser.ReadKey((byte)num2, stream);
+						Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
 						uint field = key.Field;
 						// Field number 0 is never valid in protobuf; hitting it means the reader
 						// has lost its place in the bytes.
@@ -82,7 +82,7 @@ namespace creatures
 				}
 				// Landing past the end means the last field crossed into the following message's
 				// bytes.
-				if (stream.Position == num)
+				if (stream.Position == limit)
 				{
 					return instance;
 				}
@@ -93,19 +93,19 @@ namespace creatures
 			{
 				// Like the length-delimited reader, but the caller supplies the length instead of
 				// reading it from the stream.
-				long num = stream.Position + (long)length;
-				while (stream.Position < num)
+				long limit = stream.Position + (long)length;
+				while (stream.Position < limit)
 				{
-					int num2 = stream.ReadByte();
-					if (num2 == -1)
+					int keyByte = stream.ReadByte();
+					if (keyByte == -1)
 					{
 						throw new EndOfStreamException();
 					}
-					switch (num2)
+					switch (keyByte)
 					{
 					default:
 					{
-						Key key = ProtocolParser.ReadKey((byte)num2, stream);
+						Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
 						uint field = key.Field;
 						if (field == 0u)
 						{
@@ -131,7 +131,7 @@ namespace creatures
 					}
 					break;
 				}
-				if (stream.Position == num)
+				if (stream.Position == limit)
 				{
 					return instance;
 				}
@@ -181,9 +181,9 @@ namespace creatures
 			public static void SerializeLengthDelimited(Stream stream, MyCardAuthInfo instance)
 			{
 				// The body is built first so its byte count is known for the length prefix.
-				byte[] array = SerializeToBytes(instance);
-				ProtocolParser.WriteUInt32(stream, (uint)array.Length);
-				stream.Write(array, 0, array.Length);
+				byte[] buffer = SerializeToBytes(instance);
+				ProtocolParser.WriteUInt32(stream, (uint)buffer.Length);
+				stream.Write(buffer, 0, buffer.Length);
 			}
 		}
 
@@ -256,18 +256,18 @@ namespace creatures
 			{
 				while (true)
 				{
-					int num = stream.ReadByte();
-					if (num == -1)
+					int keyByte = stream.ReadByte();
+					if (keyByte == -1)
 					{
 						// Running out of data is the normal end here, because this form has no
 						// length prefix.
 						break;
 					}
-					switch (num)
+					switch (keyByte)
 					{
 					default:
 					{
-						Key key = ProtocolParser.ReadKey((byte)num, stream);
+						Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
 						uint field = key.Field;
 						if (field == 0u)
 						{
@@ -298,20 +298,20 @@ namespace creatures
 
 			public static EventQuest DeserializeLengthDelimited(Stream stream, EventQuest instance)
 			{
-				long num = (long)ProtocolParser.ReadUInt32(stream);
-				num += stream.Position;
-				while (stream.Position < num)
+				long limit = (long)ProtocolParser.ReadUInt32(stream);
+				limit += stream.Position;
+				while (stream.Position < limit)
 				{
-					int num2 = stream.ReadByte();
-					if (num2 == -1)
+					int keyByte = stream.ReadByte();
+					if (keyByte == -1)
 					{
 						throw new EndOfStreamException();
 					}
-					switch (num2)
+					switch (keyByte)
 					{
 					default:
 					{
-						Key key = ProtocolParser.ReadKey((byte)num2, stream);
+						Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
 						uint field = key.Field;
 						if (field == 0u)
 						{
@@ -337,7 +337,7 @@ namespace creatures
 					}
 					break;
 				}
-				if (stream.Position == num)
+				if (stream.Position == limit)
 				{
 					return instance;
 				}
@@ -346,19 +346,19 @@ namespace creatures
 
 			public static EventQuest DeserializeLength(Stream stream, int length, EventQuest instance)
 			{
-				long num = stream.Position + (long)length;
-				while (stream.Position < num)
+				long limit = stream.Position + (long)length;
+				while (stream.Position < limit)
 				{
-					int num2 = stream.ReadByte();
-					if (num2 == -1)
+					int keyByte = stream.ReadByte();
+					if (keyByte == -1)
 					{
 						throw new EndOfStreamException();
 					}
-					switch (num2)
+					switch (keyByte)
 					{
 					default:
 					{
-						Key key = ProtocolParser.ReadKey((byte)num2, stream);
+						Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
 						uint field = key.Field;
 						if (field == 0u)
 						{
@@ -384,7 +384,7 @@ namespace creatures
 					}
 					break;
 				}
-				if (stream.Position == num)
+				if (stream.Position == limit)
 				{
 					return instance;
 				}
@@ -421,9 +421,9 @@ namespace creatures
 
 			public static void SerializeLengthDelimited(Stream stream, EventQuest instance)
 			{
-				byte[] array = EventQuest.SerializeToBytes(instance);
-				ProtocolParser.WriteUInt32(stream, (uint)array.Length);
-				stream.Write(array, 0, array.Length);
+				byte[] buffer = EventQuest.SerializeToBytes(instance);
+				ProtocolParser.WriteUInt32(stream, (uint)buffer.Length);
+				stream.Write(buffer, 0, buffer.Length);
 			}
 		}
 	}
