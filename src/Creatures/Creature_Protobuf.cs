@@ -297,7 +297,7 @@ namespace creatures
             // The varint prefix gives the body length, which is turned into an absolute end
             // position. For example, prefix 12 read with the stream at position 3 gives an end of
             // 15. The stream must be seekable so that Position can be used.
-            long length = (long)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+            long length = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
             length += stream.Position;
             while (stream.Position < length)
             {
@@ -677,7 +677,7 @@ namespace creatures
             
             public static Creature.Buff DeserializeLengthDelimited(global::System.IO.Stream stream, Creature.Buff instance)
             {
-                long length = (long)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+                long length = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
                 length += stream.Position;
                 // Stops at the declared end, so the parent Creature reader can continue with its
                 // own fields from exactly that point.
@@ -780,11 +780,11 @@ namespace creatures
                 // Buff has no nested messages, so this MemoryStream is never written to.
                 using (var ms = new global::System.IO.MemoryStream(0))
                 {
-                    stream.WriteByte((byte)(8));
+                    stream.WriteByte(8);
                     global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.skill_data_id);
-                    stream.WriteByte((byte)(16));
+                    stream.WriteByte(16);
                     global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.duration);
-                    stream.WriteByte((byte)(24));
+                    stream.WriteByte(24);
                     global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.skill_level);
                 }
             }

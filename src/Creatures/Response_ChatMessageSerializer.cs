@@ -206,37 +206,37 @@ namespace creatures
 		      {
 		        using(MemoryStream ms = new MemoryStream(0))
 		        {
-		          stream.WriteByte((byte)8);
+		          stream.WriteByte(8);
 		          global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.chat_id);
-		          stream.WriteByte((byte)32);
+		          stream.WriteByte(32);
 		          global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.writer_id);
 		          if(instance.writer_name != null)
 		          {
-		            stream.WriteByte((byte)42);
+		            stream.WriteByte(42);
 		            global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteBytes(stream, Encoding.UTF8.GetBytes(instance.writer_name));
 		          }
-		          stream.WriteByte((byte)48);
+		          stream.WriteByte(48);
 		          global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.written_time);
-		          stream.WriteByte((byte)56);
+		          stream.WriteByte(56);
 		          global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.parsing_type);
 		          if(instance.parsing_string != null)
 		          {
-		            stream.WriteByte((byte)66);
+		            stream.WriteByte(66);
 		            global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteBytes(stream, Encoding.UTF8.GetBytes(instance.parsing_string));
 		          }
 		          if(instance.ment != null)
 		          {
-		            stream.WriteByte((byte)74);
+		            stream.WriteByte(74);
 		            global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteBytes(stream, Encoding.UTF8.GetBytes(instance.ment));
 		          }
 		          if(instance.guild_name != null)
 		          {
-		            stream.WriteByte((byte)82);
+		            stream.WriteByte(82);
 		            global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteBytes(stream, Encoding.UTF8.GetBytes(instance.guild_name));
 		          }
-		          stream.WriteByte((byte)88);
+		          stream.WriteByte(88);
 		          global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.guild_member_level);
-		          stream.WriteByte((byte)96);
+		          stream.WriteByte(96);
 		          global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.league);
 		          // Two-byte key for field 20 varint: 20*8 = 160, which as a varint is 160 then 1.
 		          stream.Write(new byte[]{160, 1}, 0, 2);

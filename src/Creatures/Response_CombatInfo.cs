@@ -196,7 +196,7 @@ namespace creatures{
 						foreach(var instance_area_data_ids_item in instance.area_data_ids)
 						{
 							// Each list element gets its own key byte.
-							stream.WriteByte((byte) 8);
+							stream.WriteByte(8);
 							global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance_area_data_ids_item);
 						}
 					}
@@ -204,13 +204,13 @@ namespace creatures{
 					{
 						foreach(var instance_dropped_creature_item in instance.dropped_creature)
 						{
-							stream.WriteByte((byte) 16);
+							stream.WriteByte(16);
 							global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance_dropped_creature_item);
 						}
 					}
 					if(instance.friend_leader_creature != null)
 					{
-						stream.WriteByte((byte) 26);
+						stream.WriteByte(26);
 						// The nested Creature is buffered to learn its length before the body is
 						// written.
 						ms.SetLength(0);

@@ -99,7 +99,7 @@ namespace creatures
 			{
 				instance.event_quest_progress = new List<Response.EventQuest>();
 			}
-			long limit = stream.Position + (long)length;
+			long limit = stream.Position + length;
 			while (stream.Position < limit)
 			{
 				int keyByte = stream.ReadByte();

@@ -82,8 +82,8 @@ namespace creatures
       // These two fields are reset to their defaults before reading, so a reply that omits them
       // yields false and NORMAL_UPGRADE instead of a value left over from an earlier merge. All
       // other scalars keep their prior values when absent.
-      instance.vip_purchase_result = (bool)false;
-      instance.upgrade_type = (global::creatures.Response.UpgradeType)global::creatures.Response.UpgradeType.NORMAL_UPGRADE;
+      instance.vip_purchase_result = false;
+      instance.upgrade_type = UpgradeType.NORMAL_UPGRADE;
       if(instance.levelup_creature_info == null)
       {
         instance.levelup_creature_info = new global::System.Collections.Generic.List<Creature>();

@@ -149,9 +149,9 @@ namespace creatures{
 			{
 				using (var ms = new MemoryStream())
 				{
-					stream.WriteByte((byte) 8);
+					stream.WriteByte(8);
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.region_data_id);
-					stream.WriteByte((byte) 16);
+					stream.WriteByte(16);
 					// Casting long to ulong keeps all 64 bits, so a negative end_time is still
 					// written as a ten-byte varint.
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.end_time);

@@ -20,33 +20,33 @@ namespace creatures{
 						throw new ArgumentNullException("guild_name", "Required by proto specification.");
 					// Key byte is (field << 3) | wire type, so 10 is field 1 as length-delimited
 					// and 16 is field 2 as varint.
-					stream.WriteByte((byte) 10);
+					stream.WriteByte(10);
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteBytes(stream, global::System.Text.Encoding.UTF8.GetBytes(instance.guild_name));
-					stream.WriteByte((byte) 16);
+					stream.WriteByte(16);
 					// Casting a negative int to ulong sign-extends it, so -1 goes out as a
 					// ten-byte varint rather than five bytes.
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.guild_id);
 					if(instance.master_name != null)
 					{
-						stream.WriteByte((byte) 26);
+						stream.WriteByte(26);
 						global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteBytes(stream, global::System.Text.Encoding.UTF8.GetBytes(instance.master_name));
 					}
-					stream.WriteByte((byte) 32);
+					stream.WriteByte(32);
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.mark);
-					stream.WriteByte((byte) 40);
+					stream.WriteByte(40);
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteBool(stream, instance.auto_joining);
-					stream.WriteByte((byte) 48);
+					stream.WriteByte(48);
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.rank_condition);
-					stream.WriteByte((byte) 56);
+					stream.WriteByte(56);
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.ladder_score_condition);
-					stream.WriteByte((byte) 64);
+					stream.WriteByte(64);
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.member_count);
 					if(instance.notice != null)
 					{
-						stream.WriteByte((byte) 82);
+						stream.WriteByte(82);
 						global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteBytes(stream, global::System.Text.Encoding.UTF8.GetBytes(instance.notice));
 					}
-					stream.WriteByte((byte) 88);
+					stream.WriteByte(88);
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.my_member_level);
 					if(instance.chat_list != null)
 					{
@@ -54,7 +54,7 @@ namespace creatures{
 						{
 							// Each chat message is serialized into the shared buffer first because
 							// its byte length must be written before its body.
-							stream.WriteByte((byte) 114);
+							stream.WriteByte(114);
 							// Resetting the length lets one buffer be reused for every item
 							// without earlier bytes leaking into the next.
 							ms.SetLength(0);
@@ -70,7 +70,7 @@ namespace creatures{
 					{
 						foreach(var instance_modified_chat_list_item in instance.modified_chat_list)
 						{
-							stream.WriteByte((byte) 122);
+							stream.WriteByte(122);
 							ms.SetLength(0);
 							creatures.Response.ChatMessage.Serialize(ms, instance_modified_chat_list_item);
 							var msLen = (uint)ms.Length;

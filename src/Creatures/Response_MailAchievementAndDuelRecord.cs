@@ -260,10 +260,10 @@ public partial class Response {
 		                case 8:
 			                // The value goes through ulong to long, so a ten-byte varint decodes
 			                // back to a negative number.
-			                instance.mail_id = (long)((ulong)ProtocolParser.ReadUInt64(stream));
+			                instance.mail_id = (long)ProtocolParser.ReadUInt64(stream);
 			                continue;
 		                case 16:
-			                instance.type = (int)((ulong)ProtocolParser.ReadUInt64(stream));
+			                instance.type = (int)ProtocolParser.ReadUInt64(stream);
 			                continue;
 		                case 26:
 			                instance.title = ProtocolParser.ReadString(stream);
@@ -272,7 +272,7 @@ public partial class Response {
 			                instance.content = ProtocolParser.ReadString(stream);
 			                continue;
 		                case 40:
-			                instance.date = (long)((ulong)ProtocolParser.ReadUInt64(stream));
+			                instance.date = (long)ProtocolParser.ReadUInt64(stream);
 			                continue;
 		                case 56:
 			                // Repeated fields are read one element per key, in unpacked form. A
@@ -309,7 +309,7 @@ public partial class Response {
                 instance.item_value = new List<int>();
 			// The limit is absolute. If the prefix is 12 and the position after the prefix is 100,
 			// reading stops at 112.
-			long limit = (long)ProtocolParser.ReadUInt32(stream);
+			long limit = ProtocolParser.ReadUInt32(stream);
 			limit += stream.Position;
             while (true)
             {
@@ -335,10 +335,10 @@ public partial class Response {
                         switch (keyByte)
                         {
                             case 8:
-                                instance.mail_id = (long)((ulong)ProtocolParser.ReadUInt64(stream));
+                                instance.mail_id = (long)ProtocolParser.ReadUInt64(stream);
                                 continue;
                             case 16:
-                                instance.type = (int)((ulong)ProtocolParser.ReadUInt64(stream));
+                                instance.type = (int)ProtocolParser.ReadUInt64(stream);
                                 continue;
                             case 26:
                                 instance.title = ProtocolParser.ReadString(stream);
@@ -347,7 +347,7 @@ public partial class Response {
                                 instance.content = ProtocolParser.ReadString(stream);
                                 continue;
                             case 40:
-                                instance.date = (long)((ulong)ProtocolParser.ReadUInt64(stream));
+                                instance.date = (long)ProtocolParser.ReadUInt64(stream);
                                 continue;
                             case 56:
                                 instance.item_type.Add((int)ProtocolParser.ReadUInt64(stream));
@@ -378,7 +378,7 @@ public partial class Response {
             if (instance.item_value == null)
                 instance.item_value = new List<int>();
 			// A length of 0 reads nothing and returns the instance unchanged.
-			long limit = stream.Position + (long)length;
+			long limit = stream.Position + length;
             while (true)
             {
                 if (stream.Position >= limit)
@@ -399,10 +399,10 @@ public partial class Response {
                         switch (keyByte)
                         {
                             case 8:
-                                instance.mail_id = (long)((ulong)ProtocolParser.ReadUInt64(stream));
+                                instance.mail_id = (long)ProtocolParser.ReadUInt64(stream);
                                 continue;
                             case 16:
-                                instance.type = (int)((ulong)ProtocolParser.ReadUInt64(stream));
+                                instance.type = (int)ProtocolParser.ReadUInt64(stream);
                                 continue;
                             case 26:
                                 instance.title = ProtocolParser.ReadString(stream);
@@ -411,7 +411,7 @@ public partial class Response {
                                 instance.content = ProtocolParser.ReadString(stream);
                                 continue;
                             case 40:
-                                instance.date = (long)((ulong)ProtocolParser.ReadUInt64(stream));
+                                instance.date = (long)ProtocolParser.ReadUInt64(stream);
                                 continue;
                             case 56:
                                 instance.item_type.Add((int)ProtocolParser.ReadUInt64(stream));
@@ -597,7 +597,7 @@ public partial class Response {
 		/// </summary>
 		public static creatures.Response.Achievement DeserializeLengthDelimited(Stream stream, creatures.Response.Achievement instance)
 		{
-			long limit = (long)ProtocolParser.ReadUInt32(stream);
+			long limit = ProtocolParser.ReadUInt32(stream);
 			limit += stream.Position;
             while (true)
             {
@@ -645,7 +645,7 @@ public partial class Response {
 		/// </summary>
 		public static creatures.Response.Achievement DeserializeLength(Stream stream, int length, creatures.Response.Achievement instance)
 		{
-			long limit = stream.Position + (long)length;
+			long limit = stream.Position + length;
             while (true)
             {
                 if (stream.Position >= limit)
@@ -811,7 +811,7 @@ public partial class Response {
 			    switch (keyByte)
 			    {
 			        case 8:
-				        instance.duel_id = (long)((ulong)ProtocolParser.ReadUInt64(stream));
+				        instance.duel_id = (long)ProtocolParser.ReadUInt64(stream);
 				        continue;
 			        case 16:
 				        instance.league = (int)ProtocolParser.ReadUInt64(stream);
@@ -834,7 +834,7 @@ public partial class Response {
 				        instance.reward_ladder_score = (int)ProtocolParser.ReadUInt64(stream);
 				        continue;
 			        case 64:
-				        instance.date = (long)((ulong)ProtocolParser.ReadUInt64(stream));
+				        instance.date = (long)ProtocolParser.ReadUInt64(stream);
 				        continue;
 			    }
 			    Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
@@ -851,7 +851,7 @@ public partial class Response {
 		/// </summary>
 		public static creatures.Response.DuelRecord DeserializeLengthDelimited(Stream stream, creatures.Response.DuelRecord instance)
 		{
-			long limit = (long)ProtocolParser.ReadUInt32(stream);
+			long limit = ProtocolParser.ReadUInt32(stream);
 			limit += stream.Position;
             while (true)
             {
@@ -873,7 +873,7 @@ public partial class Response {
                         switch (keyByte)
                         {
                             case 8:
-                                instance.duel_id = (long)((ulong)ProtocolParser.ReadUInt64(stream));
+                                instance.duel_id = (long)ProtocolParser.ReadUInt64(stream);
                                 continue;
                             case 16:
                                 instance.league = (int)ProtocolParser.ReadUInt64(stream);
@@ -894,7 +894,7 @@ public partial class Response {
                                 instance.reward_ladder_score = (int)ProtocolParser.ReadUInt64(stream);
                                 continue;
                             case 64:
-                                instance.date = (long)((ulong)ProtocolParser.ReadUInt64(stream));
+                                instance.date = (long)ProtocolParser.ReadUInt64(stream);
                                 continue;
                         }
                     Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
@@ -913,7 +913,7 @@ public partial class Response {
 		/// </summary>
 		public static creatures.Response.DuelRecord DeserializeLength(Stream stream, int length, creatures.Response.DuelRecord instance)
 		{
-			long limit = stream.Position + (long)length;
+			long limit = stream.Position + length;
             while (true)
             {
                 if (stream.Position >= limit)
@@ -934,7 +934,7 @@ public partial class Response {
                         switch (keyByte)
                         {
                             case 8:
-                                instance.duel_id = (long)((ulong)ProtocolParser.ReadUInt64(stream));
+                                instance.duel_id = (long)ProtocolParser.ReadUInt64(stream);
                                 continue;
                             case 16:
                                 instance.league = (int)ProtocolParser.ReadUInt64(stream);
@@ -955,7 +955,7 @@ public partial class Response {
                                 instance.reward_ladder_score = (int)ProtocolParser.ReadUInt64(stream);
                                 continue;
                             case 64:
-                                instance.date = (long)((ulong)ProtocolParser.ReadUInt64(stream));
+                                instance.date = (long)ProtocolParser.ReadUInt64(stream);
                                 continue;
                         }
                     Key key = ProtocolParser.ReadKey((byte)keyByte, stream);

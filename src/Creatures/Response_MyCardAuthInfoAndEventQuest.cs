@@ -29,7 +29,7 @@ namespace creatures
 			{
 				// The first varint is the body length; it is turned into an absolute end position
 				// so the loop can stop exactly at the message boundary.
-				long limit = (long)ProtocolParser.ReadUInt32(stream);
+				long limit = ProtocolParser.ReadUInt32(stream);
 				limit += stream.Position;
 				while (stream.Position < limit)
 				{
@@ -93,7 +93,7 @@ namespace creatures
 			{
 				// Like the length-delimited reader, but the caller supplies the length instead of
 				// reading it from the stream.
-				long limit = stream.Position + (long)length;
+				long limit = stream.Position + length;
 				while (stream.Position < limit)
 				{
 					int keyByte = stream.ReadByte();
@@ -298,7 +298,7 @@ namespace creatures
 
 			public static EventQuest DeserializeLengthDelimited(Stream stream, EventQuest instance)
 			{
-				long limit = (long)ProtocolParser.ReadUInt32(stream);
+				long limit = ProtocolParser.ReadUInt32(stream);
 				limit += stream.Position;
 				while (stream.Position < limit)
 				{
@@ -346,7 +346,7 @@ namespace creatures
 
 			public static EventQuest DeserializeLength(Stream stream, int length, EventQuest instance)
 			{
-				long limit = stream.Position + (long)length;
+				long limit = stream.Position + length;
 				while (stream.Position < limit)
 				{
 					int keyByte = stream.ReadByte();

@@ -176,7 +176,7 @@ namespace creatures
 			{
 				// The prefix is a uint32; casting to int turns lengths above int.MaxValue
 				// negative, which makes the limit fall before the current position.
-				long len = (long)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+				long len = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
 				return DeserializeLength(stream, (int)len, instance);
 			}
 			
@@ -370,7 +370,7 @@ namespace creatures
 			
 			public static creatures.Response.PopupItem DeserializeLengthDelimited(global::System.IO.Stream stream, creatures.Response.PopupItem instance)
 			{
-				long len = (long)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+				long len = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
 				return DeserializeLength(stream, (int)len, instance);
 			}
 			
@@ -572,7 +572,7 @@ namespace creatures
 			
 			public static creatures.Response.PvpEvent DeserializeLengthDelimited(global::System.IO.Stream stream, creatures.Response.PvpEvent instance)
 			{
-				long len = (long)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+				long len = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
 				return DeserializeLength(stream, (int)len, instance);
 			}
 			

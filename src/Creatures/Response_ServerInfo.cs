@@ -177,31 +177,31 @@ namespace creatures
             throw new global::System.ArgumentNullException("server_ip", "Required by proto specification.");
           // The key bytes written here must match the keys read in Deserialize: 10, 16, 24, 34,
           // 40, 48 and 56 in order.
-          stream.WriteByte((byte)my_guild_infoFieldID);
+          stream.WriteByte(my_guild_infoFieldID);
           global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteBytes(stream, global::System.Text.Encoding.UTF8.GetBytes(instance.server_ip));
 
-          stream.WriteByte((byte)raid_listFieldID);
+          stream.WriteByte(raid_listFieldID);
           // The cast to ulong sign-extends negative ints, so a negative port is written as a
           // ten-byte varint.
           global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.server_port);
 
-          stream.WriteByte((byte)friends_infoFieldID);
+          stream.WriteByte(friends_infoFieldID);
           global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.user_id);
 
           if (instance.auth_id != null)
           {
-            stream.WriteByte((byte)commandFieldID);
+            stream.WriteByte(commandFieldID);
             global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteBytes(stream, global::System.Text.Encoding.UTF8.GetBytes(instance.auth_id));
           }
           // Every int and bool field is written even when it is zero or false, so the output never
           // drops defaults.
-          stream.WriteByte((byte)40);
+          stream.WriteByte(40);
           global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.duel_id);
 
-          stream.WriteByte((byte)48);
+          stream.WriteByte(48);
           global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteBool(stream, instance.has_user_info);
 
-          stream.WriteByte((byte)server_raid_pointFieldID);
+          stream.WriteByte(server_raid_pointFieldID);
           global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.guild_id);
           }
         }

@@ -168,9 +168,9 @@ namespace creatures{
 			{
 				using (var ms = new MemoryStream())
 				{
-					stream.WriteByte((byte) 8);
+					stream.WriteByte(8);
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.remain_boss_hp);
-					stream.WriteByte((byte) 16);
+					stream.WriteByte(16);
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.gem_attack_id);
 				}
 			}
