@@ -71,9 +71,6 @@ namespace Creatures {
                 string time = string.Empty;
                 // The hours and minutes left are taken straight from the cooldown seconds, so the
                 // device's time zone does not change them.
-                DateTime dt = new DateTime(1970, 1, 1, 0, 0, 0, 0);
-
-
                 // At an hour or more only hours are shown, otherwise only minutes.
                 if (3600 <= _coolTime)
                 {
