@@ -118,7 +118,6 @@ namespace Creatures
             DateTime startTime;
             if (GSingleton<ReplayHandler>.instance.IsExistReplayFile(_recordData.duelID, out startTime) == true)
             {
-                int unit = 0;
                 // Elapsed time uses the start time of the replay file, not the record's date
                 // field. Only the largest unit is shown: days, then hours, otherwise minutes, so
                 // under a minute shows 0 minutes.

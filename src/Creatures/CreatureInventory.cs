@@ -945,7 +945,6 @@ public class CreatureInventory : AttachUIBase
 	{
 		System.Collections.IDictionaryEnumerator en = this._portraits.GetEnumerator();
 		IconPortrait icon = null;
-		int idx = 0;
         while (en.MoveNext())
         {
 			icon = (IconPortrait)en.Value;

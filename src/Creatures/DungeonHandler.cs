@@ -541,7 +541,6 @@ namespace Creatures
 			
 			bool bRetry = true;
 			int emptyTileId = -1;
-			int count = 0;
 			do{
 				emptyTileId = Util.GetRandomInGame(0, 16);
 				bRetry = !IsEmptyTile(emptyTileId);

@@ -284,13 +284,11 @@ namespace Creatures
             float defenseData = 0f;
             float hpData = 0f;
             float hotData = 0f;
-            float dotData = 0f;
             float damageIncreaseData = 0f;
             int activeCombo = 0;
             float damageReduceData = 0f;
     
             CreatureGameData gameData = target.GetCreatureGameData();
-            bool isLeaderSkill = false;
             
             if (target!=null)
             {
