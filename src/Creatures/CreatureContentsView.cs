@@ -120,8 +120,7 @@ public class CreatureContentsView : ContentsViewBase
 				formation = _selectedFormationPortrait.portraitFormation;
 			}
 			// 두번째로 선택되었을 때
-			Formation slot = Formation.None == PortraitBase.current.portraitFormation ? FormationDeck.current.GetCreatureFormationById( PortraitBase.current.creatureData.creatureId ) : PortraitBase.current.portraitFormation;
-			if (ConfirmFormation (slot, formation)) {
+			if (ConfirmFormation (GetSlot(PortraitBase.current), formation)) {
 				SendForamtionChangePacket(FormationDeck.current.creaturesInSortedDeck);
 			}
 		} else {
@@ -129,8 +128,7 @@ public class CreatureContentsView : ContentsViewBase
 			_selectedFormationPortrait = PortraitBase.current;
 			if (null != _selectedCreaturePortrait) {
 				// 슬롯 후보가 선택되어 있을 때
-				Formation slot = Formation.None == _selectedFormationPortrait.portraitFormation ? FormationDeck.current.GetCreatureFormationById( _selectedFormationPortrait.creatureData.creatureId ) : _selectedFormationPortrait.portraitFormation;
-				if( ConfirmFormation(slot, _selectedCreaturePortrait.creatureId) ) {
+				if( ConfirmFormation(GetSlot(_selectedFormationPortrait), _selectedCreaturePortrait.creatureId) ) {
 					SendForamtionChangePacket(FormationDeck.current.creaturesInSortedDeck);
 				} else {
 					_deck.ResetSelected();
@@ -170,8 +168,7 @@ public class CreatureContentsView : ContentsViewBase
 		// 장착되지 않았을 때
 		if (null != _selectedFormationPortrait) {
 			// 슬롯이 후보가 되어 있을 때
-			Formation slot = Formation.None == _selectedFormationPortrait.portraitFormation ? FormationDeck.current.GetCreatureFormationById( _selectedFormationPortrait.creatureData.creatureId ) : _selectedFormationPortrait.portraitFormation;
-			if( ConfirmFormation(slot, creatureId) ) {
+			if( ConfirmFormation(GetSlot(_selectedFormationPortrait), creatureId) ) {
 				SendForamtionChangePacket(FormationDeck.current.creaturesInSortedDeck);
 			} else {
 				_inventory.ResetSelected();
@@ -197,6 +194,13 @@ public class CreatureContentsView : ContentsViewBase
 		var request = new creatures.Request();
 		request.formation = list;
 		SendGameServer(C2S_Command.CHANGE_FORMATION, request, ResponseChangeFormation);
+	}
+
+	/// <summary>
+	/// An inventory portrait has no slot of its own; its creature's slot in the deck stands for it.
+	/// </summary>
+	Formation GetSlot(PortraitBase portrait) {
+		return Formation.None == portrait.portraitFormation ? FormationDeck.current.GetCreatureFormationById( portrait.creatureData.creatureId ) : portrait.portraitFormation;
 	}
 
 	bool ConfirmFormation(Formation formation, Formation newFormation) {
