@@ -268,16 +268,17 @@ namespace creatures
                             // direction list in stream order.
                             case  17: if(k.WireType == global::SilentOrbit.ProtocolBuffers.Wire.Varint) { instance.direction.Add((int)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream));
                                 // If the wire type does not match, nothing is read here, and the
-                                // parser moves on to the next byte as a new key without skipping
-                                // the value.
+                                // value is skipped below the switch by its wire type.
                                 continue; } break;
                             case 16: if(k.WireType == global::SilentOrbit.ProtocolBuffers.Wire.Varint) { instance.creature_lock = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadBool(stream); continue; } break;
                             default:
                                 // Unknown fields are skipped, so data with extra fields from a
                                 // newer schema can still be read.
                                 global::SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, k);
-                                break;
+                                continue;
                         }
+                        // A known field with an unexpected wire type is skipped by that wire type.
+                        global::SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, k);
                         break;
                     }
                 }
@@ -367,8 +368,10 @@ namespace creatures
                             case 16: if(k.WireType == global::SilentOrbit.ProtocolBuffers.Wire.Varint) { instance.creature_lock = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadBool(stream); continue; } break;
                             default:
                                 global::SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, k);
-                                break;
+                                continue;
                         }
+                        // A known field with an unexpected wire type is skipped by that wire type.
+                        global::SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, k);
                         break;
                     }
                 }
@@ -458,8 +461,10 @@ namespace creatures
                             case 16: if(k.WireType == global::SilentOrbit.ProtocolBuffers.Wire.Varint) { instance.creature_lock = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadBool(stream); continue; } break;
                             default:
                                 global::SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, k);
-                                break;
+                                continue;
                         }
+                        // A known field with an unexpected wire type is skipped by that wire type.
+                        global::SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, k);
                         break;
                     }
                 }

@@ -190,8 +190,10 @@ namespace creatures
 		              // Skipping unknown fields by their wire type keeps later fields aligned when
 		              // the data holds fields this class does not read.
 		              global::SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);
-		              break;
+		              continue;
 		          }
+		          // A known field with an unexpected wire type is skipped by that wire type.
+		          global::SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);
 		          continue;
 		      }
 		    }
@@ -293,8 +295,10 @@ namespace creatures
 		              continue;
 		            default:
 		              global::SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);
-		              break;
+		              continue;
 		          }
+		          // A known field with an unexpected wire type is skipped by that wire type.
+		          global::SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);
 		          continue;
 		      }
 		    }
@@ -397,8 +401,10 @@ namespace creatures
 		              continue;
 		            default:
 		              global::SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);
-		              break;
+		              continue;
 		          }
+		          // A known field with an unexpected wire type is skipped by that wire type.
+		          global::SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);
 		          continue;
 		      }
 		    }

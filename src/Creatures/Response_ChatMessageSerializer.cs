@@ -139,8 +139,8 @@ namespace creatures
 
 		      /// <summary>
 		      /// Decodes the rest of a key whose first byte was not matched and fills fields 20 to
-		      /// 33 by field number. Unknown fields are skipped with SkipKey so later fields still
-		      /// line up.
+		      /// 33 by field number. Unknown fields, and known ones with an unexpected wire type, are
+		      /// skipped with SkipKey so later fields still line up.
 		      /// </summary>
 		      static void ReadOtherField(Stream stream, byte keyByte, ChatMessage instance)
 		      {
@@ -152,44 +152,54 @@ namespace creatures
 		          case 0:
 		            throw new global::System.IO.InvalidDataException("Invalid field id: 0, something went wrong in the stream");
 		          case 20:
-		            if(key.WireType == Wire.Varint)
-		              instance.creature_data_id = (int)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
+		            if(key.WireType != Wire.Varint)
+		              goto default;
+		            instance.creature_data_id = (int)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 		            break;
 		          case 21:
-		            if(key.WireType == Wire.Varint)
-		              instance.level = (int)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
+		            if(key.WireType != Wire.Varint)
+		              goto default;
+		            instance.level = (int)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 		            break;
 		          case 22:
-		            if(key.WireType == Wire.Varint)
-		              instance.skill_level = (int)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
+		            if(key.WireType != Wire.Varint)
+		              goto default;
+		            instance.skill_level = (int)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 		            break;
 		          case 23:
-		            if(key.WireType == Wire.Varint)
-		              instance.exp = (int)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
+		            if(key.WireType != Wire.Varint)
+		              goto default;
+		            instance.exp = (int)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 		            break;
 		          case 24:
-		            if(key.WireType == Wire.Varint)
-		              instance.received_creature_count = (int)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
+		            if(key.WireType != Wire.Varint)
+		              goto default;
+		            instance.received_creature_count = (int)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 		            break;
 		          case 25:
-		            if(key.WireType == Wire.Varint)
-		              instance.deleted = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadBool(stream);
+		            if(key.WireType != Wire.Varint)
+		              goto default;
+		            instance.deleted = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadBool(stream);
 		            break;
 		          case 30:
-		            if(key.WireType == Wire.Varint)
-		              instance.duel_id = (long)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
+		            if(key.WireType != Wire.Varint)
+		              goto default;
+		            instance.duel_id = (long)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 		            break;
 		          case 31:
-		            if(key.WireType == Wire.Varint)
-		              instance.ladder_score = (int)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
+		            if(key.WireType != Wire.Varint)
+		              goto default;
+		            instance.ladder_score = (int)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 		            break;
 		          case 32:
-		            if(key.WireType == Wire.Varint)
-		              instance.reward_ladder_score = (int)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
+		            if(key.WireType != Wire.Varint)
+		              goto default;
+		            instance.reward_ladder_score = (int)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 		            break;
 		          case 33:
-		            if(key.WireType == Wire.LengthDelimited)
-		              instance.opponent_nickname = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadString(stream);
+		            if(key.WireType != Wire.LengthDelimited)
+		              goto default;
+		            instance.opponent_nickname = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadString(stream);
 		            break;
 		          default:
 		            global::SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);

@@ -346,9 +346,10 @@ namespace creatures
                                 // fields do not break this reader.
                                 default:
                                     global::SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);
-                                    break;
+                                    continue;
                             }
-                            
+                            // A known field with an unexpected wire type is skipped by that wire type.
+                            global::SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);
                             continue;
                     }
                 }

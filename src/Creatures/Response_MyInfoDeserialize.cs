@@ -362,8 +362,10 @@ public partial class Response
           // that extra fields do not stop the parse.
           default:
             ProtocolParser.SkipKey(stream, key);
-            break;
+            continue;
         }
+        // A known field with an unexpected wire type is skipped by that wire type.
+        ProtocolParser.SkipKey(stream, key);
       }
     }
 
@@ -696,8 +698,10 @@ public partial class Response
           default:
             // Unknown fields are skipped. Their length still counts toward the section limit.
             ProtocolParser.SkipKey(stream, key);
-            break;
+            continue;
         }
+        // A known field with an unexpected wire type is skipped by that wire type.
+        ProtocolParser.SkipKey(stream, key);
       }
       // A value that runs across the section end leaves Position past limit. That is rejected so
       // that the bytes after the section are not treated as belonging to it.

@@ -75,6 +75,27 @@ namespace Creatures.Tests
 			Assert.Throws<InvalidDataException>(() => Response.Deserialize(new byte[] { 0x0B, 0x01 }));
 		}
 
+		// A known field sent with another wire type (a guild id, a lock or a card id sent
+		// length-delimited) is skipped, and the field after it still reads, in each nested message.
+		[Fact]
+		public void AKnownFieldWithAnotherWireTypeIsSkippedInEachNestedMessage()
+		{
+			byte[] bytes =
+			{
+				0x22, 6, 0xA2, 0x01, 1, 5, 0x78, 7,        // my_info: guild_id, then inventory_size 7
+				0x32, 6, 0x82, 0x01, 1, 1, 0x10, 30,       // upgrade_creature: creature_lock, then level 30
+				0x52, 6, 0x82, 0x01, 1, 5, 0x10, 4,        // my_guild_info: fixed_raid_list_no, then guild_id 4
+				0xB2, 0x04, 6, 0xA2, 0x01, 1, 5, 0x08, 9,  // chat_msg: creature_data_id, then chat_id 9
+			};
+
+			Response read = Response.Deserialize(bytes);
+
+			Assert.Equal(7, read.my_info.inventory_size);
+			Assert.Equal(30, read.upgrade_creature.level);
+			Assert.Equal(4, read.my_guild_info.guild_id);
+			Assert.Equal(9, read.chat_msg.chat_id);
+		}
+
 		// Every kind of field the client sets, read back as a server would read it.
 		[Fact]
 		public void RequestRoundTripsByteForByte()
