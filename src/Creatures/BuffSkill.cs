@@ -48,7 +48,7 @@ namespace Creatures
             // they are.
             if ((TableCreatureSkill.GetPrimaryType(this._skillId) == SkillPrimaryType.Buff) || (TableCreatureSkill.GetPrimaryType(this._skillId) == SkillPrimaryType.Debuff))
             {
-                SkillHandler.ReleaseBuffSkillValue(this._target, this._skillId, false);
+                SkillHandler.ReleaseBuffSkillValue(this._target, this._skillId, this._skillLevel, false);
             }
         }
 
@@ -65,7 +65,7 @@ namespace Creatures
             this._durationCount--;
             if (this._durationCount <= 0)
             {
-                SkillHandler.ReleaseBuffSkillValue(this._target, this._skillId, false);
+                SkillHandler.ReleaseBuffSkillValue(this._target, this._skillId, this._skillLevel, false);
                 return true;
             }
             return false;

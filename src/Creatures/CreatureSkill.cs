@@ -299,9 +299,9 @@ namespace Creatures
 			return _leaderSkillUpdater.UpdateLeaderSkill();
 		}
 
-		public void ApplyLeaderSkill(int skillId)
+		public void ApplyLeaderSkill(int skillId, int skillLevel)
 		{
-            _leaderSkillUpdater.ApplyLeaderSkill(GetCreatureActivation(), skillId);
+            _leaderSkillUpdater.ApplyLeaderSkill(GetCreatureActivation(), skillId, skillLevel);
 		}
 		/// <summary>
 		/// The BACK creature removes the bonus from the whole team: every updater is released and

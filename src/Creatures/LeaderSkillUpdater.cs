@@ -12,10 +12,12 @@ namespace Creatures
         private int _interval;
         private int _turnCount;
         private int _skillId = -1;
+        private int _skillLevel = 1;
 
-        public void ApplyLeaderSkill(CreatureActivation target, int skillId)
+        public void ApplyLeaderSkill(CreatureActivation target, int skillId, int skillLevel)
         {
             this._skillId = skillId;
+            this._skillLevel = skillLevel;
             this._target = target;
             // The interval is read from the skill table but is not used by the update below.
             this._interval = TableCreatureSkill.GetInterval(this._skillId);
@@ -27,7 +29,7 @@ namespace Creatures
             {
                 if ((TableCreatureSkill.GetPrimaryType(this._skillId) == SkillPrimaryType.Buff) || (TableCreatureSkill.GetPrimaryType(this._skillId) == SkillPrimaryType.Debuff))
                 {
-                    SkillHandler.ReleaseBuffSkillValue(this._target, this._skillId, true);
+                    SkillHandler.ReleaseBuffSkillValue(this._target, this._skillId, this._skillLevel, true);
                 }
                 // Resetting to -1 makes a second Release do nothing, so the value is never undone
                 // twice.

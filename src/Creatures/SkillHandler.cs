@@ -136,7 +136,7 @@ namespace Creatures
             {
                 for (int i = 0; i < skillTargetList.Count; i++)
                 {
-                    skillTargetList[i].GetCreatureskill().ApplyLeaderSkill(skillId);
+                    skillTargetList[i].GetCreatureskill().ApplyLeaderSkill(skillId, caster.skillLevel);
                     // The leader skill's level comes from the caster, not from the target.
                     AddBuffSkillValue(skillTargetList[i], skillId, caster.skillLevel);
                 }
@@ -685,7 +685,7 @@ namespace Creatures
     
     
         //------------Release Effect------------//
-        public static void ReleaseBuffSkillValue(CreatureActivation target, int skillId, bool isLeaderSkill)
+        public static void ReleaseBuffSkillValue(CreatureActivation target, int skillId, int skillLevel, bool isLeaderSkill)
         {
             float attackData = 0f;
             float damageIncreaseData = 0f;
@@ -704,18 +704,24 @@ namespace Creatures
                     attackData += TableCreatureSkill.GetResultByRatio(skillId, gameData.baseAttack);
                     defenseData += TableCreatureSkill.GetResultByRatio(skillId, gameData.baseDefense);
                     hpData += TableCreatureSkill.GetResultByRatio(skillId, gameData.baseHp);
+                    attackData += (skillLevel - 1) * TableCreatureSkill.GetIncreaseRatio(skillId);
+                    defenseData += (skillLevel - 1) * TableCreatureSkill.GetIncreaseRatio(skillId);
+                    hpData += (skillLevel - 1) * TableCreatureSkill.GetIncreaseRatio(skillId);
                     // Releasing AllStat lowers maxHP and then takes away the HP it once granted,
                     // so current HP drops along with the cap.
                     hotData += hpData;
                     break;
                 case SkillSecondaryType.AtkRatio:
                     attackData += TableCreatureSkill.GetResultByRatio(skillId, gameData.baseAttack);
+                    attackData += (skillLevel - 1) * TableCreatureSkill.GetIncreaseRatio(skillId);
                     break;
                 case SkillSecondaryType.CriticalRatio:
                     criticalData += TableCreatureSkill.GetResultByRatio(skillId, gameData.baseCritical);
+                    criticalData += (skillLevel - 1) * TableCreatureSkill.GetIncreaseRatio(skillId);
                     break;
                 case SkillSecondaryType.DefValue:
                     defenseData += TableCreatureSkill.GetResultByValue(skillId);
+                    defenseData += (skillLevel - 1) * TableCreatureSkill.GetIncreaseValue(skillId);
                     break;
                 case SkillSecondaryType.HotValue:
                     hotData = 0f;
@@ -736,22 +742,22 @@ namespace Creatures
                     // skills the amount is undone from buffData below.
                     if (isLeaderSkill)
                     {
-                        target.leaderBuffData._damageIncrease -= TableCreatureSkill.GetMulti(skillId);
+                        target.leaderBuffData._damageIncrease -= TableCreatureSkill.GetMulti(skillId) + (skillLevel - 1) * TableCreatureSkill.GetIncreaseMulti(skillId);
                         target.GetCreatureskill().activeCombo -= TableCreatureSkill.GetActiveCombo(skillId);
                     }
                     else
                     {
-                        damageIncreaseData += TableCreatureSkill.GetMulti(skillId);
+                        damageIncreaseData += TableCreatureSkill.GetMulti(skillId) + (skillLevel - 1) * TableCreatureSkill.GetIncreaseMulti(skillId);
                     }
                     break;
                 case SkillSecondaryType.DamageReduce:
                     if(isLeaderSkill)
                     {
-                        target.leaderBuffData._damageReduce -= TableCreatureSkill.GetRatio(skillId);
+                        target.leaderBuffData._damageReduce -= TableCreatureSkill.GetRatio(skillId) + (skillLevel - 1) * TableCreatureSkill.GetIncreaseRatio(skillId);
                     }
                     else
                     {
-                        damageReduceData += TableCreatureSkill.GetRatio(skillId);
+                        damageReduceData += TableCreatureSkill.GetRatio(skillId) + (skillLevel - 1) * TableCreatureSkill.GetIncreaseRatio(skillId);
                     }
                     break;
             }

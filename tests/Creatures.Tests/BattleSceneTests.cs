@@ -86,6 +86,10 @@ namespace Creatures.Tests
 		[Fact]
 		public void ASkillFromThePortraitsTooltipBuffsTheTeamAndHoldingACreatureShowsTheBuff()
 		{
+			// The Flame Pup (creature 1) at skill level 2, so War Cry also gives its level bonus.
+			string myInfo = System.IO.Path.Combine(_answers, "GET_MY_INFO.json");
+			File.WriteAllText(myInfo, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(myInfo),
+				"(\"creature_id\": 1,[^}]*\"skill_level\": )1", "${1}2"));
 			EnterStoryDungeon();
 			InGameData data = GameHandler.gameData;
 			CreatureActivation pup = data.blueTeamCreatures.Single(c => c.formation == Formation.First);
@@ -128,6 +132,12 @@ namespace Creatures.Tests
 			PlayerLoop.RunFrame();
 			Assert.True(buffs.activeSelf);
 			Assert.Equal("icon_skill_1004", buffs.transform.FindChild("Buff1").GetComponent<UISprite>().spriteName);
+
+			// When War Cry runs out, the leader's attack is back where it was, level bonus and all.
+			PlayerLoop.Release(Tiles + "5-1x1");
+			PlayerLoop.Click(Main + "21_Auto");
+			Play(() => leader.GetCreatureskill().buffSkills.Count == 0);
+			Assert.Equal(attack, leader.attack);
 			Assert.All(PlayerLoop.Errors, e => Assert.Contains("GetAttachUI", e.StackTrace));
 		}
 
