@@ -90,12 +90,13 @@ namespace Creatures
 
 		/// <summary>
 		/// The join button is given the same click list as the info button, so both fire the same
-		/// callback. Clear runs first, before that list replaces its own.
+		/// callback. Clear runs first, before the info button's list is refilled and replaces the
+		/// join button's own.
 		/// </summary>
 		public override void SetSimpleInfoFuncUnit( EventDelegate.Callback func)
 		{
-			base.SetSimpleInfoFuncUnit(func);
 			_joinButton.onClick.Clear();
+			base.SetSimpleInfoFuncUnit(func);
 			_joinButton.onClick = _infoFuncButton.onClick;
 		}
 
