@@ -124,14 +124,13 @@ namespace Creatures
 			_stateImage.gameObject.SetActive(true);
 			for (int i = 0; i < _creatureParent.Count; i++)
 			{
-				// Slots beyond the area list are skipped without clearing, so they keep whatever
-				// they held before.
+				// Every slot is cleared first; slots beyond the area list then stay empty.
+				UI.RemoveAllChildObject(_creatureParent[i].gameObject);
 				if (i >= dungeonInfo.dungeonData.areaNoList.Count)
 				{
 					continue;
 				}
 
-				UI.RemoveAllChildObject(_creatureParent[i].gameObject);
 				int areaNo = dungeonInfo.dungeonData.areaNoList[startIndex + i];
 
 				int creatureNo = TableArea.GetCreatureNoByOrder(areaNo, 0);
